@@ -1,0 +1,9 @@
+namespace Assets.Scripts
+{
+    /// <summary>
+    /// Empty class.
+    /// </summary>
+    class ArrayHelper
+    {
+    }
+}
