@@ -79,7 +79,7 @@ public class AthleteBallLauncher : MonoBehaviour
         CurrentPredictState = PredictState.PredictingPath;
     }
 
-    internal void Launch(float fireSequence)
+    internal void Launch(float fireSequence = -1)
     {
         Jukebox.Get().Play("BallFire", SoundType.SoundEffect, 1f);
         HolderSprite.transform.DOLocalMoveX(-0.15f, 0.05f).SetRelative().SetEase(Ease.OutSine);

@@ -41,6 +41,7 @@ public enum DioramaCompletionStatus {
 	Completed = 3,
 }
 public enum DioramaType {
+	INVALIDMISSINGNONE = -1,
 	Alchemist = 0,
 	Athlete = 1,
 	Jailer = 2,

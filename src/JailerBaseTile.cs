@@ -1,20 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// The four corner types name which corner of the tile is blocked.
-/// </summary>
-public enum JailerBaseTileType
-{
-    FullBlock,
-    FullAvailable,
-
-    TopRightBlock,
-    BottomRightBlock,
-    BottomLeftBlock,
-    TopLeftBlock
-}
-
 public class JailerBaseTile : MonoBehaviour
 {
     public JailerBaseTileType TileType;

@@ -42,6 +42,7 @@ public class JailerEnder : DioramaEnder
         // Input stays blocked for the whole cutscene so touches cannot change the scene while it
         // plays.
         InputDefender.Get().RaiseTotalBlock();
+        ThePlayer.Get().SetProgress(DioramaType.Jailer, 99);
 
         yield return new WaitForSeconds(2f);
         ProCamera2D MainCamera = Camera.main.GetComponent<ProCamera2D>();

@@ -1,5 +1,5 @@
 using Assets.Scripts;
-using Assets.Scripts.Helpers;
+using static Assets.Scripts.Helpers;
 using DG.Tweening;
 using System;
 using System.Collections;

@@ -1,6 +1,6 @@
 using System;
 using Assets.Scripts;
-using Assets.Scripts.Helpers;
+using static Assets.Scripts.Helpers;
 using TMPro;
 using UnityEngine;
 

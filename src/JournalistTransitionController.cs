@@ -870,7 +870,7 @@ public class JournalistTransitionController : TransitionController
     /// This stage and the next two never invoke Callback, so anything waiting on it is never told
     /// these stages finished. T is advanced but not used after its last increment.
     /// </summary>
-    public void DoFourteenToFifteenASpecial(Action Callback)
+    public void DoFourteenToFifteenASpecial(Action Callback = null)
     {
         float T = 0;
         RapidFlashOut("Blake@14", T, false, "smoke_whoosh_12");
@@ -886,7 +886,7 @@ public class JournalistTransitionController : TransitionController
         T++;
     }
 
-    public void DoFifteenAToFifteenBSpecial(Action Callback)
+    public void DoFifteenAToFifteenBSpecial(Action Callback = null)
     {
         float T = 0;
         RapidFlashOut("Blake@15a", T, false, "smoke_whoosh_12");
@@ -900,7 +900,7 @@ public class JournalistTransitionController : TransitionController
 
         T++;
     }
-    public void DoFifteenBToFifteenCSpecial(Action Callback)
+    public void DoFifteenBToFifteenCSpecial(Action Callback = null)
     {
         float T = 0;
         RapidFlashOut("Blake@15b", T, false, "smoke_whoosh_12");

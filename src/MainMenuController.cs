@@ -51,7 +51,7 @@ public class MainMenuController : MonoBehaviour {
         Jukebox.Get().CueMusic(MenuTheme, false);
 
         // Continue only appears once some progress exists, judged by the alchemist unlock.
-        if (ThePlayer.Get().data.AlchemistLatestUnlocked != DioramaType.INVALIDMISSINGNONE) {
+        if (ThePlayer.Get().data.AlchemistLatestUnlocked != (int)DioramaType.INVALIDMISSINGNONE) {
             Debug.Log("actually started, alch at " + ThePlayer.Get().data.AlchemistLatestUnlocked);
             ContinueButton.gameObject.SetActive(true);
         } else {

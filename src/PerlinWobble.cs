@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
@@ -46,5 +47,7 @@ public class PerlinWobble : MonoBehaviour
 
     public void SpinMagnitudeMultiTo(float magMulti, float over = 0.25f)
     {
+        DOTween.Kill(this);
+        DOTween.To(() => this.perlinMagMulti, x => this.perlinMagMulti = x, magMulti, over).SetId(this);
     }
 }

@@ -1493,12 +1493,10 @@ public class PuzzlePhotographsInputHandler : MonoBehaviour
                 photocopy.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
             });
 
-        // The coroutine returned here is never passed to StartCoroutine, so this callback does not
-        // run.
-        Assets.Scripts.Helpers.CallThisMethodInSeconds(() =>
+        StartCoroutine(Assets.Scripts.Helpers.CallThisMethodInSeconds(() =>
         {
             photocopy.transform.localScale = Vector3.one * 0.3f;
-        }, 1.5f);
+        }, 1.5f));
         
 
         PhotoPuzzleController.PhotoBackgroundDarkener.DOFade(0f, 0.4f).SetEase(Ease.OutSine);

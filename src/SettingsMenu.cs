@@ -77,7 +77,7 @@ public class SettingsMenu : MonoBehaviour
         OKButton.onClick.AddListener(SettingsOkayed);
 
 
-        if (MyMode == SettingScreenMode.MainMenu)
+        if (MyMode == SettingScreenMode.MainMenuOptions)
         {
             DebugButton.gameObject.SetActive(false);
             DisplayButton.transform.Translate(-1,0,0);

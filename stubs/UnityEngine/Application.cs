@@ -1,0 +1,289 @@
+// Stand-in for Unity's Application, Time, Screen, Cursor, Debug, PlayerPrefs, Resources, SceneManager and AsyncOperation: own code.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using StandIn;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, LinuxPlayer = 13, IPhonePlayer = 8, Android = 11, WindowsEditor = 7 }
+    public enum SystemLanguage
+    {
+        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
+        Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian,
+        Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish,
+        Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+    }
+
+    public static class Application
+    {
+        /// <summary>Set by the host's --mobile option.</summary>
+        public static bool isMobilePlatform => Settings.Mobile;
+        public static bool isEditor => false;
+        public static bool isPlaying => true;
+        public static RuntimePlatform platform => Settings.Mobile ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
+        public static SystemLanguage systemLanguage => Settings.Language;
+        public static string version => "1.0";
+        public static int targetFrameRate { get; set; } = -1;
+        public static bool runInBackground { get; set; }
+        public static string loadedLevelName => Engine.ActiveScene;
+        public static string persistentDataPath
+        {
+            get
+            {
+                string dir = Settings.DataDir ?? Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+                if (string.IsNullOrEmpty(dir)) dir = "savedata";
+                dir = Path.GetFullPath(dir);
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+        public static void Quit()
+        {
+            PlayerPrefs.Save();
+            Engine.QuitRequested = true;
+        }
+        public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
+        public static AsyncOperation LoadLevelAsync(string name) => SceneManagement.SceneManager.LoadSceneAsync(name);
+        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
+    }
+
+    public static class Time
+    {
+        public static float time { get; internal set; }
+        public static float deltaTime { get; internal set; }
+        public static float unscaledTime { get; internal set; }
+        public static float unscaledDeltaTime { get; internal set; }
+        public static float fixedTime { get; internal set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
+        public static float smoothDeltaTime => deltaTime;
+        public static float maximumDeltaTime { get; set; } = 0.3333333f;
+        public static bool inFixedTimeStep { get; internal set; }
+        public static int frameCount { get; internal set; }
+        public static float realtimeSinceStartup => unscaledTime;
+        internal static float levelLoadTime;
+        public static float timeSinceLevelLoad => time - levelLoadTime;
+        static float scale = 1f;
+        public static float timeScale
+        {
+            get => scale;
+            set
+            {
+                if (value < 0) throw new ArgumentException("Time.timeScale is out of range.");
+                scale = value;
+            }
+        }
+
+        internal static void ResetClock()
+        {
+            time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = levelLoadTime = 0;
+            frameCount = 0;
+            scale = 1f;
+            fixedDeltaTime = 0.02f;
+        }
+    }
+
+    public struct Resolution
+    {
+        public int width, height, refreshRate;
+        public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
+    }
+    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum FullScreenMode { ExclusiveFullScreen = 0, FullScreenWindow = 1, MaximizedWindow = 2, Windowed = 3 }
+
+    public static class Screen
+    {
+        public static int width => Settings.ScreenWidth;
+        public static int height => Settings.ScreenHeight;
+        public static float dpi => Settings.Mobile ? 326f : 96f;
+        public static bool fullScreen { get; set; } = true;
+        public static FullScreenMode fullScreenMode { get; set; }
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.AutoRotation;
+        public static int sleepTimeout { get; set; }
+        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
+        public static Resolution[] resolutions => new[]
+        {
+            new Resolution { width = 1280, height = 720, refreshRate = 60 },
+            new Resolution { width = 1600, height = 900, refreshRate = 60 },
+            new Resolution { width = 1920, height = 1080, refreshRate = 60 },
+        };
+        public static void SetResolution(int w, int h, bool full)
+        {
+            Settings.ScreenWidth = w;
+            Settings.ScreenHeight = h;
+            fullScreen = full;
+        }
+        public static void SetResolution(int w, int h, bool full, int refreshRate) => SetResolution(w, h, full);
+    }
+
+    public enum CursorLockMode { None = 0, Locked = 1, Confined = 2 }
+    public static class Cursor
+    {
+        public static bool visible { get; set; } = true;
+        public static CursorLockMode lockState { get; set; }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Engine.Log.WriteLine(message);
+        public static void Log(object message, Object context) => Log(message);
+        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
+        public static void LogWarning(object message) => Engine.Log.WriteLine("WARNING: " + message);
+        public static void LogWarning(object message, Object context) => LogWarning(message);
+        public static void LogError(object message)
+        {
+            Engine.ErrorCount++;
+            Engine.Errors.Add(message?.ToString());
+            Engine.Log.WriteLine("ERROR: " + message);
+        }
+        public static void LogError(object message, Object context) => LogError(message);
+        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
+        public static void LogException(Exception e)
+        {
+            Engine.ErrorCount++;
+            Engine.Errors.Add(e.ToString());
+            Engine.Log.WriteLine("EXCEPTION: " + e);
+        }
+        public static void Break() { }
+        public static void DebugBreak() { }
+        public static void DrawLine(Vector3 start, Vector3 end) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
+        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
+    }
+
+    /// <summary>Kept in one file, playerprefs.txt, in the save folder.</summary>
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, string> values;
+
+        static string FilePath => Path.Combine(Application.persistentDataPath, "playerprefs.txt");
+        static Dictionary<string, string> Values
+        {
+            get
+            {
+                if (values != null) return values;
+                values = new Dictionary<string, string>();
+                if (File.Exists(FilePath))
+                    foreach (string line in File.ReadAllLines(FilePath))
+                    {
+                        int i = line.IndexOf('=');
+                        if (i > 0) values[Uri.UnescapeDataString(line.Substring(0, i))] = Uri.UnescapeDataString(line.Substring(i + 1));
+                    }
+                return values;
+            }
+        }
+        internal static void Unload() => values = null;
+
+        public static void SetInt(string key, int value) => Values[key] = "i" + value.ToString(CultureInfo.InvariantCulture);
+        public static void SetFloat(string key, float value) => Values[key] = "f" + value.ToString("R", CultureInfo.InvariantCulture);
+        public static void SetString(string key, string value) => Values[key] = "s" + value;
+        public static int GetInt(string key, int defaultValue = 0)
+            => Values.TryGetValue(key, out string v) && v[0] == 'i' ? int.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0)
+            => Values.TryGetValue(key, out string v) && v[0] == 'f' ? float.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
+        public static string GetString(string key, string defaultValue = "")
+            => Values.TryGetValue(key, out string v) && v[0] == 's' ? v.Substring(1) : defaultValue;
+        public static bool HasKey(string key) => Values.ContainsKey(key);
+        public static void DeleteKey(string key) => Values.Remove(key);
+        public static void DeleteAll() => Values.Clear();
+        public static void Save()
+        {
+            if (values == null) return;
+            var lines = new List<string>();
+            foreach (var kv in values) lines.Add(Uri.EscapeDataString(kv.Key) + "=" + Uri.EscapeDataString(kv.Value));
+            File.WriteAllLines(FilePath, lines);
+        }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> registry = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
+        static readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
+
+        internal static void Clear() { registry.Clear(); placeholders.Clear(); }
+        internal static void Register(string path, Object asset) => registry[path] = asset;
+
+        public static Object Load(string path) => Load(path, typeof(Object));
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+        /// <summary>A registered prefab or asset; an unregistered Sprite, AudioClip, Texture or Material is a blank placeholder of that name.</summary>
+        public static Object Load(string path, Type type)
+        {
+            if (registry.TryGetValue(path, out Object asset) && asset)
+            {
+                if (type.IsInstanceOfType(asset)) return asset;
+                if (asset is GameObject go && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
+                return null;
+            }
+            if (type.IsAssignableFrom(typeof(TextAsset)))
+            {
+                // Files shipped under a Resources folder beside the program, as Unity's Resources folders.
+                foreach (string ext in new[] { ".json", ".txt", ".bytes" })
+                {
+                    string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
+                    if (File.Exists(file)) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+                }
+            }
+            if (!Placeholder.Makes(type)) return null;
+            string key = type.Name + ":" + path;
+            if (!placeholders.TryGetValue(key, out Object p) || !p)
+                placeholders[key] = p = Placeholder.Make(type, Path.GetFileName(path));
+            return p;
+        }
+        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
+        public static AsyncOperation UnloadUnusedAssets() => AsyncOperation.Done();
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        internal string sceneName;
+        internal float progressValue;
+        bool done;
+        public bool isDone => done;
+        public float progress => done ? 1f : progressValue;
+        public bool allowSceneActivation { get; set; } = true;
+        public int priority { get; set; }
+        public event Action<AsyncOperation> completed;
+        internal void Finish()
+        {
+            done = true;
+            completed?.Invoke(this);
+        }
+        internal static AsyncOperation Done()
+        {
+            var op = new AsyncOperation();
+            op.done = true;
+            return op;
+        }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex => 0;
+        public bool isLoaded => true;
+        public bool IsValid() => !string.IsNullOrEmpty(name);
+    }
+    public enum LoadSceneMode { Single = 0, Additive = 1 }
+
+    public static class SceneManager
+    {
+        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene };
+        public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);
+        public static void LoadScene(string name, LoadSceneMode mode) => Engine.RequestScene(name);
+        public static AsyncOperation LoadSceneAsync(string name) => LoadSceneAsync(name, LoadSceneMode.Single);
+        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
+        {
+            var op = new AsyncOperation { sceneName = name };
+            if (Engine.HasScene(name)) Engine.pendingOperation = op;
+            else Engine.RequestScene(name);
+            return op;
+        }
+    }
+}

@@ -1,0 +1,45 @@
+// Stand-in for Unity's Canvas, CanvasGroup, RenderMode and RectTransformUtility: own code, written from the documented behaviour.
+namespace UnityEngine
+{
+    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
+
+    /// <summary>Holds the canvas settings. An overlay canvas is laid out in screen pixels.</summary>
+    [RequireComponent(typeof(RectTransform))]
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode { get; set; } = RenderMode.ScreenSpaceOverlay;
+        public Camera worldCamera { get; set; }
+        public float scaleFactor { get; set; } = 1f;
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public bool overrideSorting { get; set; }
+        public float planeDistance { get; set; } = 100f;
+
+        /// <summary>The camera that maps this canvas's world points to the screen: none for an overlay
+        /// (or a screen-space canvas without a camera), the event camera or the main camera for world space.</summary>
+        internal Camera EventCamera()
+        {
+            if (renderMode == RenderMode.ScreenSpaceOverlay) return null;
+            if (worldCamera != null) return worldCamera;
+            return renderMode == RenderMode.WorldSpace ? Camera.main : null;
+        }
+    }
+
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+    }
+
+    public static class RectTransformUtility
+    {
+        /// <summary>Screen pixel of a world point: with no camera (an overlay canvas) the point is already in pixels.</summary>
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
+        {
+            if (cam == null) return new Vector2(worldPoint.x, worldPoint.y);
+            Vector3 s = cam.WorldToScreenPoint(worldPoint);
+            return new Vector2(s.x, s.y);
+        }
+    }
+}
