@@ -112,6 +112,8 @@ namespace Host
             menu.TemplatePanel = LoadPanel(load);
             load.gameObject.SetActive(false);
             menu.StartNewGameButton = Button("StartNewGameButton", t, 0, -200, "Start new profile");
+            // The four tab panels start shown, one over the other (the profile tab on top): Start hides Display itself,
+            // and the portrait layout reads the load button's label after moving it under Gameplay.
             return menu;
         });
 

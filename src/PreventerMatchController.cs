@@ -252,7 +252,7 @@ public class PreventerMatchController : MonoBehaviour
                     // Only the group itself is checked, not the candidates collected this pass.
                     // Two group members that share a neighbour can therefore both add it, and the
                     // group can hold the same block twice.
-                    if (currentGroup.Contains(neighbour) || canidates.Contains(neighbour)) continue;
+                    if (currentGroup.Contains(neighbour)) continue;
                     if (neighbour.IsAcquiring) continue;
                     bool valid = neighbour.identity == identity;
                     foreach (var puzzleWall in ppc.PuzzleWalls)
@@ -706,7 +706,7 @@ public class PreventerMatchController : MonoBehaviour
 
             // Blocks leave the grid straight away so the next fall sees the gaps. The objects go
             // back to the pool only after the 0.8s of effects that follow.
-            ppc.RemoveTile(block, false);
+            ppc.RemoveTile(block);
         }
 
         yield return new WaitForSeconds(0.1f);
@@ -728,7 +728,7 @@ public class PreventerMatchController : MonoBehaviour
     /// </summary>
     IEnumerator DoRescue(PreventerBlock rescued, bool AutoTransitionOut = true)
     {
-        ppc.RemoveTile(rescued, false);
+        ppc.RemoveTile(rescued);
         SetTime(0f);
 
         Jukebox.Get().PlayWithPitch("GameAward3Fast", MatchPitch, 1f);

@@ -1,24 +1,7 @@
-namespace UnityEngine { class _Ns { } }
-namespace UnityEngine.UI { class _Ns { } }
-namespace UnityEngine.SceneManagement { class _Ns { } }
-namespace UnityEngine.EventSystems { class _Ns { } }
-namespace UnityEngine.Audio { class _Ns { } }
-namespace UnityEngine.PlayerLoop { class _Ns { } }
-namespace UnityEngine.UI.Extensions { class _Ns { } }
-namespace DG.Tweening { class _Ns { } }
-namespace DG.Tweening.Core { class _Ns { } }
-namespace DG.Tweening.Plugins.Options { class _Ns { } }
-namespace DG.Tweening.Plugins.Core.PathCore { class _Ns { } }
-namespace TMPro { class _Ns { } }
-namespace HedgehogTeam.EasyTouch { class _Ns { } }
-namespace Com.LuisPedroFonseca.ProCamera2D { class _Ns { } }
-namespace Com.LuisPedroFonseca.ProCamera2D.TopDownShooter { class _Ns { } }
-namespace I2.Loc { class _Ns { } }
-namespace XInputDotNetPure { class _Ns { } }
-namespace PixelCrushers.Wrappers { class _Ns { } }
-namespace Team.VertScroller { class _Ns { } }
-namespace Data { class _Ns { } }
-namespace Balls { class _Ns { } }
-namespace Assets.Scripts.JournalistPuzzle { class _Ns { } }
-namespace Assets.Scripts.Dialogue { class _Ns { } }
-namespace Assets.Scripts.GameState { class _Ns { } }
+// Stand-in for outside libraries that the scripts only name in a `using` line and take nothing from:
+// XInputDotNetPure (gamepad input), PixelCrushers.Wrappers (a dialogue asset) and Team.VertScroller (a scroller asset).
+namespace XInputDotNetPure { internal static class NamespaceAnchor { } }
+namespace PixelCrushers.Wrappers { internal static class NamespaceAnchor { } }
+namespace Team.VertScroller { internal static class NamespaceAnchor { } }
+// UnityEngine.PlayerLoop (Unity's player-loop API) is named the same way.
+namespace UnityEngine.PlayerLoop { internal static class NamespaceAnchor { } }

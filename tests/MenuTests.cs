@@ -1,0 +1,88 @@
+using System.IO;
+using I2.Loc;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MenuTests
+    {
+        static JObject Settings(GameRun run) => JObject.Parse(File.ReadAllText(Path.Combine(run.SaveDir, "settings.json")));
+
+        [Fact]
+        public void QuitEndsTheProgram()
+        {
+            using var run = new GameRun();
+            string output = run.Play("wait 3\nclick QuitButton\nwait 5\ndump\n");
+            Assert.EndsWith("[quit]", output.TrimEnd());
+            Assert.DoesNotContain("[dump]", output);
+        }
+
+        [Fact]
+        public void DisplayApplyWritesThePrefsAndSettingsReloadsAndHoldsAtTheNextStart()
+        {
+            using var run = new GameRun();
+            string output = run.Play("wait 3\nclick OptionsButton\nwait 1\ndropdown ResolutionBox 0\nclick ApplyButton\nwait 1\n");
+            Assert.Equal(2, output.Split("[scene] MainMenu").Length - 1);
+            Assert.Equal(1280, (int)Settings(run)["PreferredWidth"]);
+            Assert.Contains("Screenmanager%20Resolution%20Width=i1280", File.ReadAllText(Path.Combine(run.SaveDir, "playerprefs.txt")));
+            output = run.Play("wait 3\nkey Escape\nwait 1\ndump ResolutionBox\n");
+            Assert.Contains("Dropdown(0 \"1280 x 720\")", output);
+        }
+
+        [Fact]
+        public void DisplayCancelPutsBackTheAppliedSize()
+        {
+            using var run = new GameRun();
+            string output = run.Play("wait 3\nclick OptionsButton\nwait 1\ndropdown ResolutionBox 0\nclick CancelButton\ndump DisplayParent\n");
+            Assert.Contains("Dropdown(2 \"1920 x 1080\")", output);
+            Assert.Contains("DisplayParent/ApplyButton (inactive)", output);
+        }
+
+        [Fact]
+        public void SoundSlidersSetTheMixerAndOkSavesThem()
+        {
+            using var run = new GameRun();
+            run.Play("wait 3\nclick OptionsButton\nwait 1\nclick SoundButton\nslider MusicSlider 0.5\nslider SFXSlider 0\nclick OKButton\nwait 1\n");
+            Host.Prefabs.Mixer().GetFloat("MusicVol", out float music);
+            Host.Prefabs.Mixer().GetFloat("SFXVol", out float sfx);
+            Assert.Equal(Curves.easeOutExpo(-80, SettingsMenu.MusicCap, 0.5f), music, 3);
+            Assert.Equal(-80f, sfx, 3);
+            Assert.Equal(0.5, (double)Settings(run)["MusicVol"], 3);
+        }
+
+        [Fact]
+        public void GameplayTutorialsAndLanguageAreSavedAndHoldAtTheNextStart()
+        {
+            using var run = new GameRun();
+            run.Play("wait 3\nkey Escape\nwait 1\nclick GameplayButton\nclick TutorialToggle\nclick LanguageRightButton\nclick OKButton\n");
+            Assert.False((bool)Settings(run)["TutorialsEnabled"]);
+            Assert.Equal("Japanese", (string)Settings(run)["Language"]);
+            run.Play("wait 3\n");
+            Assert.Equal("Japanese", LocalizationManager.CurrentLanguage);
+        }
+
+        [Fact]
+        public void TenSoundTabTapsUnlockTheDebugPanel()
+        {
+            using var run = new GameRun();
+            string output = run.Play("wait 3\nclick OptionsButton\nwait 1\n" + string.Concat(System.Linq.Enumerable.Repeat("click SoundButton\n", 10)) + "click OKButton\nwait 1\ndump\n");
+            Assert.Contains("[audio] BigFlash", output);
+            Assert.Contains("MainCameraCanvas/DebugParent/DebugAlchButton ", output);
+        }
+
+        [Fact]
+        public void LoadListsTheSavedProfilesWithoutTheDebugTemplatesAndCancelCloses()
+        {
+            using var run = new GameRun();
+            run.Play("wait 3\nclick NewButton\nwait 1\n");
+            run.Play("wait 3\nclick NewButton\nwait 1\n");
+            string output = run.Play("wait 3\nclick LoadButton\nwait 1\ndump ScrollableContentParent\nclick LoadCancelButton\nwait 1\ndump\n");
+            string[] rows = System.Array.FindAll(output.Split('\n'), l => l.Contains("TempDeleteMe/NameText"));
+            Assert.Equal(2, rows.Length);
+            Assert.Contains("\"Profile 1\"", rows[0] + rows[1]);
+            Assert.Contains("\"Profile 2\"", rows[0] + rows[1]);
+            Assert.DoesNotContain("SettingsMenu(Clone)", output.Substring(output.LastIndexOf("[dump]")));
+        }
+    }
+}
