@@ -26,6 +26,7 @@ namespace Host
             LocalizationManager.Languages.AddRange(Languages);
             Engine.RegisterScene("PresceneLoader", Prescene);
             Engine.RegisterScene("MainMenu", MainMenu);
+            Engine.RegisterScene("Diorama", Diorama);
         }
 
         /// <summary>The boot scene: the logo over a background, and the first-launch intro text.</summary>

@@ -49,8 +49,8 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get => parentTransform == null ? localPos : parentTransform.localToWorldMatrix.MultiplyPoint3x4(localPos);
-            set => localPos = parentTransform == null ? value : parentTransform.worldToLocalMatrix.MultiplyPoint3x4(value);
+            get => parentTransform == null ? localPos : parentTransform.TransformPoint(localPos);
+            set => localPos = parentTransform == null ? value : parentTransform.InverseTransformPoint(value);
         }
         public Quaternion rotation
         {
@@ -171,9 +171,19 @@ namespace UnityEngine
             if (dir.sqrMagnitude > 0) rotation = Quaternion.LookRotation(dir, worldUp);
         }
 
-        public Vector3 TransformPoint(Vector3 p) => localToWorldMatrix.MultiplyPoint3x4(p);
+        /// <summary>Scale, rotation and position of each level in turn, up to the root (the same as the world matrix, without it).</summary>
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            for (Transform t = this; t != null; t = t.parentTransform) p = t.localRot * Vector3.Scale(p, t.localScl) + t.localPos;
+            return p;
+        }
         public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
-        public Vector3 InverseTransformPoint(Vector3 p) => worldToLocalMatrix.MultiplyPoint3x4(p);
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            if (parentTransform != null) p = parentTransform.InverseTransformPoint(p);
+            p = Quaternion.Inverse(localRot) * (p - localPos);
+            return new Vector3(Div(p.x, localScl.x), Div(p.y, localScl.y), Div(p.z, localScl.z));
+        }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
         public Vector3 TransformVector(Vector3 v) => localToWorldMatrix.MultiplyVector(v);
