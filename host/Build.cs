@@ -51,8 +51,7 @@ namespace Host
             Canvas c = go.AddComponent<Canvas>();
             c.renderMode = camera == null ? RenderMode.ScreenSpaceOverlay : RenderMode.ScreenSpaceCamera;
             c.worldCamera = camera;
-            ((RectTransform)go.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
-            if (camera == null) go.transform.localPosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+            c.planeDistance = camera == null ? 100f : -camera.transform.position.z;
             return c;
         }
 

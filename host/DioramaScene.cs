@@ -22,7 +22,7 @@ namespace Host
             Common(cam);
             CameraLoader loader = Object.FindObjectOfType<CameraLoader>();
             Transform overlay = loader.UnblurredCanvas.transform;
-            Canvas camCanvas = CameraCanvas("MainCameraCanvas", cam);
+            Canvas camCanvas = Canvas("MainCameraCanvas", cam);
 
             // The diorama hangs under the loader, which drifts it with a slow wobble.
             GameObject dioramaLoader = Obj("DioramaLoader");
@@ -87,7 +87,7 @@ namespace Host
             Riddler riddler = Obj("LandscapeRiddler").AddComponent<Riddler>();
             riddler.RiddleText = Text("RiddleText", handler.LandscapeSubs.transform, "", 0, 400, 0f);
             handler.LandscapeRiddler = handler.TheRiddler = riddler;
-            handler.UnblurredCanvasParent = CameraCanvas("UnblurredCameraCanvas", cam).gameObject;
+            handler.UnblurredCanvasParent = Canvas("UnblurredCameraCanvas", cam).gameObject;
             Rect("ExposureWatcher", overlay, 0, 150, 300, 40).gameObject.AddComponent<ExposureWatcher>();
             var hinter = Obj("MangifierHinter", null, 0, -4, -1).AddComponent<MangifierHinter>();
             hinter.mySprite = Sprite("MagnifierHint", hinter.transform, order: 150);

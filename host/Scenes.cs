@@ -47,7 +47,7 @@ namespace Host
             Camera cam = MainCamera();
             Persistent();
             Common(cam);
-            Canvas canvas = CameraCanvas("MainCameraCanvas", cam);
+            Canvas canvas = Canvas("MainCameraCanvas", cam);
             var menu = Obj("MainMenuController").AddComponent<MainMenuController>();
             menu.MainCameraCanvas = canvas;
             menu.MenuTheme = AudioClip.Make("MenuTheme", 120f);
@@ -106,15 +106,6 @@ namespace Host
             Flasher flasher = Obj("Flasher").AddComponent<Flasher>();
             flasher.FlashImage = Image("FlashImage", unblurred.transform, 0, 0, Screen.width, Screen.height, 0f);
             flasher.FlashImage.enabled = false;
-        }
-
-        /// <summary>A canvas on the camera, scaled so that one canvas unit is one screen pixel.</summary>
-        static Canvas CameraCanvas(string name, Camera cam)
-        {
-            Canvas canvas = Canvas(name, cam);
-            canvas.transform.position = new Vector3(cam.transform.position.x, cam.transform.position.y, 0);
-            canvas.transform.localScale = Vector3.one * (2f * cam.orthographicSize / Screen.height);
-            return canvas;
         }
 
         /// <summary>The iris shutter: blades on pivots around a flash sprite, hidden until used.</summary>

@@ -58,13 +58,14 @@ namespace StandIn
             if (pressPending)
             {
                 pressPending = false;
-                active = true;
                 swiping = false;
                 startPosition = lastPosition = position;
                 startTime = Time.realtimeSinceStartup;
-                EasyTouch.Raise(EasyTouch.Kind.TouchStart, Make());
+                // EasyTouch's UI compatibility: a touch that starts on a UI control raises no gestures.
+                active = !UIInput.PressedOnControl;
+                if (active) EasyTouch.Raise(EasyTouch.Kind.TouchStart, Make());
             }
-            if (!active) return;
+            if (!active) { releasePending = false; return; }
             if (pressed || !releasePending)
             {
                 EasyTouch.Raise(EasyTouch.Kind.TouchDown, Make());

@@ -74,6 +74,9 @@ namespace StandIn
             Deliver(() => snap.BeginUserDrag());
         }
 
+        /// <summary>True while a press that started on a UI control (a scroll snap) is held: that touch is the UI's.</summary>
+        public static bool PressedOnControl => pressedSnap != null;
+
         /// <summary>Ends a drag: pages move by the dragged distance over the page size (at least one page past a
         /// quarter of the snap or 30 px, whichever is less); dragging left (horizontal) or up (vertical) goes to the next page.</summary>
         public static void PointerUp(Vector2 screenPx)

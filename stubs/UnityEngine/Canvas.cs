@@ -15,6 +15,29 @@ namespace UnityEngine
         public bool overrideSorting { get; set; }
         public float planeDistance { get; set; } = 100f;
 
+        void OnEnable() => Place();
+        void LateUpdate() => Place();
+
+        /// <summary>A root screen-space canvas covers the screen: an overlay one in pixels around the screen's centre, a camera
+        /// one over its camera's view at planeDistance, one canvas unit a pixel.</summary>
+        void Place()
+        {
+            var rt = (RectTransform)transform;
+            if (rt.parent != null || renderMode == RenderMode.WorldSpace) return;
+            rt.sizeDelta = new Vector2(Screen.width, Screen.height);
+            Camera cam = renderMode == RenderMode.ScreenSpaceCamera ? worldCamera : null;
+            if (cam == null)
+            {
+                rt.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+                rt.localScale = Vector3.one;
+                return;
+            }
+            Vector3 c = cam.transform.position;
+            rt.position = new Vector3(c.x, c.y, c.z + planeDistance);
+            rt.rotation = cam.transform.rotation;
+            rt.localScale = Vector3.one * (2f * cam.orthographicSize / Screen.height);
+        }
+
         /// <summary>The camera that maps this canvas's world points to the screen: none for an overlay
         /// (or a screen-space canvas without a camera), the event camera or the main camera for world space.</summary>
         internal Camera EventCamera()
