@@ -24,5 +24,33 @@ namespace Game.Tests
             var save = JObject.Parse(File.ReadAllText(Path.Combine(run.SaveDir, "save_Profile_1.json")));
             Assert.Equal(1, (int)save["AlchemistLatestUnlocked"]);
         }
+
+        static string[] Pieces(string output) => System.Array.FindAll(output.Split('\n'), l => l.Contains("GridPiece(Clone)/PieceSprite "));
+
+        [Fact]
+        public void ContinueResumesAtPuzzleTwoWhereAMoveIntoAWallLeavesThePiecesWhereTheyWere()
+        {
+            using var run = new GameRun();
+            run.Play("wait 3\nclick NewButton\nwait 15\n");
+            string file = Path.Combine(run.SaveDir, "save_Profile_1.json");
+            File.WriteAllText(file, File.ReadAllText(file).Replace("\"AlchemistLatestUnlocked\": 0", "\"AlchemistLatestUnlocked\": 1"));
+            string pieces = "dump CleoGridPiece(Clone)/PieceSprite\ndump AlchemistGridPiece(Clone)/PieceSprite\n";
+            string output = run.Play("wait 3\nclick ContinueButton\nwait 15\nstate\nhold 640 108 5\nwait 6\nkey DownArrow\nwait 1.5\n" + pieces);
+            Assert.Contains("[state] diorama Alchemist, puzzle key 1", output);
+            string[] before = Pieces(output);
+            string after = run.More("key DownArrow\nwait 1.5\n" + pieces);
+            Assert.Contains("[audio] WallHit", after);
+            Assert.Equal(before, Pieces(after));
+        }
+
+        [Fact]
+        public void EscapeInTheDioramaFreezesGameTimeUntilOk()
+        {
+            using var run = new GameRun();
+            string output = run.Play("wait 3\nclick NewButton\nwait 15\nkey Escape\nwait 2\ndump GameStateController\nwait 2\ndump GameStateController\nclick OKButton\nwait 2\ndump GameStateController\n");
+            string[] times = System.Array.FindAll(output.Split('\n'), l => l.StartsWith("[dump]"));
+            Assert.Equal(times[0], times[1]);
+            Assert.NotEqual(times[1], times[2]);
+        }
     }
 }

@@ -8,6 +8,86 @@ namespace Game.Tests
     public class MenuTests
     {
         static JObject Settings(GameRun run) => JObject.Parse(File.ReadAllText(Path.Combine(run.SaveDir, "settings.json")));
+        static readonly string TenSoundTaps = string.Concat(System.Linq.Enumerable.Repeat("click SoundButton\n", 10));
+        const string NewGame = "wait 3\nclick NewButton\nwait 15\n";
+
+        [Fact]
+        public void NewGameShowsTheIrisAndTitleThenCarriesAlchemistIntoTheDiorama()
+        {
+            using var run = new GameRun();
+            string output = run.Play("wait 3\nclick NewButton\nwait 1\ndump Iris\nwait 10.5\ndump TaleText\nwait 4\nstate\n");
+            Assert.Contains("Iris (0, 0, -7) px(960, 540) | Iriser", output);
+            Assert.Contains("TextMeshPro(\"The Alchemist's Tale\" a=1)", output);
+            Assert.Contains("[scene] Diorama", output);
+            Assert.Contains("[state] diorama Alchemist, puzzle key 0", output);
+        }
+
+        [Fact]
+        public void ContinueResumesAStoryUnderWayAndSendsACheckpointToTheMirrorRoom()
+        {
+            using var run = new GameRun();
+            run.Play(NewGame);
+            string output = run.Play("wait 3\nclick ContinueButton\nwait 15\nstate\n");
+            Assert.Contains("[state] diorama Alchemist, puzzle key 0", output);
+            string save = Path.Combine(run.SaveDir, "save_Profile_1.json");
+            File.WriteAllText(save, File.ReadAllText(save).Replace("\"AlchemistLatestUnlocked\": 0", "\"AlchemistLatestUnlocked\": 99"));
+            output = run.Play("wait 3\nclick ContinueButton\nwait 15\n");
+            Assert.Contains("Scene 'MirrorRoom'", output);
+        }
+
+        [Fact]
+        public void LoadMakesThePickedProfileCurrentAndLoadsItsScene()
+        {
+            using var run = new GameRun();
+            run.Play(NewGame);
+            run.Play(NewGame);
+            string output = run.Play("wait 3\nclick LoadButton\nwait 1\nclick Load_Profile_1\nwait 3\nstate\n");
+            Assert.Contains("[state] diorama Alchemist", output);
+            Assert.Equal("Profile_1", ThePlayer.Get().data.id);
+        }
+
+        [Fact]
+        public void InGameProfileTabQuitsToTheMenuThenToTheDesktop()
+        {
+            using var run = new GameRun();
+            string output = run.Play(NewGame + "key Escape\nclick QuitToMenuButton\nwait 3\ndump ContinueButton\nclick NewButton\nwait 15\nkey Escape\nclick QuitToDesktopButton\n");
+            Assert.Contains("MainCameraCanvas/ContinueButton ", output);
+            Assert.EndsWith("[quit]", output.TrimEnd());
+        }
+
+        [Fact]
+        public void ClearAllSavesInDebugLeavesOnlyAFreshProfile()
+        {
+            using var run = new GameRun();
+            run.Play(NewGame);
+            string output = run.Play(NewGame + "key Escape\n" + TenSoundTaps + "click OKButton\nkey Escape\nclick DebugButton\nclick DebugClearButton\nwait 4\ndump\n");
+            Assert.Contains("[scene] PresceneLoader", output.Substring(output.IndexOf("[scene] Diorama")));
+            Assert.DoesNotContain("ContinueButton", output.Substring(output.LastIndexOf("[dump]")));
+            Assert.Equal(new[] { "save_Profile_1.json" }, System.Array.ConvertAll(Directory.GetFiles(run.SaveDir, "save_*"), Path.GetFileName));
+        }
+
+        [Fact]
+        public void StartNewProfileOnAPortraitPhoneBeginsASecondProfile()
+        {
+            using var run = new GameRun();
+            string output = run.Play("wait 14\nkey Escape\nclick GameplayButton\nclick LoadGameButton\nwait 1\nclick StartNewGameButton\nwait 14\nstate\n", "--portrait", "--mobile");
+            Assert.Contains("[scene] PreSceneLoader", output);
+            Assert.Equal("Profile_2", ThePlayer.Get().data.id);
+            Assert.True(File.Exists(Path.Combine(run.SaveDir, "save_Profile_2.json")));
+        }
+
+        [Fact]
+        public void DebugButtonsLoadTheTemplatesIntoTheirScenes()
+        {
+            using var run = new GameRun();
+            string unlock = "wait 3\nclick OptionsButton\nwait 1\n" + TenSoundTaps + "click OKButton\nwait 1\n";
+            string output = run.Play(unlock + "click DebugAlchButton\nwait 3\nstate\n");
+            Assert.Contains("[state] diorama Alchemist, puzzle key 0", output);
+            Assert.StartsWith("DL_", ThePlayer.Get().data.id);
+            output = run.Play(unlock + "click DebugAlchCredits\nwait 1\ndump MagicSkipTokenAlchemist\n");
+            Assert.Contains("Scene 'MirrorRoom'", output);
+            Assert.Contains("MagicSkipTokenAlchemist (0, 0, 0)", output);
+        }
 
         [Fact]
         public void QuitEndsTheProgram()
