@@ -26,14 +26,8 @@ namespace TMPro
         public virtual string text { get => textValue; set => textValue = value ?? ""; }
         public void SetText(string sourceText) => text = sourceText;
         public float alpha { get => color.a; set { Color c = color; c.a = value; color = c; } }
-        public float fontSize { get; set; } = 36f;
-        public float fontSizeMin { get; set; } = 18f;
         public float fontSizeMax { get; set; } = 72f;
-        public bool enableAutoSizing { get; set; }
-        public bool richText { get; set; } = true;
-        public int maxVisibleCharacters { get; set; } = 99999;
         public VertexGradient colorGradient { get; set; } = new VertexGradient(Color.white);
-        public bool enableVertexGradient { get; set; }
         /// <summary>Rebuilds the text mesh; there is no mesh here.</summary>
         public void ForceMeshUpdate(bool ignoreActiveState = false, bool forceTextReparsing = false) { }
     }
@@ -76,6 +70,5 @@ namespace TMPro
 
         public void AddOptions(List<string> texts) { foreach (string t in texts) options.Add(new OptionData(t)); }
         public void AddOptions(List<OptionData> list) => options.AddRange(list);
-        public void ClearOptions() { options.Clear(); current = 0; }
     }
 }

@@ -215,13 +215,6 @@ namespace DG.Tweening
             if (Free(t)) t.DoKill(complete);
         }
 
-        /// <summary>Sends the tween to its end (OnComplete runs) and kills it; does nothing with infinite loops.</summary>
-        public static void Complete(this Tween t)
-        {
-            if (!Free(t) || t.loops < 0) return;
-            t.DoComplete();
-            t.DoKill(false);
-        }
 
         /// <summary>Sends the tween to a time position (delay skipped); it stays paused unless andPlay. Never kills it.</summary>
         public static void Goto(this Tween t, float to, bool andPlay = false)

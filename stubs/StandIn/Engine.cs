@@ -48,17 +48,6 @@ namespace StandIn
         internal static void RegisterComponent(Component c) => components.Add(c);
         internal static void UnregisterComponent(Component c) => components.Remove(c);
         internal static List<GameObject> LiveObjects() => objects.FindAll(o => !o.destroyed);
-        internal static int RootIndex(Transform t)
-        {
-            int i = 0;
-            foreach (GameObject go in objects)
-            {
-                if (go.transformComponent == t) return i;
-                if (go.transformComponent.parentTransform == null) i++;
-            }
-            return -1;
-        }
-        internal static void ParentChanged(Transform t) { }
 
         internal static List<Object> FindAll(Type type, bool includeInactive)
         {

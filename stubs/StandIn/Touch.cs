@@ -1,5 +1,5 @@
 // Host-facing finger driver for the EasyTouch stand-in: own code. The host sets one finger's state; at the start of each frame
-// the EasyTouch events are raised from it, and the mouse (button 0) follows the finger.
+// the EasyTouch events are raised from it.
 using HedgehogTeam.EasyTouch;
 using UnityEngine;
 
@@ -26,28 +26,24 @@ namespace StandIn
             };
         }
 
-        public static bool IsDown => held;
 
         /// <summary>The finger goes down at a screen pixel.</summary>
         public static void Down(Vector2 screenPx)
         {
             position = screenPx;
             if (!held) { held = true; pressPending = true; }
-            InputState.Pointer(screenPx, true);
         }
 
         /// <summary>The finger (or, when up, the pointer) moves to a screen pixel.</summary>
         public static void Move(Vector2 screenPx)
         {
             position = screenPx;
-            InputState.Pointer(screenPx, held);
         }
 
         /// <summary>The finger is lifted where it is.</summary>
         public static void Up()
         {
             if (held) { held = false; releasePending = true; }
-            InputState.Pointer(position, false);
         }
 
         /// <summary>Press frame: TouchStart, TouchDown. Each held frame: TouchDown; past the threshold SwipeStart once, then

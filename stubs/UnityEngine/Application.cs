@@ -25,8 +25,6 @@ namespace UnityEngine
         public static RuntimePlatform platform => Settings.Mobile ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
         public static SystemLanguage systemLanguage => Settings.Language;
         public static string version => "1.0";
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static string loadedLevelName => Engine.ActiveScene;
         public static string persistentDataPath
         {
@@ -57,9 +55,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
-        public static float smoothDeltaTime => deltaTime;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static bool inFixedTimeStep { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float realtimeSinceStartup => unscaledTime;
@@ -91,7 +86,6 @@ namespace UnityEngine
         public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
     }
     public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
-    public enum FullScreenMode { ExclusiveFullScreen = 0, FullScreenWindow = 1, MaximizedWindow = 2, Windowed = 3 }
 
     public static class Screen
     {
@@ -99,10 +93,7 @@ namespace UnityEngine
         public static int height => Settings.ScreenHeight;
         public static float dpi => Settings.Mobile ? 326f : 96f;
         public static bool fullScreen { get; set; } = true;
-        public static FullScreenMode fullScreenMode { get; set; }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.AutoRotation;
-        public static int sleepTimeout { get; set; }
-        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
         public static Resolution[] resolutions => new[]
         {
             new Resolution { width = 1280, height = 720, refreshRate = 60 },
@@ -118,18 +109,15 @@ namespace UnityEngine
         public static void SetResolution(int w, int h, bool full, int refreshRate) => SetResolution(w, h, full);
     }
 
-    public enum CursorLockMode { None = 0, Locked = 1, Confined = 2 }
     public static class Cursor
     {
         public static bool visible { get; set; } = true;
-        public static CursorLockMode lockState { get; set; }
     }
 
     public static class Debug
     {
         public static void Log(object message) => Engine.Log.WriteLine(message);
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Engine.Log.WriteLine("WARNING: " + message);
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message)
@@ -139,7 +127,6 @@ namespace UnityEngine
             Engine.Log.WriteLine("ERROR: " + message);
         }
         public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception e)
         {
             Engine.ErrorCount++;
@@ -151,7 +138,6 @@ namespace UnityEngine
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
     }
 
@@ -179,17 +165,6 @@ namespace UnityEngine
         internal static void Unload() => values = null;
 
         public static void SetInt(string key, int value) => Values[key] = "i" + value.ToString(CultureInfo.InvariantCulture);
-        public static void SetFloat(string key, float value) => Values[key] = "f" + value.ToString("R", CultureInfo.InvariantCulture);
-        public static void SetString(string key, string value) => Values[key] = "s" + value;
-        public static int GetInt(string key, int defaultValue = 0)
-            => Values.TryGetValue(key, out string v) && v[0] == 'i' ? int.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0)
-            => Values.TryGetValue(key, out string v) && v[0] == 'f' ? float.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
-        public static string GetString(string key, string defaultValue = "")
-            => Values.TryGetValue(key, out string v) && v[0] == 's' ? v.Substring(1) : defaultValue;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) => Values.Remove(key);
-        public static void DeleteAll() => Values.Clear();
         public static void Save()
         {
             if (values == null) return;
@@ -266,8 +241,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex => 0;
-        public bool isLoaded => true;
         public bool IsValid() => !string.IsNullOrEmpty(name);
     }
     public enum LoadSceneMode { Single = 0, Additive = 1 }

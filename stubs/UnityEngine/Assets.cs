@@ -50,7 +50,6 @@ namespace UnityEngine
     public class Shader : Object
     {
         public static Shader Find(string name) => new Shader { name = name };
-        public static int PropertyToID(string name) => name.GetHashCode();
     }
 
     /// <summary>Holds named floats, colours, vectors and textures.</summary>
@@ -63,20 +62,12 @@ namespace UnityEngine
         Material() { }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public int renderQueue { get; set; }
-        public bool HasProperty(string n) => props.ContainsKey(n);
         public void SetFloat(string n, float v) => props[n] = v;
         public float GetFloat(string n) => props.TryGetValue(n, out object v) && v is float f ? f : 0f;
-        public void SetInt(string n, int v) => props[n] = (float)v;
-        public int GetInt(string n) => (int)GetFloat(n);
         public void SetColor(string n, Color v) => props[n] = v;
         public Color GetColor(string n) => props.TryGetValue(n, out object v) && v is Color c ? c : Color.white;
-        public void SetVector(string n, Vector4 v) => props[n] = v;
-        public Vector4 GetVector(string n) => props.TryGetValue(n, out object v) && v is Vector4 c ? c : Vector4.zero;
         public void SetTexture(string n, Texture t) => props[n] = t;
         public Texture GetTexture(string n) => props.TryGetValue(n, out object v) ? v as Texture : null;
-        public void EnableKeyword(string k) { }
-        public void DisableKeyword(string k) { }
     }
 
     /// <summary>A text file shipped in a Resources folder.</summary>
@@ -92,9 +83,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get; internal set; } = 1f;
-        public int frequency => 44100;
-        public int channels => 2;
-        public int samples => (int)(length * frequency);
         /// <summary>Makes a clip of the given name and length, as the host does for its sound assets.</summary>
         public static AudioClip Make(string name, float length) => new AudioClip { name = name, length = length };
     }

@@ -13,9 +13,7 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public AudioMixerGroup outputAudioMixerGroup { get; set; }
 
         // Playback of the clip: position at the last mark, the unscaled time of that mark, and the state.
         [NonSerialized] bool playing, paused;
@@ -88,14 +86,6 @@ namespace UnityEngine
             paused = true;
         }
 
-        public void UnPause()
-        {
-            if (!paused) return;
-            paused = false;
-            markTime = Now;
-            if (oneShotLeft > 0f) oneShotEnd = Now + oneShotLeft;
-            oneShotLeft = 0f;
-        }
 
         void OnEnable() { if (playOnAwake) Play(); }
         void OnDisable() => Stop();

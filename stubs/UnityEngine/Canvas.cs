@@ -12,7 +12,6 @@ namespace UnityEngine
         public float scaleFactor { get; set; } = 1f;
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public bool overrideSorting { get; set; }
         public float planeDistance { get; set; } = 100f;
 
         void OnEnable() => Place();

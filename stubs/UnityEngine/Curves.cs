@@ -85,14 +85,7 @@ namespace UnityEngine
             return i;
         }
 
-        public int MoveKey(int index, Keyframe key)
-        {
-            keyList.RemoveAt(index);
-            int i = AddKey(key);
-            return i >= 0 ? i : index;
-        }
 
-        public void RemoveKey(int index) => keyList.RemoveAt(index);
 
         /// <summary>Value at <paramref name="time"/>; 0 with no keys, clamped (or wrapped) outside the key range.</summary>
         public float Evaluate(float time)
@@ -146,7 +139,5 @@ namespace UnityEngine
             return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }
 
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-            => new AnimationCurve(new Keyframe(timeStart, value), new Keyframe(timeEnd, value));
     }
 }

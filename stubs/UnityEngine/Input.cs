@@ -18,18 +18,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static bool GetKey(KeyCode key) => InputState.held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => InputState.down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => InputState.up.Contains(key);
-        public static bool anyKey => InputState.held.Count > 0 || InputState.mouseHeld;
-        public static bool anyKeyDown => InputState.down.Count > 0 || InputState.mouseDown;
-        public static Vector3 mousePosition => InputState.mouse;
-        public static bool GetMouseButton(int button) => button == 0 && InputState.mouseHeld;
-        public static bool GetMouseButtonDown(int button) => button == 0 && InputState.mouseDown;
-        public static bool GetMouseButtonUp(int button) => button == 0 && InputState.mouseUp;
-        public static int touchCount => Settings.Mobile && InputState.mouseHeld ? 1 : 0;
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static float GetAxis(string axis) => 0f;
     }
 }
 
@@ -37,30 +26,19 @@ namespace StandIn
 {
     using UnityEngine;
 
-    /// <summary>The keys and pointer the host presses; Down and Up last one frame.</summary>
+    /// <summary>The keys the host presses; a key is down for the frame it is pressed in.</summary>
     public static class InputState
     {
-        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        internal static Vector3 mouse;
-        internal static bool mouseHeld, mouseDown, mouseUp;
+        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 
-        static InputState() { Engine.EndOfFrame += () => { down.Clear(); up.Clear(); mouseDown = mouseUp = false; }; }
+        static InputState() { Engine.EndOfFrame += () => down.Clear(); }
 
         public static void PressKey(KeyCode k) { if (held.Add(k)) down.Add(k); }
-        public static void ReleaseKey(KeyCode k) { if (held.Remove(k)) up.Add(k); }
-        /// <summary>Moves the pointer to a screen pixel and sets button 0.</summary>
-        public static void Pointer(Vector2 screen, bool pressed)
-        {
-            mouse = new Vector3(screen.x, screen.y, 0);
-            if (pressed && !mouseHeld) mouseDown = true;
-            if (!pressed && mouseHeld) mouseUp = true;
-            mouseHeld = pressed;
-        }
+        public static void ReleaseKey(KeyCode k) => held.Remove(k);
         internal static void Clear()
         {
-            held.Clear(); down.Clear(); up.Clear();
-            mouse = Vector3.zero;
-            mouseHeld = mouseDown = mouseUp = false;
+            held.Clear();
+            down.Clear();
         }
     }
 }

@@ -189,7 +189,6 @@ namespace UnityEngine
             layers.Add(name);
             return layers.Count - 1;
         }
-        public static string LayerToName(int layer) => layer >= 0 && layer < layers.Count ? layers[layer] : "";
     }
 
     /// <summary>Editor-only drawing: does nothing in a player.</summary>

@@ -11,7 +11,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] Color graphicColor = Color.white;
         public virtual Color color { get => graphicColor; set => graphicColor = value; }
-        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => transform as RectTransform;
     }
 
