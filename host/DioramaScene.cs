@@ -162,7 +162,9 @@ namespace Host
             GameObject helpers = Obj("SceneHelpers");
             foreach (System.Type t in new[] { typeof(EventPublisher), typeof(SpriteLocator), typeof(LutController), typeof(Shaker), typeof(Fricter) })
                 helpers.AddComponent(t);
-            Rect("SettingsInvoker", overlay, 880, 480, 60, 60).gameObject.AddComponent<SettingsInvoker>();
+            Button settings = Button("SettingsInvoker", overlay, 880, 480, "Settings");
+            settings.gameObject.AddComponent<SettingsInvoker>();
+            settings.onClick.AddListener(handler.GoSettings);
 
             Obj("GameStateController").AddComponent<GameStateController>();
         }
