@@ -118,11 +118,7 @@ public class TransitionController : MonoBehaviour
         {
             return null;
         }
-        global::LowerClipIn clip = sprite.GetComponent<global::LowerClipIn>();
-        if (clip == null)
-        {
-            clip = sprite.gameObject.AddComponent<global::LowerClipIn>();
-        }
+        global::LowerClipIn clip = Effect<global::LowerClipIn>(sprite);
         clip.LocalSort = settings.LocalSort;
         clip.SortRange = sortRange;
         if (InitialSetupFlag)
@@ -147,11 +143,7 @@ public class TransitionController : MonoBehaviour
         {
             return null;
         }
-        global::UpBounceFadeIn bounce = sprite.GetComponent<global::UpBounceFadeIn>();
-        if (bounce == null)
-        {
-            bounce = sprite.gameObject.AddComponent<global::UpBounceFadeIn>();
-        }
+        global::UpBounceFadeIn bounce = Effect<global::UpBounceFadeIn>(sprite);
         Vector3 rest = RestScale(sprite);
         bounce.TargetXScale = rest.x;
         bounce.TargetYScale = rest.y;
@@ -195,11 +187,7 @@ public class TransitionController : MonoBehaviour
             }, delay));
             return;
         }
-        global::RapidFlashOut flash = sprite.GetComponent<global::RapidFlashOut>();
-        if (flash == null)
-        {
-            flash = sprite.gameObject.AddComponent<global::RapidFlashOut>();
-        }
+        global::RapidFlashOut flash = Effect<global::RapidFlashOut>(sprite);
         flash.BaseScale = RestScale(sprite).x;
         flash.Go(delay, audioClip, 1f);
     }
@@ -267,11 +255,7 @@ public class TransitionController : MonoBehaviour
             sprite.enabled = true;
             return;
         }
-        global::AlphaRampClipIn ramp = sprite.GetComponent<global::AlphaRampClipIn>();
-        if (ramp == null)
-        {
-            ramp = sprite.gameObject.AddComponent<global::AlphaRampClipIn>();
-        }
+        global::AlphaRampClipIn ramp = Effect<global::AlphaRampClipIn>(sprite);
         ramp.Go(delay, time, audioClip, volume);
     }
 
@@ -286,11 +270,7 @@ public class TransitionController : MonoBehaviour
         {
             return;
         }
-        ClipFollower clipFollower = follower.GetComponent<ClipFollower>();
-        if (clipFollower == null)
-        {
-            clipFollower = follower.gameObject.AddComponent<ClipFollower>();
-        }
+        ClipFollower clipFollower = Effect<ClipFollower>(follower);
         if (InitialSetupFlag)
         {
             // One placement on the leader's final edge.
@@ -382,6 +362,19 @@ public class TransitionController : MonoBehaviour
             return null;
         }
         return sprite;
+    }
+
+    /// <summary>
+    /// The effect component on the sprite's object, added the first time it is used.
+    /// </summary>
+    static T Effect<T>(Component sprite) where T : Component
+    {
+        T effect = sprite.GetComponent<T>();
+        if (effect == null)
+        {
+            effect = sprite.gameObject.AddComponent<T>();
+        }
+        return effect;
     }
 
     Vector3 RestScale(SpriteRenderer sprite)
