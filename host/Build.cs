@@ -18,13 +18,6 @@ namespace Host
             return go;
         }
 
-        public static T Add<T>(GameObject go, Action<T> setup = null) where T : Component
-        {
-            T c = go.AddComponent<T>();
-            setup?.Invoke(c);
-            return c;
-        }
-
         /// <summary>A blank sprite object named after its sprite.</summary>
         public static SpriteRenderer Sprite(string name, Transform parent, float x = 0, float y = 0, float z = 0, string sprite = null, int order = 0)
         {

@@ -83,7 +83,7 @@ namespace Host
                 case AudioSource au: return "AudioSource(" + (au.clip ? au.clip.name : "none") + (au.isPlaying ? " playing" : "") + ")";
                 case Camera cam: return "Camera(size " + F(cam.orthographicSize) + Off(cam.enabled) + ")";
                 case Animator an: return "Animator(" + an.CurrentState + Off(an.enabled) + ")";
-                case ParticleSystem ps: return "ParticleSystem(" + (ps.isPlaying ? "playing" : "stopped") + ")";
+                case ParticleSystem ps: return "ParticleSystem(" + (ps.isPlaying ? "playing" : "stopped") + (ps.EmittedPoints.Count > 0 ? ", " + ps.EmittedPoints.Count + " emitted" : "") + ")";
                 case Collider2D col: return c.GetType().Name + (col.enabled ? "" : "(off)");
                 case Behaviour b when b.GetType().Assembly != typeof(Engine).Assembly: return c.GetType().Name + Off(b.enabled);
             }

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class DefinitionProviderBase : MonoBehaviour
 {
-    [NonSerialized] public Dictionary<int, Func<PuzzleDefinitionBase>> DefinitionLookup = new Dictionary<int, Func<PuzzleDefinitionBase>>();
+    public Dictionary<int, Func<PuzzleDefinitionBase>> DefinitionLookup = new Dictionary<int, Func<PuzzleDefinitionBase>>();
 
     /// <summary>
     /// Registers the loaders. Called again every round, so it only ever sets the same keys.

@@ -6,4 +6,16 @@ using UnityEngine;
 public class DioramaLoadToken : MonoBehaviour
 {
     public DioramaType DioramaToLoad;
+
+    static int tokensMade;
+
+    /// <summary>
+    /// Counts up as tokens are made, so the diorama scene can tell the newest from a stale one.
+    /// </summary>
+    public int Order;
+
+    void Awake()
+    {
+        Order = ++tokensMade;
+    }
 }

@@ -23,6 +23,7 @@ public class Fricter : MonoBehaviour
     private float elapsed;
     private JuicePriority priority;
     private bool running;
+    private float written;
 
     public void RequestFriction(AnimationCurve frictionCurve, float frictionDuration, JuicePriority frictionPriority)
     {
@@ -35,13 +36,19 @@ public class Fricter : MonoBehaviour
         priority = frictionPriority;
         elapsed = 0f;
         running = true;
-        Time.timeScale = curve.Evaluate(0f);
+        Time.timeScale = written = curve.Evaluate(0f);
     }
 
     void Update()
     {
         if (!running)
         {
+            return;
+        }
+        // Something else (the settings screen's pause) set the time scale: leave it to them.
+        if (Time.timeScale != written)
+        {
+            running = false;
             return;
         }
         elapsed += Time.unscaledDeltaTime;
@@ -51,6 +58,6 @@ public class Fricter : MonoBehaviour
             Time.timeScale = 1f;
             return;
         }
-        Time.timeScale = curve.Evaluate(elapsed / duration);
+        Time.timeScale = written = curve.Evaluate(elapsed / duration);
     }
 }

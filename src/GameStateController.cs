@@ -168,7 +168,7 @@ public class GameStateController : MonoBehaviour
         DioramaLoadToken newest = tokens[0];
         foreach (DioramaLoadToken token in tokens)
         {
-            if (token.GetInstanceID() > newest.GetInstanceID())
+            if (token.Order > newest.Order)
             {
                 newest = token;
             }

@@ -52,30 +52,24 @@ public class Jukebox : MonoBehaviour
         }
         instance = this;
         DontDestroyOnLoad(gameObject);
-        if (activeMusicSource == null)
+        activeMusicSource = SourceOrNew(activeMusicSource);
+        inactiveMusicSource = SourceOrNew(inactiveMusicSource);
+        EffectSource = SourceOrNew(EffectSource);
+        NarrationSource = SourceOrNew(NarrationSource);
+        StingerSource = SourceOrNew(StingerSource);
+        ShutterSource = SourceOrNew(ShutterSource);
+    }
+
+    /// <summary>
+    /// A source the scene left unset is added to this object.
+    /// </summary>
+    AudioSource SourceOrNew(AudioSource source)
+    {
+        if (source == null)
         {
-            activeMusicSource = gameObject.AddComponent<AudioSource>();
+            source = gameObject.AddComponent<AudioSource>();
         }
-        if (inactiveMusicSource == null)
-        {
-            inactiveMusicSource = gameObject.AddComponent<AudioSource>();
-        }
-        if (EffectSource == null)
-        {
-            EffectSource = gameObject.AddComponent<AudioSource>();
-        }
-        if (NarrationSource == null)
-        {
-            NarrationSource = gameObject.AddComponent<AudioSource>();
-        }
-        if (StingerSource == null)
-        {
-            StingerSource = gameObject.AddComponent<AudioSource>();
-        }
-        if (ShutterSource == null)
-        {
-            ShutterSource = gameObject.AddComponent<AudioSource>();
-        }
+        return source;
     }
 
     /// <summary>
@@ -110,7 +104,6 @@ public class Jukebox : MonoBehaviour
         {
             return;
         }
-        DOTween.Kill(activeMusicSource);
         activeMusicSource.clip = clip;
         activeMusicSource.loop = loop;
         activeMusicSource.volume = 0f;

@@ -12,11 +12,6 @@ public class LowerClipIn : EntryEffectBase
     /// Fraction of the sprite's height revealed, from the bottom: 0 hidden, 1 whole.
     /// </summary>
     public float ClipIn = 1f;
-    /// <summary>
-    /// The clip acts only on this sprite's own sorting order, widened by SortRange orders.
-    /// </summary>
-    public bool LocalSort;
-    public int SortRange;
 
     public float GetCurrentClipIn()
     {

@@ -16,11 +16,11 @@ public class TransitionController : MonoBehaviour
     /// <summary>
     /// Exists before Init, so a subclass can fill it before calling base.Init().
     /// </summary>
-    [NonSerialized] public Dictionary<int, Action<Action>> StateSetters = new Dictionary<int, Action<Action>>();
+    public Dictionary<int, Action<Action>> StateSetters = new Dictionary<int, Action<Action>>();
     /// <summary>
     /// Every sprite of the diorama whose name holds '@', by name.
     /// </summary>
-    [NonSerialized] public Dictionary<string, SpriteRenderer> SpriteLookup = new Dictionary<string, SpriteRenderer>();
+    public Dictionary<string, SpriteRenderer> SpriteLookup = new Dictionary<string, SpriteRenderer>();
     /// <summary>
     /// Each sprite's scale when Init ran, so a bounce or flash always returns it to the same size.
     /// </summary>
@@ -101,13 +101,6 @@ public class TransitionController : MonoBehaviour
     }
 
     /// <summary>
-    /// Story subclasses hide this with their own scene-setting step before the ending.
-    /// </summary>
-    public void DoPreSceneSpecial()
-    {
-    }
-
-    /// <summary>
     /// The floor-style entrance: the sprite is revealed from the bottom under a flash, then hops.
     /// sortRange widens a local-sort clip by that many sorting orders.
     /// </summary>
@@ -119,8 +112,6 @@ public class TransitionController : MonoBehaviour
             return null;
         }
         global::LowerClipIn clip = Effect<global::LowerClipIn>(sprite);
-        clip.LocalSort = settings.LocalSort;
-        clip.SortRange = sortRange;
         if (InitialSetupFlag)
         {
             clip.ShowAtOnce();

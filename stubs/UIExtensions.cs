@@ -12,7 +12,6 @@ namespace UnityEngine.UI.Extensions
     [RequireComponent(typeof(ScrollRect))]
     public class ScrollSnapBase : MonoBehaviour
     {
-        [Serializable] public class SelectionChangeStartEvent : UnityEvent { }
         [Serializable] public class SelectionPageChangedEvent : UnityEvent<int, ScrollSnapBase> { }
         [Serializable] public class SelectionChangeEndEvent : UnityEvent<int> { }
 
@@ -25,7 +24,6 @@ namespace UnityEngine.UI.Extensions
         public GameObject MyBuddy;
         /// <summary>The game's slider component that owns this snap.</summary>
         public Component Slider;
-        public SelectionChangeStartEvent OnSelectionChangeStartEvent = new SelectionChangeStartEvent();
         public SelectionPageChangedEvent OnSelectionPageChangedEvent = new SelectionPageChangedEvent();
         public SelectionChangeEndEvent OnSelectionChangeEndEvent = new SelectionChangeEndEvent();
         int currentPage;
@@ -92,11 +90,10 @@ namespace UnityEngine.UI.Extensions
             Layout();
         }
 
-        /// <summary>Moves to a page: start event, page-changed event (when the page changes), end event.</summary>
+        /// <summary>Moves to a page: page-changed event (when the page changes), then end event.</summary>
         public void GoToScreen(int screenIndex)
         {
             if (screenIndex < 0 || screenIndex >= _screens) return;
-            OnSelectionChangeStartEvent.Invoke();
             SetPage(screenIndex);
             Layout();
             OnSelectionChangeEndEvent.Invoke(currentPage);
@@ -145,7 +142,6 @@ namespace UnityEngine.UI.Extensions
         internal void BeginUserDrag()
         {
             FullDragLifecycleHack = true;
-            OnSelectionChangeStartEvent.Invoke();
         }
 
         /// <summary>Ends a drag that moved the given number of pages (positive: towards the next page),

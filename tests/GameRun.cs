@@ -11,7 +11,8 @@ namespace Game.Tests
 {
     public sealed class GameRun : IDisposable
     {
-        public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        static int runs;
+        public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + "-" + ++runs);
         public string Output { get; private set; } = "";
 
         public GameRun() { Directory.CreateDirectory(SaveDir); }

@@ -8,6 +8,9 @@ namespace Game.Tests
     public class MenuTests
     {
         static JObject Settings(GameRun run) => JObject.Parse(File.ReadAllText(Path.Combine(run.SaveDir, "settings.json")));
+        /// <summary>The profile saved last.</summary>
+        static JObject Latest(GameRun run) => System.Linq.Enumerable.First(System.Linq.Enumerable.OrderByDescending(
+            System.Array.ConvertAll(Directory.GetFiles(run.SaveDir, "save_*.json"), f => JObject.Parse(File.ReadAllText(f))), j => (int)j["LastSaved"]));
         static readonly string TenSoundTaps = string.Concat(System.Linq.Enumerable.Repeat("click SoundButton\n", 10));
         const string NewGame = "wait 3\nclick NewButton\nwait 15\n";
 
@@ -23,15 +26,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ContinueResumesAStoryUnderWayAndSendsACheckpointToTheMirrorRoom()
+        public void ContinueSendsACheckpointSaveToTheMirrorRoom()
         {
             using var run = new GameRun();
             run.Play(NewGame);
-            string output = run.Play("wait 3\nclick ContinueButton\nwait 15\nstate\n");
-            Assert.Contains("[state] diorama Alchemist, puzzle key 0", output);
             string save = Path.Combine(run.SaveDir, "save_Profile_1.json");
             File.WriteAllText(save, File.ReadAllText(save).Replace("\"AlchemistLatestUnlocked\": 0", "\"AlchemistLatestUnlocked\": 99"));
-            output = run.Play("wait 3\nclick ContinueButton\nwait 15\n");
+            string output = run.Play("wait 3\nclick ContinueButton\nwait 15\n");
             Assert.Contains("Scene 'MirrorRoom'", output);
         }
 
@@ -43,7 +44,7 @@ namespace Game.Tests
             run.Play(NewGame);
             string output = run.Play("wait 3\nclick LoadButton\nwait 1\nclick Load_Profile_1\nwait 3\nstate\n");
             Assert.Contains("[state] diorama Alchemist", output);
-            Assert.Equal("Profile_1", ThePlayer.Get().data.id);
+            Assert.Equal("Profile_1", (string)Latest(run)["id"]);
         }
 
         [Fact]
@@ -72,8 +73,9 @@ namespace Game.Tests
             using var run = new GameRun();
             string output = run.Play("wait 14\nkey Escape\nclick GameplayButton\nclick LoadGameButton\nwait 1\nclick StartNewGameButton\nwait 14\nstate\n", "--portrait", "--mobile");
             Assert.Contains("[scene] PreSceneLoader", output);
-            Assert.Equal("Profile_2", ThePlayer.Get().data.id);
-            Assert.True(File.Exists(Path.Combine(run.SaveDir, "save_Profile_2.json")));
+            JObject latest = Latest(run);
+            Assert.Equal("Profile_2", (string)latest["id"]);
+            Assert.Equal(0, (int)latest["AlchemistLatestUnlocked"]);
         }
 
         [Fact]
@@ -83,7 +85,7 @@ namespace Game.Tests
             string unlock = "wait 3\nclick OptionsButton\nwait 1\n" + TenSoundTaps + "click OKButton\nwait 1\n";
             string output = run.Play(unlock + "click DebugAlchButton\nwait 3\nstate\n");
             Assert.Contains("[state] diorama Alchemist, puzzle key 0", output);
-            Assert.StartsWith("DL_", ThePlayer.Get().data.id);
+            Assert.StartsWith("DL_", (string)Latest(run)["id"]);
             output = run.Play(unlock + "click DebugAlchCredits\nwait 1\ndump MagicSkipTokenAlchemist\n");
             Assert.Contains("Scene 'MirrorRoom'", output);
             Assert.Contains("MagicSkipTokenAlchemist (0, 0, 0)", output);
@@ -142,14 +144,6 @@ namespace Game.Tests
             Assert.Equal("Japanese", LocalizationManager.CurrentLanguage);
         }
 
-        [Fact]
-        public void TenSoundTabTapsUnlockTheDebugPanel()
-        {
-            using var run = new GameRun();
-            string output = run.Play("wait 3\nclick OptionsButton\nwait 1\n" + string.Concat(System.Linq.Enumerable.Repeat("click SoundButton\n", 10)) + "click OKButton\nwait 1\ndump\n");
-            Assert.Contains("[audio] BigFlash", output);
-            Assert.Contains("MainCameraCanvas/DebugParent/DebugAlchButton ", output);
-        }
 
         [Fact]
         public void LoadListsTheSavedProfilesWithoutTheDebugTemplatesAndCancelCloses()

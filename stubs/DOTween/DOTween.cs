@@ -70,9 +70,6 @@ namespace DG.Tweening
         /// <summary>Kills every tween (a Unity object passed here converts to bool, so it means KillAll(true)).</summary>
         public static int KillAll(bool complete = false) => KillWhere(t => true, complete);
 
-        public static int KillAll(bool complete, params object[] idsOrTargetsToExclude)
-            => KillWhere(t => idsOrTargetsToExclude == null || Array.TrueForAll(idsOrTargetsToExclude, x => !Is(t, x)), complete);
-
         static bool Is(Tween t, object x) => x != null && (ReferenceEquals(t.target, x) || t.id != null && t.id.Equals(x));
 
         static int KillWhere(Predicate<Tween> match, bool complete)

@@ -40,8 +40,12 @@ namespace StandIn
             if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
             if (t.Assembly == engineAssembly) return true;
-            return t.IsSerializable && !t.IsInterface && !t.IsAbstract;
+            return UserSerializable(t);
         }
+
+        /// <summary>A class or struct of the game's marked [Serializable]; .NET's own collections and generics are not serialized.</summary>
+        static bool UserSerializable(Type t)
+            => t.IsSerializable && !t.IsInterface && !t.IsAbstract && !t.IsGenericType && t.Assembly != typeof(object).Assembly;
 
         /// <summary>Gives null serialized List and array fields an empty value, as Unity's serializer does.</summary>
         public static void FillEmptyCollections(object o)
@@ -137,7 +141,7 @@ namespace StandIn
                 foreach (object e in (IList)v) copy.Add(CloneValue(e, map, depth + 1));
                 return copy;
             }
-            if (t.IsSerializable && depth < 8 && !(v is Delegate) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            if (UserSerializable(t) && depth < 8 && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
             {
                 object copy = Activator.CreateInstance(t, true);
                 foreach (FieldInfo f in SerializedFields(t))

@@ -27,10 +27,8 @@ namespace StandIn
         public static TextWriter Log = Console.Out;
         public static string ActiveScene { get; private set; } = "";
         public static bool QuitRequested { get; internal set; }
-        public static int ErrorCount { get; internal set; }
-        public static readonly List<string> Errors = new List<string>();
 
-        /// <summary>Raised at the start of each frame, before Start and Update: the input stand-ins dispatch here.</summary>
+        /// <summary>Raised at the start of each frame, before Start, FixedUpdate and Update: the input stand-ins dispatch here.</summary>
         public static event Action BeforeUpdate;
         /// <summary>Raised after Update, coroutines and Invoke: tweens are ticked here.</summary>
         public static event Action AfterUpdate;
@@ -41,7 +39,6 @@ namespace StandIn
         /// <summary>Raised by Reset so each stand-in can clear its static state.</summary>
         public static event Action Resetting;
         public static event Action<string> SceneLoaded;
-        public static event Action<string> SceneRequestFailed;
 
         // ---------------- registry ----------------
         internal static void Register(GameObject go) => objects.Add(go);
@@ -101,7 +98,7 @@ namespace StandIn
 
         internal static void ComponentAdded(Component c) => Refresh(c);
         internal static void EnabledChanged(Behaviour b) => Refresh(b);
-        internal static void ActiveChanged(GameObject go, bool nowActive)
+        internal static void ActiveChanged(GameObject go)
         {
             foreach (Component c in go.GetComponentsInChildren<Component>(true)) Refresh(c);
         }
@@ -200,7 +197,7 @@ namespace StandIn
         {
             c.destroyed = true;
             components.Remove(c);
-            if (c is MonoBehaviour mb) { Coroutines.StopAll(mb); Invokes.Cancel(mb, null); }
+            if (c is MonoBehaviour mb) Coroutines.StopAll(mb);
         }
 
         static void ProcessDestroys()
@@ -232,7 +229,6 @@ namespace StandIn
             if (!scenes.ContainsKey(name))
             {
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
-                SceneRequestFailed?.Invoke(name);
                 return false;
             }
             pendingScene = name;
@@ -266,26 +262,21 @@ namespace StandIn
             Time.unscaledTime += FrameTime;
             Time.time += scaled;
 
+            BeforeUpdate?.Invoke();
             RunStarts();
             fixedAccumulator += scaled;
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
-                Time.inFixedTimeStep = true;
                 CallAll("FixedUpdate");
                 FixedStep?.Invoke();
-                Coroutines.Run(Coroutines.Phase.Fixed);
-                Time.inFixedTimeStep = false;
             }
             Time.deltaTime = scaled;
 
-            BeforeUpdate?.Invoke();
             RunStarts();
             CallAll("Update");
             Coroutines.Run(Coroutines.Phase.Update);
-            Invokes.Run();
             AfterUpdate?.Invoke();
             CallAll("LateUpdate");
             Coroutines.Run(Coroutines.Phase.EndOfFrame);
@@ -328,11 +319,8 @@ namespace StandIn
             fixedAccumulator = 0;
             ActiveScene = "";
             QuitRequested = false;
-            ErrorCount = 0;
-            Errors.Clear();
             Time.ResetClock();
             Coroutines.Clear();
-            Invokes.Clear();
             Resources.Clear();
             PlayerPrefs.Unload();
             InputState.Clear();

@@ -1,4 +1,4 @@
-// The engine stand-in's message calls (stands in for Unity's Awake/Start/Update/... messages), coroutines and Invoke. Own code.
+// The engine stand-in's message calls (stands in for Unity's Awake/Start/Update/... messages) and coroutines. Own code.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -42,13 +42,6 @@ namespace StandIn
             if (m != null) Invoke(m, c, new[] { arg });
         }
 
-        internal static void CallByName(Component c, string message, object value)
-        {
-            MethodInfo m = value == null ? FindMethod(c.GetType(), message, 0) ?? FindMethod(c.GetType(), message, 1)
-                                         : FindMethod(c.GetType(), message, 1);
-            if (m != null) Invoke(m, c, m.GetParameters().Length == 0 ? null : new[] { value });
-        }
-
         static object Invoke(MethodInfo m, object target, object[] args)
         {
             try { return m.Invoke(target, args); }
@@ -60,7 +53,7 @@ namespace StandIn
     /// <summary>Unity's coroutine scheduler: resumes each coroutine at the phase and time its yield asks for.</summary>
     public static class Coroutines
     {
-        public enum Phase { Update, Fixed, EndOfFrame }
+        public enum Phase { Update, EndOfFrame }
         static readonly List<Coroutine> running = new List<Coroutine>();
 
         internal static void Clear() => running.Clear();
@@ -73,23 +66,14 @@ namespace StandIn
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, root = routine };
+            var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             running.Add(co);
             Advance(co);
             return co;
         }
 
-        internal static void Stop(MonoBehaviour owner, Coroutine co) { if (co != null) Finish(co); }
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in running.ToArray()) if (co.owner == (object)owner && co.root == routine) Finish(co);
-        }
-        internal static void StopByName(MonoBehaviour owner, string name)
-        {
-            foreach (Coroutine co in running.ToArray())
-                if (co.owner == (object)owner && co.root.GetType().Name.Contains("<" + name + ">")) Finish(co);
-        }
+        internal static void Stop(Coroutine co) { if (co != null) Finish(co); }
         internal static void StopAll(MonoBehaviour owner)
         {
             for (int i = running.Count - 1; i >= 0; i--)
@@ -127,7 +111,6 @@ namespace StandIn
                 co.phase = Phase.Update;
                 co.readyFrame = Time.frameCount + 1;
                 co.resumeTime = float.NegativeInfinity;
-                co.realtime = false;
                 co.waitFor = null;
                 switch (y)
                 {
@@ -136,16 +119,8 @@ namespace StandIn
                     case WaitForSeconds w:
                         co.resumeTime = Time.time + w.seconds;
                         return;
-                    case WaitForSecondsRealtime wr:
-                        co.resumeTime = Time.unscaledTime + wr.waitTime;
-                        co.realtime = true;
-                        return;
                     case WaitForEndOfFrame _:
                         co.phase = Phase.EndOfFrame;
-                        co.readyFrame = Time.frameCount;
-                        return;
-                    case WaitForFixedUpdate _:
-                        co.phase = Phase.Fixed;
                         co.readyFrame = Time.frameCount;
                         return;
                     case CustomYieldInstruction cy:
@@ -176,8 +151,7 @@ namespace StandIn
                 case Coroutine other: return other.done;
                 case AsyncOperation op: return op.isDone;
             }
-            float now = co.realtime ? Time.unscaledTime : Time.time;
-            return now + 1e-5f >= co.resumeTime;
+            return Time.time + 1e-5f >= co.resumeTime;
         }
 
         internal static void Run(Phase phase)
@@ -191,31 +165,6 @@ namespace StandIn
         }
     }
 
-    /// <summary>MonoBehaviour.Invoke and InvokeRepeating on scaled time.</summary>
-    public static class Invokes
-    {
-        sealed class Pending { public MonoBehaviour owner; public string method; public float at, repeat; }
-        static readonly List<Pending> pending = new List<Pending>();
-
-        internal static void Clear() => pending.Clear();
-        internal static void Add(MonoBehaviour owner, string method, float time, float repeat)
-            => pending.Add(new Pending { owner = owner, method = method, at = Time.time + time, repeat = repeat });
-        internal static void Cancel(MonoBehaviour owner, string method)
-            => pending.RemoveAll(p => p.owner == (object)owner && (method == null || p.method == method));
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-            => pending.Exists(p => p.owner == (object)owner && (method == null || p.method == method));
-
-        internal static void Run()
-        {
-            foreach (Pending p in pending.ToArray())
-            {
-                if (!p.owner) { pending.Remove(p); continue; }
-                if (Time.time + 1e-5f < p.at) continue;
-                if (p.repeat > 0) p.at += p.repeat; else pending.Remove(p);
-                if (p.owner.gameObject.activeInHierarchy) Lifecycle.CallByName(p.owner, p.method, null);
-            }
-        }
-    }
 }
 
 namespace UnityEngine
@@ -225,9 +174,8 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal bool done, realtime;
+        internal bool done;
         internal int readyFrame;
         internal float resumeTime;
         internal object waitFor;
@@ -241,7 +189,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -250,22 +197,10 @@ namespace UnityEngine
         public bool MoveNext() => keepWaiting;
         public void Reset() { }
     }
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting => false;
-    }
     public sealed class WaitUntil : CustomYieldInstruction
     {
         readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
         public override bool keepWaiting => !predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
     }
 }

@@ -1,5 +1,5 @@
-// Host-facing finger driver for the EasyTouch stand-in: own code. The host sets one finger's state; at the start of each frame
-// the EasyTouch events are raised from it.
+// Stand-in for the touch screen that EasyTouch reads (the host-facing finger driver): own code. The host sets one finger's
+// state; at the start of each frame the EasyTouch events are raised from it.
 using HedgehogTeam.EasyTouch;
 using UnityEngine;
 

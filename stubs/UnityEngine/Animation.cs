@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public float length { get; internal set; } = 1f;
         /// <summary>Makes a clip of the given name and length, as the host does for its animation assets.</summary>
-        public static AnimationClip Make(string name, float length) => new AnimationClip { name = name, length = length };
     }
 
     /// <summary>An animator controller asset: the clips its states play (the first is the default state's).</summary>

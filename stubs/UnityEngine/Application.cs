@@ -21,10 +21,8 @@ namespace UnityEngine
         /// <summary>Set by the host's --mobile option.</summary>
         public static bool isMobilePlatform => Settings.Mobile;
         public static bool isEditor => false;
-        public static bool isPlaying => true;
         public static RuntimePlatform platform => Settings.Mobile ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
         public static SystemLanguage systemLanguage => Settings.Language;
-        public static string version => "1.0";
         public static string loadedLevelName => Engine.ActiveScene;
         public static string persistentDataPath
         {
@@ -44,7 +42,6 @@ namespace UnityEngine
         }
         public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
         public static AsyncOperation LoadLevelAsync(string name) => SceneManagement.SceneManager.LoadSceneAsync(name);
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }
 
     public static class Time
@@ -53,9 +50,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static bool inFixedTimeStep { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float realtimeSinceStartup => unscaledTime;
         internal static float levelLoadTime;
@@ -73,7 +68,7 @@ namespace UnityEngine
 
         internal static void ResetClock()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = levelLoadTime = 0;
+            time = deltaTime = unscaledTime = unscaledDeltaTime = levelLoadTime = 0;
             frameCount = 0;
             scale = 1f;
             fixedDeltaTime = 0.02f;
@@ -122,23 +117,16 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message)
         {
-            Engine.ErrorCount++;
-            Engine.Errors.Add(message?.ToString());
             Engine.Log.WriteLine("ERROR: " + message);
         }
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e)
         {
-            Engine.ErrorCount++;
-            Engine.Errors.Add(e.ToString());
             Engine.Log.WriteLine("EXCEPTION: " + e);
         }
         public static void Break() { }
         public static void DebugBreak() { }
         public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
     }
 
     /// <summary>Kept in one file, playerprefs.txt, in the save folder.</summary>
@@ -208,7 +196,6 @@ namespace UnityEngine
                 placeholders[key] = p = Placeholder.Make(type, Path.GetFileName(path));
             return p;
         }
-        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
         public static AsyncOperation UnloadUnusedAssets() => AsyncOperation.Done();
     }
 
@@ -220,12 +207,9 @@ namespace UnityEngine
         public bool isDone => done;
         public float progress => done ? 1f : progressValue;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
         internal void Finish()
         {
             done = true;
-            completed?.Invoke(this);
         }
         internal static AsyncOperation Done()
         {

@@ -14,13 +14,11 @@ namespace UnityEngine
     }
     public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
     public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-    public enum TextureFormat { RGBA32 = 4, ARGB32 = 5, RGB24 = 3 }
 
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-        /// <summary>Keeps the image bytes; the stand-in does not decode pixels.</summary>
+        /// <summary>Accepts any non-empty image data; the stand-in decodes no pixels, so the size stays as it was.</summary>
         public bool LoadImage(byte[] data) => data != null && data.Length > 0;
         public void Apply() { }
     }
@@ -74,7 +72,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; internal set; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text ?? "");
         public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
         public override string ToString() => text;

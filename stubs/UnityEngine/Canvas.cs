@@ -1,4 +1,4 @@
-// Stand-in for Unity's Canvas, CanvasGroup, RenderMode and RectTransformUtility: own code, written from the documented behaviour.
+// Stand-in for Unity's Canvas, RenderMode and RectTransformUtility: own code, written from the documented behaviour.
 namespace UnityEngine
 {
     public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
@@ -45,13 +45,6 @@ namespace UnityEngine
             if (worldCamera != null) return worldCamera;
             return renderMode == RenderMode.WorldSpace ? Camera.main : null;
         }
-    }
-
-    public class CanvasGroup : Behaviour
-    {
-        public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public static class RectTransformUtility

@@ -14,29 +14,22 @@ namespace UnityEngine
         [NonSerialized] internal bool keepOnLoad;
         /// <summary>True for the root of a prefab template: it and its children live outside every scene.</summary>
         [NonSerialized] internal bool isPrefab;
-        [NonSerialized] string objectName;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0)
         {
-            objectName = name;
-            bool rect = Array.IndexOf(components, typeof(RectTransform)) >= 0;
-            transformComponent = rect ? new RectTransform() : new Transform();
-            Attach(transformComponent);
-            Engine.Register(this);
             foreach (Type t in components)
                 if (t != typeof(Transform) && t != typeof(RectTransform)) AddComponent(t);
         }
         internal GameObject(string name, bool rect)
         {
-            objectName = name;
+            this.name = name;
             transformComponent = rect ? new RectTransform() : new Transform();
             Attach(transformComponent);
             Engine.Register(this);
         }
 
-        public override string name { get => objectName; set => objectName = value; }
         public Transform transform => transformComponent;
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfFlag;
@@ -55,7 +48,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public SceneManagement.Scene scene => SceneManagement.SceneManager.GetActiveScene();
-        public bool CompareTag(string t) => tag == t;
 
         internal void Attach(Component c)
         {
@@ -70,7 +62,7 @@ namespace UnityEngine
             bool before = activeInHierarchy;
             activeSelfFlag = value;
             bool after = activeInHierarchy;
-            if (before != after) Engine.ActiveChanged(this, after);
+            if (before != after) Engine.ActiveChanged(this);
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -108,11 +100,6 @@ namespace UnityEngine
                 if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null && !(component is Object o && !o);
-        }
         public T[] GetComponents<T>() => Collect<T>(new List<T>(), this, false, false).ToArray();
         public void GetComponents<T>(List<T> results) { results.Clear(); Collect(results, this, false, false); }
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
@@ -142,14 +129,6 @@ namespace UnityEngine
             }
             return default;
         }
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            for (Transform t = transformComponent; t != null; t = t.parentTransform)
-                if (includeInactive || t.gameObject.activeInHierarchy) Collect(list, t.gameObject, false, true);
-            return list.ToArray();
-        }
 
         static List<T> Collect<T>(List<T> list, GameObject go, bool recurse, bool includeInactive)
         {
@@ -160,13 +139,6 @@ namespace UnityEngine
                 foreach (Transform child in go.transformComponent.children.ToArray())
                     Collect(list, child.gameObject, true, includeInactive);
             return list;
-        }
-
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
-        public void SendMessage(string methodName, object value)
-        {
-            foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour) Lifecycle.CallByName(c, methodName, value);
         }
 
         /// <summary>Finds an active GameObject by name, or by a path of names separated by '/'.</summary>
@@ -187,12 +159,6 @@ namespace UnityEngine
                 if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.LiveObjects())
-                if (go.tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
     }
 
     public class Component : Object
@@ -203,10 +169,8 @@ namespace UnityEngine
         public Transform transform => owner?.transformComponent;
         public override string name { get => owner?.name; set { if (owner != null) owner.name = value; } }
         public string tag { get => owner.tag; set => owner.tag = value; }
-        public bool CompareTag(string t) => owner.CompareTag(t);
         public T GetComponent<T>() => owner.GetComponent<T>();
         public Component GetComponent(Type type) => owner.GetComponent(type);
-        public bool TryGetComponent<T>(out T component) => owner.TryGetComponent(out component);
         public T[] GetComponents<T>() => owner.GetComponents<T>();
         public void GetComponents<T>(List<T> results) => owner.GetComponents(results);
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
@@ -214,10 +178,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>() => owner.GetComponentsInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive) => owner.GetComponentsInParent<T>(includeInactive);
-        public void SendMessage(string methodName) => owner.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -240,23 +200,7 @@ namespace UnityEngine
     {
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var m = Lifecycle.FindMethod(GetType(), methodName, 0);
-            return m == null ? null : StartCoroutine((IEnumerator)m.Invoke(this, null));
-        }
-        public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, routine);
-        public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
-        public void StopCoroutine(string methodName) => Coroutines.StopByName(this, methodName);
+        public void StopCoroutine(Coroutine routine) => Coroutines.Stop(routine);
         public void StopAllCoroutines() => Coroutines.StopAll(this);
-
-        public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time, -1f);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Invokes.Add(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Invokes.Cancel(this, null);
-        public void CancelInvoke(string methodName) => Invokes.Cancel(this, methodName);
-        public bool IsInvoking() => Invokes.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => Invokes.IsInvoking(this, methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

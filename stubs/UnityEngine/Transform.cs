@@ -18,9 +18,10 @@ namespace UnityEngine
 
         internal Transform() { }
 
-        internal virtual void CopyInto(Transform other)
+        /// <summary>Hands this transform's place in the hierarchy and its local values to its replacement.</summary>
+        internal void CopyInto(Transform other)
         {
-            other.localPos = localPos; other.localRot = localRot; other.localScl = localScl;
+            CopyLocal(other);
             other.parentTransform = parentTransform;
             if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(this)] = other;
             other.children.AddRange(children);
@@ -93,7 +94,7 @@ namespace UnityEngine
                 localScl = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
             }
             bool activeAfter = gameObject.activeInHierarchy;
-            if (activeBefore != activeAfter) Engine.ActiveChanged(gameObject, activeAfter);
+            if (activeBefore != activeAfter) Engine.ActiveChanged(gameObject);
         }
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
@@ -178,11 +179,6 @@ namespace UnityEngine
         [NonSerialized] Vector2 aMin = new Vector2(0.5f, 0.5f), aMax = new Vector2(0.5f, 0.5f), piv = new Vector2(0.5f, 0.5f);
 
         internal RectTransform() { }
-        internal override void CopyInto(Transform other)
-        {
-            base.CopyInto(other);
-            if (other is RectTransform r) { r.size = size; r.aMin = aMin; r.aMax = aMax; r.piv = piv; }
-        }
         internal override void CopyLocal(Transform other)
         {
             base.CopyLocal(other);

@@ -36,14 +36,7 @@ namespace UnityEngine.UI
     {
         public bool interactable { get; set; } = true;
 
-        /// <summary>Interactable, and no CanvasGroup above it turns interaction or raycasts off.</summary>
-        public bool IsInteractable()
-        {
-            if (!interactable) return false;
-            foreach (CanvasGroup g in GetComponentsInParent<CanvasGroup>())
-                if (g.enabled && (!g.interactable || !g.blocksRaycasts)) return false;
-            return true;
-        }
+        public bool IsInteractable() => interactable;
     }
 
     public class Button : Selectable
