@@ -11,7 +11,7 @@ using static Host.Prefabs;
 
 namespace Host
 {
-    public static class DioramaPrefabs
+    public static partial class DioramaPrefabs
     {
         /// <summary>Registers the story prefabs the Diorama scene loads by path.</summary>
         public static void Register()
@@ -19,7 +19,17 @@ namespace Host
             Placeholder.RegisterResource("Dioramas/Alchemist", Once("Dioramas/Alchemist", AlchemistDiorama));
             Placeholder.RegisterResource("AlchemistJukebox", Once("AlchemistJukebox", AlchemistJukebox));
             Placeholder.RegisterResource("BossMen/AlchemistBossMan", Once("BossMen/AlchemistBossMan", AlchemistBossMan));
+            RegisterAthlete();
+            RegisterJailer();
+            RegisterJournalist();
+            RegisterPreventer();
         }
+
+        // Each other story registers its diorama, jukebox and boss man in a file of its own (host/<Story>Prefabs.cs).
+        static partial void RegisterAthlete();
+        static partial void RegisterJailer();
+        static partial void RegisterJournalist();
+        static partial void RegisterPreventer();
 
         /// <summary>The diorama: one blank sprite per name in Data/AlchemistDiorama.txt, all shown until the stage setters hide them.</summary>
         static GameObject AlchemistDiorama()

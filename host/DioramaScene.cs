@@ -133,10 +133,17 @@ namespace Host
             var snapshots = alchemist.AddComponent<AlchemistSnapshotController>();
             snap.OnSelectionPageChangedEvent.AddListener(snapshots.RevertToHistoricalState);
             snap.OnSelectionChangeEndEvent.AddListener(page => snapshots.SafetyRevert());
-            StoryController<AthletePuzzleController>().AddComponent<AthleteDefinitionProvider>();
-            StoryController<JailerPuzzleController>().AddComponent<JailerDefinitionProvider>();
-            StoryController<JournalistPuzzleController>().AddComponent<JournalistDefinitionProvider>();
-            StoryController<PreventerPuzzleController>();
+            GameObject athlete = StoryController<AthletePuzzleController>();
+            athlete.AddComponent<AthleteDefinitionProvider>();
+            GameObject jailer = StoryController<JailerPuzzleController>();
+            jailer.AddComponent<JailerDefinitionProvider>();
+            GameObject journalist = StoryController<JournalistPuzzleController>();
+            journalist.AddComponent<JournalistDefinitionProvider>();
+            GameObject preventer = StoryController<PreventerPuzzleController>();
+            AthleteParts(athlete, deps, camCanvas.transform, overlay, proCamera);
+            JailerParts(jailer, deps, camCanvas.transform, overlay, proCamera);
+            JournalistParts(journalist, deps, camCanvas.transform, overlay, proCamera);
+            PreventerParts(preventer, deps, camCanvas.transform, overlay, proCamera);
 
             // The enders and the cinematic helpers they use.
             AnimationCurve zoom = AnimationCurve.EaseInOut(0, 0, 1, 1);
@@ -168,6 +175,13 @@ namespace Host
 
             Obj("GameStateController").AddComponent<GameStateController>();
         }
+
+        // Each other story's scene parts (its controller's fields, its undo strip, ender and helpers) are built in a file of
+        // its own (host/<Story>Scene.cs), given the story's controller object and the scene's shared parts.
+        static partial void AthleteParts(GameObject controller, PuzzleControllerDependencyProvider deps, Transform camCanvas, Transform overlay, ProCamera2D proCamera);
+        static partial void JailerParts(GameObject controller, PuzzleControllerDependencyProvider deps, Transform camCanvas, Transform overlay, ProCamera2D proCamera);
+        static partial void JournalistParts(GameObject controller, PuzzleControllerDependencyProvider deps, Transform camCanvas, Transform overlay, ProCamera2D proCamera);
+        static partial void PreventerParts(GameObject controller, PuzzleControllerDependencyProvider deps, Transform camCanvas, Transform overlay, ProCamera2D proCamera);
 
         /// <summary>A story's controller, switched off until the game state picks its story.</summary>
         static GameObject StoryController<T>() where T : PuzzleControllerBase
