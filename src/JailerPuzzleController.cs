@@ -137,7 +137,7 @@ public class JailerPuzzleController : PuzzleControllerBase
             {
                 foreach (PentominoPlowBlock block in thisPath)
                 {
-                    if (block.IsCheekySink || block.IsCheekySink)
+                    if (block.IsCheekySource || block.IsCheekySink)
                     {
                         continue;
                     }
