@@ -1,0 +1,114 @@
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The Jailer story played through the host: pentominoes are dragged from the palette (world y -4) by their
+    /// character onto the 4x4 field; a piece locks in where its bottom-left cell lands on a free cell.
+    /// </summary>
+    public class JailerTests
+    {
+        static readonly string TenSoundTaps = string.Concat(Enumerable.Repeat("click SoundButton\n", 10));
+        static readonly string JailerTemplate = "wait 3\nclick OptionsButton\nwait 1\n" + TenSoundTaps + "click OKButton\nwait 1\nclick DebugJailerButton\nwait 15\n";
+        // Puzzle 1: the 2x3 piece with its bottom-left on cell (1, 0), which joins the source and the sink below the field.
+        const string SolveOne = "holdw 0 0 4\nwait 6\ndragw 0 -4 0 -2.395 0.5\nwait 14\ntap 960 540\nwait 3\ntap 960 540\nwait 3\ndrag 960 540 960 1000 0.5\nwait 16\n";
+        const string SolveTwo = "holdw 1.2 -0.27 4\nwait 6\ndragw -1.85 -4 -0.645 -1.105 0.5\nwait 0.6\ndragw 1.85 -4 0.645 -1.105 0.5\nwait 14\ntap 960 540\nwait 3\ndrag 960 540 960 1000 0.5\nwait 16\n";
+
+        static JObject Save(GameRun run) => JObject.Parse(File.ReadAllText(Directory.GetFiles(run.SaveDir, "save_*.json").Single()));
+
+        /// <summary>Loads the Jailer template, saves its profile at the given diorama state and continues it.</summary>
+        static string ResumeAt(GameRun run, int state, string commands)
+        {
+            run.Play(JailerTemplate);
+            string file = Directory.GetFiles(run.SaveDir, "save_*.json").Single();
+            File.WriteAllText(file, File.ReadAllText(file).Replace("\"JailerLatestUnlocked\": 0", "\"JailerLatestUnlocked\": " + state));
+            return run.Play("wait 3\nclick ContinueButton\nwait 15\n" + commands);
+        }
+
+        [Fact]
+        public void TheJailerTemplateSolvesPuzzlesOneAndTwoAndTheDioramaMovesOn()
+        {
+            using var run = new GameRun();
+            string output = run.Play(JailerTemplate + SolveOne + "state\ndump LiveDiorama/Atami@1\ndump LiveDiorama/Plants1@1\n" + SolveTwo + "state\n");
+            Assert.Contains("[audio] JailerHappyTrack", output);
+            Assert.Equal(2, output.Split("All sources are connected").Length - 1);
+            Assert.Contains("[audio] JailerCropGrow", output);
+            Assert.Contains("[audio] JailerNarration2", output);
+            Assert.Contains("[state] diorama Jailer, puzzle key 1", output);
+            Assert.Contains("LiveDiorama/Atami@1 (", output);
+            Assert.DoesNotContain("SpriteRenderer(Atami@1 a=1 off)", output);
+            Assert.DoesNotContain("SpriteRenderer(Plants1@1 a=1 off)", output);
+            Assert.Contains("[audio] JailerNarration3", output);
+            Assert.Contains("[state] diorama Jailer, puzzle key 2", output);
+            Assert.DoesNotContain("EXCEPTION", output);
+            Assert.Equal(2, (int)Save(run)["JailerLatestUnlocked"]);
+        }
+
+        [Fact]
+        public void BeforePuzzleTenATapTurnsNothingAndAPieceDroppedWhereItDoesNotFitGoesBack()
+        {
+            using var run = new GameRun();
+            // The tap leaves the piece as it was; the drop puts its bottom-left on the blocked cell (0, 0).
+            string output = run.Play(JailerTemplate + "holdw 0 0 4\nwait 6\ntapw 0 -4\nwait 0.5\ndragw 0 -4 -1.29 -2.395 0.5\nwait 1\ndump LivePent 0\nwait 2\nstate\n");
+            Assert.DoesNotContain("[audio] QuickIn", output);
+            Assert.Contains("[audio] ZoomOut", output);
+            Assert.Contains("LivePent 0 (0, -4, 0)", output);
+            Assert.DoesNotContain("All sources are connected", output);
+            Assert.Contains("[state] game state PuzzleSolving", output);
+        }
+
+        [Fact]
+        public void OnPuzzleTenTapsTurnThePiecesAndTheHungryTakeDamageUnderARedFlashAsTheMusicTurns()
+        {
+            using var run = new GameRun();
+            // Both 3x1 pieces lie flat in the palette; a tap stands each upright for the field's two columns.
+            string output = ResumeAt(run, 9, "holdw 2.2 -0.7 4\nwait 6\ntapw -1.85 -4\nwait 0.5\ndragw -1.85 -4 -1.935 -1.105 0.5\nwait 0.6\n" +
+                "tapw 1.85 -4\nwait 0.5\ndragw 1.85 -4 1.935 -2.395 0.5\nwait 1.35\ndump FullscreenFlash(Clone)/FlashSprite\nwait 14\n");
+            Assert.Contains("GameState PuzzleSolving -> ReadingNarration", output);
+            Assert.Contains("[audio] newHit", output);
+            Assert.Contains("FullscreenFlash(Clone)/FlashSprite (0, 0, -2) px(960, 540) | SpriteRenderer(FlashSprite a=0.", output);
+            Assert.DoesNotContain("[audio] JailerCropGrow", output);
+            Assert.Contains("[audio] StingerJailer", output);
+            Assert.Contains("[audio] JailerBadTrack", output);
+            Assert.Contains("[audio] JailerNarration17", output);
+        }
+
+        [Fact]
+        public void PuzzleTwelveIsWonByHoldingThePieceBetweenTwoCellsAndItsLinkedPuzzleFollows()
+        {
+            using var run = new GameRun();
+            // The 1x1 piece held so its cell is half way between field cells (2, 1) and (2, 2), with no water on the field.
+            string output = ResumeAt(run, 11, "holdw -2.1 4 4\nwait 6\ndragw 0 -4 0.645 -1.75 0.6\nwait 14\ntap 960 540\nwait 3\ntap 960 540\nwait 3\n" +
+                "drag 960 540 960 1000 0.5\nwait 16\nstate\n");
+            Assert.Contains("[audio] JailerBadTrack", output);
+            Assert.DoesNotContain("All sources are connected", output);
+            Assert.Contains("GameState PuzzleSolving -> ReadingNarration", output);
+            Assert.Contains("[state] game state SearchingForPhotograph\n[state] diorama Jailer, puzzle key 12", output.Replace("\r", ""));
+        }
+
+        [Fact]
+        public void TheLastPuzzleRunsTheEndingThatSavesNinetyNineAndAsksForTheMirrorRoom()
+        {
+            using var run = new GameRun();
+            string output = ResumeAt(run, 16, "dump LiveDiorama/River@12\nholdw -1.14 -1.04 4\nwait 6\n" +
+                "tapw -3.75 -4\nwait 0.5\ndragw -3.75 -4 -1.29 -0.46 0.5\nwait 0.6\n" +
+                "tapw -1.85 -4\nwait 0.5\ntapw -1.85 -4\nwait 0.5\ntapw -1.85 -4\nwait 0.5\ndragw -1.85 -4 0.645 -3.04 0.5\nwait 0.6\n" +
+                "tapw 0 -4\nwait 0.5\ntapw 0 -4\nwait 0.5\ndragw 0 -4 0 -0.46 0.5\nwait 0.6\n" +
+                "tapw 1.85 -4\nwait 0.5\ndragw 1.85 -4 -1.29 -3.04 0.5\nwait 0.6\n" +
+                "tapw 3.75 -4\nwait 0.5\ndragw 3.75 -4 1.29 -1.105 0.5\nwait 14\n" +
+                "tap 960 540\nwait 3\ntap 960 540\nwait 3\ntap 960 540\nwait 3\ndrag 960 540 960 1000 0.5\nwait 90\ndump StandardFinishMirrorToken\n");
+            Assert.Contains("SpriteRenderer(River@12 a=1)", output);
+            Assert.DoesNotContain("no sprite named", output);
+            Assert.Contains("[audio] JailerEpilogue", output);
+            Assert.Contains("[audio] JailerNarration42", output);
+            Assert.Contains("Scene 'MirrorRoom'", output);
+            Assert.Contains("StandardFinishMirrorToken (0, 0, 0)", output);
+            Assert.Contains("| MirrorRoomToken", output);
+            Assert.DoesNotContain("EXCEPTION", output);
+            Assert.Equal(99, (int)Save(run)["JailerLatestUnlocked"]);
+        }
+    }
+}
