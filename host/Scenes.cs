@@ -27,6 +27,7 @@ namespace Host
             Engine.RegisterScene("PresceneLoader", Prescene);
             Engine.RegisterScene("MainMenu", MainMenu);
             Engine.RegisterScene("Diorama", Diorama);
+            Engine.RegisterScene("MirrorRoom", MirrorRoom);
         }
 
         /// <summary>The boot scene: the logo over a background, and the first-launch intro text.</summary>

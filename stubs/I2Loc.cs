@@ -1,5 +1,6 @@
 // Stand-in for I2 Localization (I2.Loc: LocalizationManager, Localize): own code, written from the documented behaviour.
-// The project ships no language data, so a term's translation is the term itself (missing text is a placeholder).
+// The project ships almost no language data, so a term's translation is the term itself (missing text is a placeholder),
+// except for the few terms in Resources/I2Languages whose placeholder must keep a shape the code relies on.
 using System.Collections.Generic;
 using System.Globalization;
 using StandIn;
@@ -19,6 +20,7 @@ namespace I2.Loc
             Engine.Resetting += () =>
             {
                 current = "English";
+                terms = null;
                 Languages.Clear();
                 Languages.Add("English");
             };
@@ -50,7 +52,25 @@ namespace I2.Loc
         public static List<string> GetAllLanguages(bool SkipDisabled = true) => new List<string>(Languages);
 
         public static string GetTermTranslation(string Term, bool FixForRTL = true, int maxLineLengthForRTL = 0, bool ignoreRTLnumbers = true,
-            bool applyParameters = false, GameObject localParametersRoot = null, string overrideLanguage = null) => Term;
+            bool applyParameters = false, GameObject localParametersRoot = null, string overrideLanguage = null)
+            => Term != null && Terms().TryGetValue(Term, out string text) ? text : Term;
+
+        static Dictionary<string, string> terms;
+
+        /// <summary>The game's language data, Resources/I2Languages: one "term, tab, text" a line, "\n" for a line break.</summary>
+        static Dictionary<string, string> Terms()
+        {
+            if (terms != null) return terms;
+            terms = new Dictionary<string, string>();
+            TextAsset data = Resources.Load<TextAsset>("I2Languages");
+            if (data == null) return terms;
+            foreach (string line in data.text.Split('\n'))
+            {
+                string[] pair = line.TrimEnd('\r').Split('\t');
+                if (pair.Length == 2) terms[pair[0]] = pair[1].Replace("\\n", "\n");
+            }
+            return terms;
+        }
     }
 
     /// <summary>Writes its term's translation into the text on its GameObject.</summary>

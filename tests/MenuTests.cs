@@ -33,7 +33,7 @@ namespace Game.Tests
             string save = Path.Combine(run.SaveDir, "save_Profile_1.json");
             File.WriteAllText(save, File.ReadAllText(save).Replace("\"AlchemistLatestUnlocked\": 0", "\"AlchemistLatestUnlocked\": 99"));
             string output = run.Play("wait 3\nclick ContinueButton\nwait 15\n");
-            Assert.Contains("Scene 'MirrorRoom'", output);
+            Assert.Contains("[scene] MirrorRoom", output);
         }
 
         [Fact]
@@ -87,7 +87,7 @@ namespace Game.Tests
             Assert.Contains("[state] diorama Alchemist, puzzle key 0", output);
             Assert.StartsWith("DL_", (string)Latest(run)["id"]);
             output = run.Play(unlock + "click DebugAlchCredits\nwait 1\ndump MagicSkipTokenAlchemist\n");
-            Assert.Contains("Scene 'MirrorRoom'", output);
+            Assert.Contains("[scene] MirrorRoom", output);
             Assert.Contains("MagicSkipTokenAlchemist (0, 0, 0)", output);
         }
 
