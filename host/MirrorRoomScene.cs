@@ -300,7 +300,7 @@ namespace Host
             GameObject go = Obj("CreditRunner");
             go.SetActive(false);
             CreditRunner runner = go.AddComponent<CreditRunner>();
-            Canvas canvas = Canvas("CreditCanvas", cam, go.transform);
+            Canvas canvas = Canvas("CreditCanvas", cam);
             runner.TheCanvas = canvas;
             runner.UnblurredCanvasParent = canvas;
             runner.bg = Sprite("CreditBackground", go.transform, 0, 0, 0, order: 200);
