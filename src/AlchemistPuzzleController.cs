@@ -753,7 +753,12 @@ public class AlchemistPuzzleController : PuzzleControllerBase
 
     void Update()
     {
-        CheckInputKeys();
+        // Keys move pieces only while a board is laid out: before the first load, or once victory
+        // has removed the board, there are no pieces to move.
+        if (AlchemistPiece != null)
+        {
+            CheckInputKeys();
+        }
     }
     private void CheckInputKeys()
     {
