@@ -92,8 +92,11 @@ namespace Host
             boss.AlchTutor3Prefab = Tutorial<AlchTutorial3>("AlchTutor3", (t, finger) =>
             {
                 t.FingerSprite = finger;
-                t.UpperDarkener = Sprite("UpperDarkener", t.transform, 0, 2, 0, order: 240);
-                t.BottomDarkener = Sprite("BottomDarkener", t.transform, 0, -2, 0, order: 240);
+                // The hint stands at y 26.7 (AlchTutorial3.Start); its darkeners cover the view above and below the strip.
+                t.UpperDarkener = Sprite("UpperDarkener", t.transform, 0, -25.02f, 0, order: 240);
+                t.BottomDarkener = Sprite("BottomDarkener", t.transform, 0, -31.94f, 0, order: 240);
+                t.UpperDarkener.transform.localScale = new Vector3(20, 8, 1);
+                t.BottomDarkener.transform.localScale = new Vector3(20, 4, 1);
             });
 
             GameObject pip = Root("SnapshotPip", true);

@@ -114,8 +114,9 @@ namespace Host
             narration.NarrationTextMesh = WorldText("NarrationText", narration.transform, "", 0, 0, -0.1f);
             deps.NarrationController = narration;
 
-            // The undo strip: a scroll snap whose first child is the current-page marker and whose content holds one pip a move.
-            Transform stripParent = Rect("AlchHSSParent", camCanvas.transform, 0, -420, 400, 200);
+            // The undo strip, just under the board: a scroll snap whose first child is the current-page marker and whose
+            // content holds one pip a move.
+            Transform stripParent = Rect("AlchHSSParent", camCanvas.transform, 0, -300, 400, 200);
             RectTransform strip = Rect("AlchHSS", stripParent, 0, 0, 400, 100);
             Image("CurrentIndicator", strip, 0, 0, 44, 44);
             ScrollRect scroll = strip.gameObject.AddComponent<ScrollRect>();

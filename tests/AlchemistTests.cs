@@ -116,7 +116,7 @@ namespace Game.Tests
             string strip = "dump AlchHSS\n";
             // Puzzle 2: Up locks the Alchemist in before Cleo, which brings up the pip strip's tutorial.
             string output = ContinueAt(run, 1, Find(1) + "dump AlchemistGridPiece(Clone)\nkey UpArrow\nwait 2\ndump AlchTutor3(Clone)\n" + strip +
-                "drag 960 120 1000 120 0.3\nwait 2\ndump AlchTutor3(Clone)\ndump AlchemistGridPiece(Clone)\nkey RightArrow\nwait 2\n" + strip);
+                "drag 960 240 1000 240 0.3\nwait 2\ndump AlchTutor3(Clone)\ndump AlchemistGridPiece(Clone)\nkey RightArrow\nwait 2\n" + strip);
             string[] dumps = output.Split("[dump] scene").Skip(1).ToArray();
             Assert.Contains("AlchTutor3(Clone) (", dumps[1]);
             Assert.Equal(2, Lines(dumps[2], "SnapshotPip(Clone)/PipImage").Length);
