@@ -71,8 +71,10 @@ namespace Game.Tests
             Assert.Contains("AlchTutor2(Clone) (", played);
             // All thirteen puzzles are solved in turn, the linked 5-6 and 8-10 each taking their photographs before the diorama moves on.
             Assert.Equal(Enumerable.Range(1, 13).Select(i => "loading puzzle " + i), Lines(played, "loading puzzle ").Select(l => l.Trim()));
-            Assert.Contains("[audio] StingerAlchemist", played);
-            Assert.Contains("[audio] AlchemistBadTrack", played);
+            // The happy track plays until puzzle 5 is solved, then the stinger and the bad track.
+            int stinger = played.IndexOf("[audio] StingerAlchemist");
+            Assert.InRange(played.IndexOf("[audio] AlchemistHappyTrack"), 0, stinger);
+            Assert.True(played.IndexOf("[audio] AlchemistBadTrack") > stinger);
             Assert.Contains("[audio] ShouldHaveLetHerDie", played);
             Assert.Contains("Scene 'MirrorRoom' couldn't be loaded", played);
             Assert.Contains("StandardFinishMirrorToken (", played);
