@@ -63,7 +63,7 @@ namespace Game.Tests
                     commands.Append(key == 0 ? Swipe(move) : key == 1 ? Wasd(move) : Arrow(move));
                 commands.Append(ReadAndDeposit(key).Replace("drag", key == 0 ? "dump AlchTutor2(Clone)\ndrag" : "drag"));
             }
-            string played = run.Play(commands + "wait 38\ndump StandardFinishMirrorToken\n");
+            string played = run.Play(commands + "wait 64\n");
 
             Assert.DoesNotContain("EXCEPTION", played);
             Assert.DoesNotContain("The diorama has no sprite named", played);
@@ -76,8 +76,7 @@ namespace Game.Tests
             Assert.InRange(played.IndexOf("[audio] AlchemistHappyTrack"), 0, stinger);
             Assert.True(played.IndexOf("[audio] AlchemistBadTrack") > stinger);
             Assert.Contains("[audio] ShouldHaveLetHerDie", played);
-            Assert.Contains("Scene 'MirrorRoom' couldn't be loaded", played);
-            Assert.Contains("StandardFinishMirrorToken (", played);
+            Assert.Contains("[scene] MirrorRoom", played);
             JObject save = JObject.Parse(File.ReadAllText(SavePath(run)));
             Assert.Equal(99, (int)save["AlchemistLatestUnlocked"]);
             Assert.Equal(new[] { "Alch1", "Alch2" }, save["TutorialsDone"].ToObject<string[]>());
