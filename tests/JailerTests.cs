@@ -90,7 +90,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheLastPuzzleRunsTheEndingThatSavesNinetyNineAndAsksForTheMirrorRoom()
+        public void TheLastPuzzleRunsTheEndingThenTheMirrorRoomRevealsItsPoemLineBeamsInItsStatueAndUnlocksTheJournalist()
         {
             using var run = new GameRun();
             string output = ResumeAt(run, 16, "dump LiveDiorama/River@12\nholdw -1.14 -1.04 4\nwait 6\n" +
@@ -99,14 +99,19 @@ namespace Game.Tests
                 "tapw 0 -4\nwait 0.5\ntapw 0 -4\nwait 0.5\ndragw 0 -4 0 -0.46 0.5\nwait 0.6\n" +
                 "tapw 1.85 -4\nwait 0.5\ndragw 1.85 -4 -1.29 -3.04 0.5\nwait 0.6\n" +
                 "tapw 3.75 -4\nwait 0.5\ndragw 3.75 -4 1.29 -1.105 0.5\nwait 14\n" +
-                "tap 960 540\nwait 3\ntap 960 540\nwait 3\ntap 960 540\nwait 3\ndrag 960 540 960 1000 0.5\nwait 90\ndump StandardFinishMirrorToken\n");
+                "tap 960 540\nwait 3\ntap 960 540\nwait 3\ntap 960 540\nwait 3\ndrag 960 540 960 1000 0.5\nwait 100\n" +   // the ending
+                "dump PoemText\nwait 8\ndump JailerSlot\nwait 8\ndump JailerSlot\ndump JournalistSlot\n");
             Assert.Contains("SpriteRenderer(River@12 a=1)", output);
             Assert.DoesNotContain("no sprite named", output);
             Assert.Contains("[audio] JailerEpilogue", output);
             Assert.Contains("[audio] JailerNarration42", output);
-            Assert.Contains("Scene 'MirrorRoom'", output);
-            Assert.Contains("StandardFinishMirrorToken (0, 0, 0)", output);
-            Assert.Contains("| MirrorRoomToken", output);
+            Assert.Contains("[scene] MirrorRoom", output);
+            Assert.Contains("<#FFFFFFFF>x_poem 3<#00000000>", output);
+            string[] jailer = output.Split('\n').Where(l => l.StartsWith("JailerSlot (")).ToArray();
+            Assert.DoesNotContain("Animator( off)", jailer[0]);
+            Assert.Contains("Animator( off)", jailer[1]);
+            Assert.Contains("JailerSlot/JailerStatue (0, -1, 0) px(960, 432) | SpriteRenderer(JailerStatue a=1)\n", output.Replace("\r", ""));
+            Assert.EndsWith("BoxCollider2D", output.Split('\n').First(l => l.StartsWith("JournalistSlot (")).TrimEnd());
             Assert.DoesNotContain("EXCEPTION", output);
             Assert.Equal(99, (int)Save(run)["JailerLatestUnlocked"]);
         }
