@@ -89,6 +89,33 @@ namespace Game.Tests
             Assert.Contains("[state] game state SearchingForPhotograph\n[state] diorama Jailer, puzzle key 12", output.Replace("\r", ""));
         }
 
+        /// <summary>Turns a palette piece (at world x, y -4) by taps, then drags it to a world point.</summary>
+        static string Place(string x, int turns, string to) =>
+            string.Concat(Enumerable.Repeat("tapw " + x + " -4\nwait 0.5\n", turns)) + "dragw " + x + " -4 " + to + " 0.5\nwait 0.6\n";
+
+        [Fact]
+        public void AsTheChoicesWinnerTheJailerPlaysItsThreeFinalePuzzlesThenItsCreditsAndThePopupReturnsToTheRoom()
+        {
+            using var run = new GameRun();
+            // Three rounds won by the Jailer (the stepper's middle column); puzzle 18 fills the field with six pieces, 19 also
+            // runs the water to its sinks, and 20 is won by holding the single piece between two cells.
+            string output = run.Play("wait 3\nclick OptionsButton\nwait 1\n" + TenSoundTaps + "click OKButton\nwait 1\nclick DebugChoice\nwait 4\n" +
+                "tapw 0 -2.5\nwait 8\ntapw 0 -1.5\nwait 8\ntapw 0 -0.5\nwait 20\n" +
+                Place("-3.7", 2, "1.29 0.19") + Place("-2.15", 1, "0 -0.46") + Place("-0.925", 3, "0.65 -1.75") +
+                Place("0.925", 0, "1.29 -3.04") + Place("2.35", 2, "-1.29 -3.04") + Place("3.7", 2, "-1.93 -1.1") + "wait 20\n" +
+                Place("-3.75", 2, "-1.29 -0.46") + Place("-1.85", 1, "-1.29 -2.39") + Place("0", 3, "0 -2.39") +
+                Place("1.85", 0, "1.29 -2.39") + Place("3.75", 2, "1.29 -0.46") + "wait 20\n" +
+                "dragw 0 -4 0.645 -1.75 0.6\nwait 46\ndump LiveDiorama/Atami@51\nwait 194\ndump EndgameAlert(Clone)/SavedID\n" +
+                "click DismissButton\nwait 5\ndump JailerSlot\n");
+            Assert.Equal(new[] { "18", "19", "20" }, output.Replace("\r", "").Split('\n').Where(l => l is "18" or "19" or "20"));
+            Assert.Contains("[audio] JailerNarration42", output);
+            Assert.Contains("SpriteRenderer(Atami@51 a=1)", output);
+            Assert.Contains("TextMeshProUGUI(\"The Jailer\"", output);
+            Assert.EndsWith("BoxCollider2D", output.Split('\n').First(l => l.StartsWith("JailerSlot (")).TrimEnd());
+            Assert.DoesNotContain("EXCEPTION", output);
+            Assert.True((bool)JObject.Parse(File.ReadAllText(Path.Combine(run.SaveDir, "save_Debug_Preventer_Complete.json")))["FullCompletion"]);
+        }
+
         [Fact]
         public void TheLastPuzzleRunsTheEndingThenTheMirrorRoomRevealsItsPoemLineBeamsInItsStatueAndUnlocksTheJournalist()
         {
