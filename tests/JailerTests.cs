@@ -89,8 +89,35 @@ namespace Game.Tests
             Assert.Contains("[state] game state SearchingForPhotograph\n[state] diorama Jailer, puzzle key 12", output.Replace("\r", ""));
         }
 
+        /// <summary>Turns a palette piece (at world x, y -4) by taps, then drags it to a world point.</summary>
+        static string Place(string x, int turns, string to) =>
+            string.Concat(Enumerable.Repeat("tapw " + x + " -4\nwait 0.5\n", turns)) + "dragw " + x + " -4 " + to + " 0.5\nwait 0.6\n";
+
         [Fact]
-        public void TheLastPuzzleRunsTheEndingThatSavesNinetyNineAndAsksForTheMirrorRoom()
+        public void AsTheChoicesWinnerTheJailerPlaysItsThreeFinalePuzzlesThenItsCreditsAndThePopupReturnsToTheRoom()
+        {
+            using var run = new GameRun();
+            // Three rounds won by the Jailer (the stepper's middle column); puzzle 18 fills the field with six pieces, 19 also
+            // runs the water to its sinks, and 20 is won by holding the single piece between two cells.
+            string output = run.Play("wait 3\nclick OptionsButton\nwait 1\n" + TenSoundTaps + "click OKButton\nwait 1\nclick DebugChoice\nwait 4\n" +
+                "tapw 0 -2.5\nwait 8\ntapw 0 -1.5\nwait 8\ntapw 0 -0.5\nwait 20\n" +
+                Place("-3.7", 2, "1.29 0.19") + Place("-2.15", 1, "0 -0.46") + Place("-0.925", 3, "0.65 -1.75") +
+                Place("0.925", 0, "1.29 -3.04") + Place("2.35", 2, "-1.29 -3.04") + Place("3.7", 2, "-1.93 -1.1") + "wait 20\n" +
+                Place("-3.75", 2, "-1.29 -0.46") + Place("-1.85", 1, "-1.29 -2.39") + Place("0", 3, "0 -2.39") +
+                Place("1.85", 0, "1.29 -2.39") + Place("3.75", 2, "1.29 -0.46") + "wait 20\n" +
+                "dragw 0 -4 0.645 -1.75 0.6\nwait 46\ndump LiveDiorama/Atami@51\nwait 194\ndump EndgameAlert(Clone)/SavedID\n" +
+                "click DismissButton\nwait 5\ndump JailerSlot\n");
+            Assert.Equal(new[] { "18", "19", "20" }, output.Replace("\r", "").Split('\n').Where(l => l is "18" or "19" or "20"));
+            Assert.Contains("[audio] JailerNarration42", output);
+            Assert.Contains("SpriteRenderer(Atami@51 a=1)", output);
+            Assert.Contains("TextMeshProUGUI(\"The Jailer\"", output);
+            Assert.EndsWith("BoxCollider2D", output.Split('\n').First(l => l.StartsWith("JailerSlot (")).TrimEnd());
+            Assert.DoesNotContain("EXCEPTION", output);
+            Assert.True((bool)JObject.Parse(File.ReadAllText(Path.Combine(run.SaveDir, "save_Debug_Preventer_Complete.json")))["FullCompletion"]);
+        }
+
+        [Fact]
+        public void TheLastPuzzleRunsTheEndingThenTheMirrorRoomRevealsItsPoemLineBeamsInItsStatueAndUnlocksTheJournalist()
         {
             using var run = new GameRun();
             string output = ResumeAt(run, 16, "dump LiveDiorama/River@12\nholdw -1.14 -1.04 4\nwait 6\n" +
@@ -99,14 +126,19 @@ namespace Game.Tests
                 "tapw 0 -4\nwait 0.5\ntapw 0 -4\nwait 0.5\ndragw 0 -4 0 -0.46 0.5\nwait 0.6\n" +
                 "tapw 1.85 -4\nwait 0.5\ndragw 1.85 -4 -1.29 -3.04 0.5\nwait 0.6\n" +
                 "tapw 3.75 -4\nwait 0.5\ndragw 3.75 -4 1.29 -1.105 0.5\nwait 14\n" +
-                "tap 960 540\nwait 3\ntap 960 540\nwait 3\ntap 960 540\nwait 3\ndrag 960 540 960 1000 0.5\nwait 90\ndump StandardFinishMirrorToken\n");
+                "tap 960 540\nwait 3\ntap 960 540\nwait 3\ntap 960 540\nwait 3\ndrag 960 540 960 1000 0.5\nwait 100\n" +   // the ending
+                "dump PoemText\nwait 8\ndump JailerSlot\nwait 8\ndump JailerSlot\ndump JournalistSlot\n");
             Assert.Contains("SpriteRenderer(River@12 a=1)", output);
             Assert.DoesNotContain("no sprite named", output);
             Assert.Contains("[audio] JailerEpilogue", output);
             Assert.Contains("[audio] JailerNarration42", output);
-            Assert.Contains("Scene 'MirrorRoom'", output);
-            Assert.Contains("StandardFinishMirrorToken (0, 0, 0)", output);
-            Assert.Contains("| MirrorRoomToken", output);
+            Assert.Contains("[scene] MirrorRoom", output);
+            Assert.Contains("<#FFFFFFFF>x_poem 3<#00000000>", output);
+            string[] jailer = output.Split('\n').Where(l => l.StartsWith("JailerSlot (")).ToArray();
+            Assert.DoesNotContain("Animator( off)", jailer[0]);
+            Assert.Contains("Animator( off)", jailer[1]);
+            Assert.Contains("JailerSlot/JailerStatue (0, -1, 0) px(960, 432) | SpriteRenderer(JailerStatue a=1)\n", output.Replace("\r", ""));
+            Assert.EndsWith("BoxCollider2D", output.Split('\n').First(l => l.StartsWith("JournalistSlot (")).TrimEnd());
             Assert.DoesNotContain("EXCEPTION", output);
             Assert.Equal(99, (int)Save(run)["JailerLatestUnlocked"]);
         }
