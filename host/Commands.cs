@@ -20,10 +20,10 @@ namespace Host
                     case "wait": Engine.Run(F(w, 1)); break;
                     case "tap": Tap(new Vector2(F(w, 1), F(w, 2))); break;
                     case "hold": Hold(new Vector2(F(w, 1), F(w, 2)), F(w, 3)); break;
-                    case "drag": Drag(new Vector2(F(w, 1), F(w, 2)), new Vector2(F(w, 3), F(w, 4)), F(w, 5)); break;
+                    case "drag": Drag(Points(w, p => p), F(w, w.Length - 1)); break;
                     case "tapw": Tap(ToScreen(F(w, 1), F(w, 2))); break;
                     case "holdw": Hold(ToScreen(F(w, 1), F(w, 2)), F(w, 3)); break;
-                    case "dragw": Drag(ToScreen(F(w, 1), F(w, 2)), ToScreen(F(w, 3), F(w, 4)), F(w, 5)); break;
+                    case "dragw": Drag(Points(w, p => ToScreen(p.x, p.y)), F(w, w.Length - 1)); break;
                     case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true), w.Length > 2 ? F(w, 2) : 0f); break;
                     case "click": Report(output, UIInput.Click(Rest(w, 1)), line); Engine.Step(); break;
                     case "slider": Report(output, UIInput.SetSlider(w[1], F(w, 2)), line); Engine.Step(); break;
@@ -76,17 +76,29 @@ namespace Host
             Engine.Step();
         }
 
-        static void Drag(Vector2 from, Vector2 to, float seconds)
+        /// <summary>The points X1 Y1 X2 Y2 [X3 Y3 ...] before the last word (the seconds), at least two.</summary>
+        static Vector2[] Points(string[] w, Func<Vector2, Vector2> convert)
         {
-            Press(from);
+            if (w.Length < 6 || w.Length % 2 != 0) throw new FormatException();
+            var points = new Vector2[(w.Length - 2) / 2];
+            for (int i = 0; i < points.Length; i++) points[i] = convert(new Vector2(F(w, 1 + 2 * i), F(w, 2 + 2 * i)));
+            return points;
+        }
+
+        /// <summary>A finger down at the first point, moved through the others in turn (the time shared out equally), then up.</summary>
+        static void Drag(Vector2[] points, float seconds)
+        {
+            Press(points[0]);
             Engine.Step();
-            int frames = Math.Max(1, (int)Math.Round(seconds / Engine.FrameTime));
-            for (int i = 1; i <= frames && !Engine.QuitRequested; i++)
-            {
-                Move(Vector2.Lerp(from, to, i / (float)frames));
-                Engine.Step();
-            }
-            Release(to);
+            int legs = points.Length - 1;
+            int frames = Math.Max(1, (int)Math.Round(seconds / legs / Engine.FrameTime));
+            for (int leg = 0; leg < legs; leg++)
+                for (int i = 1; i <= frames && !Engine.QuitRequested; i++)
+                {
+                    Move(Vector2.Lerp(points[leg], points[leg + 1], i / (float)frames));
+                    Engine.Step();
+                }
+            Release(points[legs]);
             Engine.Step();
         }
 
