@@ -1,0 +1,131 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class JournalistTests
+    {
+        static readonly string TenSoundTaps = string.Concat(Enumerable.Repeat("click SoundButton\n", 10));
+        const string Continue = "wait 3\nclick ContinueButton\nwait 15\n";
+
+        /// <summary>A pen line as a player draws it: a drag from the pen under the actor on square (x, y), moved square by
+        /// square ("R5 D2 L1"). The cursor moves 0.9 (across) and 1.1 (up) times the finger and steps on past half a
+        /// square, so each leg is worked out by running the same per-frame rule.</summary>
+        static string Line(int x, int y, string moves)
+        {
+            float fx = -2f + 0.8f * x, fy = -4.5f + 0.58f * y;
+            string[] legs = moves.Split(' ');
+            int squares = legs.Sum(m => int.Parse(m.Substring(1)));
+            float seconds = (float)Math.Round(0.3 * squares + 0.2, 2);
+            int frames = Math.Max(1, (int)Math.Round(seconds / legs.Length * 60));
+            float rx = 0, ry = 0;
+            string points = P(fx, fy);
+            foreach (string leg in legs)
+            {
+                int n = int.Parse(leg.Substring(1));
+                int dx = leg[0] == 'R' ? 1 : leg[0] == 'L' ? -1 : 0, dy = leg[0] == 'U' ? 1 : leg[0] == 'D' ? -1 : 0;
+                float dist = 0.48f * n - 0.2f;
+                while (Steps(ref rx, ref ry, dx, dy, dist, frames, false) != n) dist += 0.005f;
+                dist += 0.15f;
+                Steps(ref rx, ref ry, dx, dy, dist, frames, true);
+                fx += dx * dist / 0.9f;
+                fy += dy * dist / 1.1f;
+                points += " " + P(fx, fy);
+            }
+            return "dragw " + points + " " + seconds.ToString(CultureInfo.InvariantCulture) + "\nwait 4\n";
+        }
+
+        static int Steps(ref float rx, ref float ry, int dx, int dy, float dist, int frames, bool keep)
+        {
+            float px = rx, py = ry;
+            int steps = 0;
+            for (int i = 0; i < frames; i++)
+            {
+                px += dx * dist / frames;
+                py += dy * dist / frames;
+                if (px * dx + py * dy > 0.48f) { steps++; px = py = 0; }
+            }
+            if (keep) { rx = px; ry = py; }
+            return steps;
+        }
+
+        static string P(float x, float y) => x.ToString("0.###", CultureInfo.InvariantCulture) + " " + y.ToString("0.###", CultureInfo.InvariantCulture);
+
+        /// <summary>A save folder holding one profile that has finished the first three stories and is at this Journalist state.</summary>
+        static void Profile(GameRun run, int state) =>
+            File.WriteAllText(Path.Combine(run.SaveDir, "save_Profile_1.json"), "{\"id\":\"Profile_1\",\"FriendlyName\":\"P\",\"AlchemistLatestUnlocked\":99," +
+                "\"AthleteLatestUnlocked\":99,\"JailerLatestUnlocked\":99,\"JournalistLatestUnlocked\":" + state + ",\"PreventerLatestUnlocked\":-1}");
+
+        static JObject Save(GameRun run, string file) => JObject.Parse(File.ReadAllText(Path.Combine(run.SaveDir, file)));
+
+        static string Dates(string output) => string.Join("|", output.Split('\n').Where(l => l.Contains("/PipDate ")).Select(l => l.Substring(l.IndexOf("TextMeshProUGUI"))));
+
+        [Fact]
+        public void TheDebugTemplateSolvesPuzzlesOneAndTwoWithPenLinesIntoTheRedSinks()
+        {
+            using var run = new GameRun();
+            string output = run.Play("wait 3\nclick OptionsButton\nwait 1\n" + TenSoundTaps + "click OKButton\nwait 1\nclick DebugJournalistButton\nwait 15\n" +
+                "hold 960 540 4\nwait 8\ndump JournHSS\n" + Line(0, 2, "R5") +                     // puzzle 1: straight across
+                "wait 7\ntap 960 540\nwait 3\ntap 960 540\nwait 2\ndrag 960 540 960 1000 0.5\nwait 12\nstate\n" +
+                "holdw 0 -4.4 4\nwait 8\n" + Line(5, 4, "D1 L2 D1 L2 D2 R4") + "wait 3\nstate\n"); // puzzle 2: round the walls
+            Assert.Contains("[audio] JournalistHappyTrack", output);
+            Assert.Contains("[audio] PenScratchLoop", output);
+            Assert.Contains("TextMeshProUGUI(\"25 Sep 1955\"", Dates(output));
+            Assert.Contains("[state] diorama Journalist, puzzle key 1", output);
+            Assert.Equal(2, output.Split("removing source from Terrence").Length - 1);
+            Assert.Equal(2, output.Split("GameState PuzzleSolving -> ReadingNarration").Length - 1);
+            Assert.DoesNotContain("EXCEPTION", output);
+            Assert.DoesNotContain("ERROR", output);
+            Assert.Equal(1, (int)Save(run, Directory.GetFiles(run.SaveDir, "save_DL_*.json").Select(Path.GetFileName).Single())["JournalistLatestUnlocked"]);
+        }
+
+        [Fact]
+        public void ALineIntoAClosedSquareBumpsAndAReleaseWithoutALockInRetractsItAndDropsItsPip()
+        {
+            using var run = new GameRun();
+            Profile(run, 0);
+            string output = run.Play(Continue + "hold 960 540 4\nwait 8\n" + Line(0, 2, "U2 R1") + "dump JournHSS\ndump JournalistLine(Clone)\nstate\n");
+            Assert.Contains("[audio] WallHit", output);
+            Assert.Contains("linepoints is 17", output);          // two squares drawn, then taken back
+            Assert.Contains("[dump] no object JournalistLine(Clone)", output);
+            Assert.Single(Dates(output).Split('|'));
+            Assert.Contains("[state] game state PuzzleSolving", output);
+        }
+
+        [Fact]
+        public void PagingTheUndoStripBackUndoesALockInAndThePuzzleIsThenSolvedAnotherWay()
+        {
+            using var run = new GameRun();
+            Profile(run, 3);
+            string output = run.Play(Continue + "holdw 1.7 -4 4\nwait 8\n" +
+                Line(0, 2, "R5") + Line(3, 4, "D2") +                     // a lock-in through the crossing leaves the other actor stuck
+                "dump JournoTutor1(Clone)\ndump JournHSS\ndrag 960 990 1100 990 0.5\nwait 2\ndump TerrenceOld\n");
+            Assert.Contains("JournoTutorial1", output);
+            Assert.Contains("TextMeshProUGUI(\"3 May 1957\"", Dates(output));
+            Assert.Contains("resestting to a snapshot called StartState", output);
+            Assert.Contains("TerrenceOld (-2.41, 1.28, 8)", output);   // back on its own blotch
+            string after = run.More(Line(0, 2, "R2 D1 R1 D1") + Line(3, 4, "D2 R2") + "wait 1\n");
+            Assert.Contains("winner", after);
+            Assert.Contains("Journ1", Save(run, "save_Profile_1.json")["TutorialsDone"].ToString());
+        }
+
+        [Fact]
+        public void TheFinalChoiceEndsTheStorySavingProgressAndAskingForTheMirrorRoom()
+        {
+            using var run = new GameRun();
+            Profile(run, 17);
+            string output = run.Play(Continue + "holdw 0.05 4.3 4\nwait 8\n" + Line(0, 2, "R5 D2 L5") +
+                "wait 7\ntap 960 540\nwait 2\ndrag 960 540 960 1000 0.5\nwait 70\ndump StandardFinishMirrorToken\n");
+            Assert.Contains("winner", output);
+            Assert.Contains("[audio] JournalistEpilogue", output);
+            Assert.Contains("[audio] TheExplosion", output);
+            Assert.Contains("Scene 'MirrorRoom' couldn't be loaded", output);
+            Assert.Contains("StandardFinishMirrorToken (0, 0, 0)", output);
+            Assert.Equal(99, (int)Save(run, "save_Profile_1.json")["JournalistLatestUnlocked"]);
+        }
+    }
+}
