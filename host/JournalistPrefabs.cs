@@ -152,12 +152,13 @@ namespace Host
             return root;
         }
 
-        /// <summary>A shredder's channel piece: the channel sprite and its eight animation frames.</summary>
+        /// <summary>A shredder's channel piece: the channel sprite (named after its kind, as the shredder tells a terminal by
+        /// that name) and its eight animation frames.</summary>
         static JournalistShredderWaypoint Waypoint(string name, string sprite)
         {
             GameObject root = Root(name);
             JournalistShredderWaypoint w = root.AddComponent<JournalistShredderWaypoint>();
-            w.ChannelSprite = Sprite("ChannelSprite", root.transform, 0, 0, 0.005f, sprite, 10);
+            w.ChannelSprite = Sprite(name.Replace("ShredderWaypoint", "Channel"), root.transform, 0, 0, 0.005f, sprite, 10);
             w.ChannelSprite.transform.localScale = Vector3.one * 0.96f;
             w.clips = new Sprite[8];
             for (int i = 0; i < w.clips.Length; i++) w.clips[i] = Placeholder.Sprite(sprite + "Frame" + i);

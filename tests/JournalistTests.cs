@@ -64,23 +64,59 @@ namespace Game.Tests
 
         static string Dates(string output) => string.Join("|", output.Split('\n').Where(l => l.Contains("/PipDate ")).Select(l => l.Substring(l.IndexOf("TextMeshProUGUI"))));
 
+        /// <summary>Each puzzle of the story: its narration lines, where its riddle is, then each actor's line (the actor's
+        /// square and its moves) in turn.</summary>
+        static readonly string[] Story =
+        {
+            "2|0 0|0 2 R5",
+            "3|0 -4.4|5 4 L1 D1 L1 D1 L3 D1 R1 D1 R4",
+            "2|-1.3 -1.8|1 1 R2 U1 L3 U1 R2 U1 R2 D1 R1 D1 L1 D1",                        // through both activators of a proximity blotch
+            "4|1.7 -4|0 2 R2 D1 R1 D1|3 4 D2 R2",
+            "3|2.2 -4.2|0 4 R4 D1 L1 D1 L3 D1 R1 D1 R2 U1 R2 U3",
+            "2|-1.1 -3.1|5 4 D3 L1 D1 L1|0 0 U3 R1 U1 R2 D3 L1 U2",
+            "3|-0.2 1.2|0 1 D1 R2 U1 L1 U3|5 0 U4",                                        // clear of the shredder's next square
+            "2|-0.9 3.9|2 2 R1 D1 R2 U1 L1 U2|2 1 D1 R2|1 2 L1 D2",
+            "4|2.5 -3.6|1 4 D3 R3 U1 R1|0 4 D4 R5",
+            "5|0.6 0.6|5 4 D1 L1 U1 L4|3 0 L2 U1 R1 U2 L2",
+            "3|-2.4 -3.6|0 0 R4|4 0 U2 R1 U2 L3 D1 L2 U1",                                 // into a neutral blotch, then on from it
+            "2|-1.3 0.6|0 4 D4 R5 U1 L2 U2 R2|5 3 D2 L3 D1 L2 U2 R3 U2",
+            "2|0 2.2|5 2 L5",                                                              // red from here on
+            "3|-1.9 0.3|0 4 R1 D1 L1 D1 R1 D1 L1 D1 R5 U2|5 4 L2",
+            "2|-0.6 -1.1|1 2 R1 D1 R2 U2 L1 D1|3 2 R1 D1 L1 D1 L3|5 2 D2|1 3 R3 U1 R1",
+            "1|0.3 0.3|2 4 R1 D1 R1 D1|0 4 D2 R2 D2 R1|3 0 R1 U1 R1|0 0 U2 R2 D1 L1",
+            "4|1.1 2.4|2 4 L1 D1 R3 D2 R1 D1|5 0 L1 U2 L1 U1 R2 U1|5 4 L2 D1 R1 D1 L2 D2 L2", // a shredder opens the level line round Jones
+            "1|0.05 4.3|0 2 R5 D2 L5",                                                     // the final choice
+        };
+
+        static string Puzzle(string entry)
+        {
+            string[] parts = entry.Split('|');
+            string commands = "holdw " + parts[1] + " 4\nwait 8\n";
+            for (int i = 2; i < parts.Length; i++)
+            {
+                string[] w = parts[i].Split(' ', 3);
+                commands += Line(int.Parse(w[0]), int.Parse(w[1]), w[2]) + "wait 2\n";
+            }
+            commands += "wait 3\n" + string.Concat(Enumerable.Repeat("wait 3\ntap 960 540\nwait 1\ntap 960 540\n", int.Parse(parts[0])));
+            return commands + "wait 2\ndrag 960 540 960 1000 0.5\nwait 14\nstate\n";
+        }
+
         [Fact]
-        public void TheDebugTemplateSolvesPuzzlesOneAndTwoWithPenLinesIntoTheRedSinks()
+        public void TheDebugTemplatePlaysEveryPuzzleAndDioramaStateToTheEndWhichAsksForTheMirrorRoom()
         {
             using var run = new GameRun();
             string output = run.Play("wait 3\nclick OptionsButton\nwait 1\n" + TenSoundTaps + "click OKButton\nwait 1\nclick DebugJournalistButton\nwait 15\n" +
-                "hold 960 540 4\nwait 8\ndump JournHSS\n" + Line(0, 2, "R5") +                     // puzzle 1: straight across
-                "wait 7\ntap 960 540\nwait 3\ntap 960 540\nwait 2\ndrag 960 540 960 1000 0.5\nwait 12\nstate\n" +
-                "holdw 0 -4.4 4\nwait 8\n" + Line(5, 4, "D1 L2 D1 L2 D2 R4") + "wait 3\nstate\n"); // puzzle 2: round the walls
-            Assert.Contains("[audio] JournalistHappyTrack", output);
-            Assert.Contains("[audio] PenScratchLoop", output);
+                "holdw 0 0 4\nwait 8\ndump JournHSS\n" + string.Concat(Story.Select(Puzzle)) + "wait 60\ndump StandardFinishMirrorToken\n");
             Assert.Contains("TextMeshProUGUI(\"25 Sep 1955\"", Dates(output));
-            Assert.Contains("[state] diorama Journalist, puzzle key 1", output);
-            Assert.Equal(2, output.Split("removing source from Terrence").Length - 1);
-            Assert.Equal(2, output.Split("GameState PuzzleSolving -> ReadingNarration").Length - 1);
-            Assert.DoesNotContain("EXCEPTION", output);
-            Assert.DoesNotContain("ERROR", output);
-            Assert.Equal(1, (int)Save(run, Directory.GetFiles(run.SaveDir, "save_DL_*.json").Select(Path.GetFileName).Single())["JournalistLatestUnlocked"]);
+            Assert.Equal(18, output.Split("\nwinner").Length - 1);
+            for (int key = 1; key <= 17; key++)
+                Assert.Contains("[state] diorama Journalist, puzzle key " + key + "\n", output);
+            foreach (string heard in new[] { "JournalistHappyTrack", "PenScratchLoop", "LineFootsteps", "CarArrive", "JournalistBadTrack", "JournalistEpilogue", "TheExplosion" })
+                Assert.Contains("[audio] " + heard + "\n", output);
+            Assert.Contains("ERROR: Scene 'MirrorRoom' couldn't be loaded", output);
+            Assert.Single(output.Split('\n'), l => l.StartsWith("ERROR") || l.StartsWith("EXCEPTION"));
+            Assert.Contains("StandardFinishMirrorToken (0, 0, 0)", output);
+            Assert.Equal(99, (int)Save(run, Directory.GetFiles(run.SaveDir, "save_DL_*.json").Select(Path.GetFileName).Single())["JournalistLatestUnlocked"]);
         }
 
         [Fact]
@@ -111,21 +147,6 @@ namespace Game.Tests
             string after = run.More(Line(0, 2, "R2 D1 R1 D1") + Line(3, 4, "D2 R2") + "wait 1\n");
             Assert.Contains("winner", after);
             Assert.Contains("Journ1", Save(run, "save_Profile_1.json")["TutorialsDone"].ToString());
-        }
-
-        [Fact]
-        public void TheFinalChoiceEndsTheStorySavingProgressAndAskingForTheMirrorRoom()
-        {
-            using var run = new GameRun();
-            Profile(run, 17);
-            string output = run.Play(Continue + "holdw 0.05 4.3 4\nwait 8\n" + Line(0, 2, "R5 D2 L5") +
-                "wait 7\ntap 960 540\nwait 2\ndrag 960 540 960 1000 0.5\nwait 70\ndump StandardFinishMirrorToken\n");
-            Assert.Contains("winner", output);
-            Assert.Contains("[audio] JournalistEpilogue", output);
-            Assert.Contains("[audio] TheExplosion", output);
-            Assert.Contains("Scene 'MirrorRoom' couldn't be loaded", output);
-            Assert.Contains("StandardFinishMirrorToken (0, 0, 0)", output);
-            Assert.Equal(99, (int)Save(run, "save_Profile_1.json")["JournalistLatestUnlocked"]);
         }
     }
 }
