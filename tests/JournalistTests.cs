@@ -133,6 +133,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStepIntoTheSquareAShredderMovesToNextFailsAndTheRetractionTakesTheShredderBack()
+        {
+            using var run = new GameRun();
+            Profile(run, 6);
+            string output = run.Play(Continue + "holdw -0.2 1.2 4\nwait 8\ndump ShredderSprite\n" +
+                Line(0, 1, "U3 R1") + "dump ShredderSprite\n");                 // the shredder's next square is on the line
+            Assert.Contains("no good! raising tentative failure state", output);
+            Assert.Contains("[audio] Bummer", output);
+            Assert.DoesNotContain("removing source", output);
+            string[] shredder = output.Split('\n').Where(l => l.Contains("/ShredderSprite ")).ToArray();
+            Assert.Equal(2, shredder.Length);
+            Assert.Equal(shredder[0], shredder[1]);
+            Assert.Contains("removing source from Blake", run.More(Line(0, 1, "D1 R2 U1 L1 U3")));
+        }
+
+        [Fact]
+        public void TheLastLockInWaitsForTheProximityBlotchToBeComplete()
+        {
+            using var run = new GameRun();
+            Profile(run, 2);
+            string output = run.Play(Continue + "holdw -1.3 -1.8 4\nwait 8\n" + Line(1, 1, "R3"));   // straight past both activators
+            Assert.Contains("no good! raising tentative failure state", output);
+            Assert.DoesNotContain("winner", output);
+            Assert.Contains("winner", run.More(Line(1, 1, "R2 U1 L3 U1 R2 U1 R2 D1 R1 D1 L1 D1") + "wait 1\n"));
+        }
+
+        [Fact]
         public void PagingTheUndoStripBackUndoesALockInAndThePuzzleIsThenSolvedAnotherWay()
         {
             using var run = new GameRun();
