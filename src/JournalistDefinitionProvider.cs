@@ -618,7 +618,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 5,
-                yPos = 1,
+                yLoc = 1,
                 Waypoints = new List<JournalistShredderWaypointDefinition>()
                 {
                     new JournalistShredderWaypointDefinition(4, 2, "", 90, false),
@@ -722,7 +722,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 5,
-                yPos = 1,
+                yLoc = 1,
                 Waypoints = new List<JournalistShredderWaypointDefinition>()
                 {
                     new JournalistShredderWaypointDefinition(3, 0, "CornerShredderChannelBottomRight", 90, true),
@@ -825,7 +825,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 5,
-                yPos = 1,
+                yLoc = 1,
                 autoID = "Shred1",
                 ReceiverLocation = new Tuple<int, int>(1,1),
                 ReceiverDirection = Direction.South,
@@ -935,7 +935,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 5,
-                yPos = 2,
+                yLoc = 2,
                 autoID = "Shred1",
                 ReceiverDirection = Direction.North,
                 ReceiverLocation = new Tuple<int, int>(2, 2),
@@ -1035,7 +1035,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 5,
-                yPos = 2,
+                yLoc = 2,
                 autoID = "Shred1",
                 Waypoints = new List<JournalistShredderWaypointDefinition>()
                 {
@@ -1139,7 +1139,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 5,
-                yPos = 2,
+                yLoc = 2,
                 autoID = "Shred1",
                 Waypoints = new List<JournalistShredderWaypointDefinition>()
                 {
@@ -1157,7 +1157,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 5,
-                yPos = 2,
+                yLoc = 2,
                 autoID = "Shred2",
                 ReceiverLocation = new Tuple<int, int>(4,1),
                 ReceiverDirection = Direction.East,
@@ -1321,7 +1321,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 3,
-                yPos = 1,
+                yLoc = 1,
                 autoID = "Shred1",
                 ReceiverDirection = Direction.East,
                 ReceiverLocation = new Tuple<int, int> (2,0),
@@ -1454,7 +1454,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 5,
-                yPos = 2,
+                yLoc = 2,
                 autoID = "Shred1",
                 ReceiverDirection = Direction.South,
                 ReceiverLocation = new Tuple<int, int>(3,4),
@@ -1472,7 +1472,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 5,
-                yPos = 2,
+                yLoc = 2,
                 autoID = "Shred2",
                 ReceiverDirection = Direction.East,
                 ReceiverLocation = new Tuple<int, int>(1, 1),
@@ -1714,7 +1714,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 4,
-                yPos = 2,
+                yLoc = 2,
                 autoID = "Shred2",
                 ReceiverDirection = Direction.East,
                 ReceiverLocation = new Tuple<int, int>(3, 1),
@@ -1741,7 +1741,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 4,
-                yPos = 2,
+                yLoc = 2,
                 autoID = "Shred3",
                 ReceiverDirection = Direction.North,
                 ReceiverLocation = new Tuple<int, int>(2,2),
@@ -1898,7 +1898,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 5,
-                yPos = 2,
+                yLoc = 2,
                 autoID = "Shred1",
                 Waypoints = new List<JournalistShredderWaypointDefinition>()
                 {
@@ -1933,7 +1933,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 5,
-                yPos = 2,
+                yLoc = 2,
                 autoID = "Shred2",
                 Waypoints = new List<JournalistShredderWaypointDefinition>()
                 {
@@ -1962,7 +1962,7 @@ public class JournalistDefinitionProvider : DefinitionProviderBase
             {
                 identity = JournalistPieceType.Shredder,
                 xLoc = 5,
-                yPos = 2,
+                yLoc = 2,
                 autoID = "Shred3",
                 Waypoints = new List<JournalistShredderWaypointDefinition>()
                 {
