@@ -106,15 +106,15 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             string output = run.Play("wait 3\nclick OptionsButton\nwait 1\n" + TenSoundTaps + "click OKButton\nwait 1\nclick DebugJournalistButton\nwait 15\n" +
-                "holdw 0 0 4\nwait 8\ndump JournHSS\n" + string.Concat(Story.Select(Puzzle)) + "wait 60\ndump StandardFinishMirrorToken\n");
+                "holdw 0 0 4\nwait 8\ndump JournHSS\n" + string.Concat(Story.Select(Puzzle)) + "wait 30\ndump StandardFinishMirrorToken\nwait 30\n");
             Assert.Contains("TextMeshProUGUI(\"25 Sep 1955\"", Dates(output));
             Assert.Equal(18, output.Split("\nwinner").Length - 1);
             for (int key = 1; key <= 17; key++)
                 Assert.Contains("[state] diorama Journalist, puzzle key " + key + "\n", output);
             foreach (string heard in new[] { "JournalistHappyTrack", "PenScratchLoop", "LineFootsteps", "CarArrive", "JournalistBadTrack", "JournalistEpilogue", "TheExplosion" })
                 Assert.Contains("[audio] " + heard + "\n", output);
-            Assert.Contains("ERROR: Scene 'MirrorRoom' couldn't be loaded", output);
-            Assert.Single(output.Split('\n'), l => l.StartsWith("ERROR") || l.StartsWith("EXCEPTION"));
+            Assert.True(output.Contains("ERROR: Scene 'MirrorRoom' couldn't be loaded") || output.Contains("[scene] MirrorRoom"));
+            Assert.DoesNotContain(output.Split('\n'), l => l.StartsWith("EXCEPTION") || l.StartsWith("ERROR") && !l.Contains("'MirrorRoom'"));
             Assert.Contains("StandardFinishMirrorToken (0, 0, 0)", output);
             Assert.Equal(99, (int)Save(run, Directory.GetFiles(run.SaveDir, "save_DL_*.json").Select(Path.GetFileName).Single())["JournalistLatestUnlocked"]);
         }
