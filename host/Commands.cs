@@ -20,10 +20,10 @@ namespace Host
                     case "wait": Engine.Run(F(w, 1)); break;
                     case "tap": Tap(new Vector2(F(w, 1), F(w, 2))); break;
                     case "hold": Hold(new Vector2(F(w, 1), F(w, 2)), F(w, 3)); break;
-                    case "drag": Drag(new Vector2(F(w, 1), F(w, 2)), new Vector2(F(w, 3), F(w, 4)), F(w, 5)); break;
+                    case "drag": Drag(w, p => p); break;
                     case "tapw": Tap(ToScreen(F(w, 1), F(w, 2))); break;
                     case "holdw": Hold(ToScreen(F(w, 1), F(w, 2)), F(w, 3)); break;
-                    case "dragw": Drag(ToScreen(F(w, 1), F(w, 2)), ToScreen(F(w, 3), F(w, 4)), F(w, 5)); break;
+                    case "dragw": Drag(w, p => ToScreen(p.x, p.y)); break;
                     case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true), w.Length > 2 ? F(w, 2) : 0f); break;
                     case "click": Report(output, UIInput.Click(Rest(w, 1)), line); Engine.Step(); break;
                     case "slider": Report(output, UIInput.SetSlider(w[1], F(w, 2)), line); Engine.Step(); break;
@@ -76,17 +76,26 @@ namespace Host
             Engine.Step();
         }
 
-        static void Drag(Vector2 from, Vector2 to, float seconds)
+        /// <summary>drag X1 Y1 X2 Y2 S [X3 Y3 S3 ...]: the finger goes down at the first point and moves through each next
+        /// point over its seconds, then lifts.</summary>
+        static void Drag(string[] w, Func<Vector2, Vector2> at)
         {
+            if (w.Length < 6 || w.Length % 3 != 0) throw new ArgumentException("drag needs a start and then x y seconds per leg");
+            Vector2 from = at(new Vector2(F(w, 1), F(w, 2)));
             Press(from);
             Engine.Step();
-            int frames = Math.Max(1, (int)Math.Round(seconds / Engine.FrameTime));
-            for (int i = 1; i <= frames && !Engine.QuitRequested; i++)
+            for (int k = 3; k + 2 < w.Length; k += 3)
             {
-                Move(Vector2.Lerp(from, to, i / (float)frames));
-                Engine.Step();
+                Vector2 to = at(new Vector2(F(w, k), F(w, k + 1)));
+                int frames = Math.Max(1, (int)Math.Round(F(w, k + 2) / Engine.FrameTime));
+                for (int i = 1; i <= frames && !Engine.QuitRequested; i++)
+                {
+                    Move(Vector2.Lerp(from, to, i / (float)frames));
+                    Engine.Step();
+                }
+                from = to;
             }
-            Release(to);
+            Release(from);
             Engine.Step();
         }
 

@@ -249,10 +249,8 @@ public class PreventerMatchController : MonoBehaviour
                 List<PreventerBlock> neighbours = ppc.GetNeighboursFor(block);
                 foreach (var neighbour in neighbours)
                 {
-                    // Only the group itself is checked, not the candidates collected this pass.
-                    // Two group members that share a neighbour can therefore both add it, and the
-                    // group can hold the same block twice.
-                    if (currentGroup.Contains(neighbour)) continue;
+                    // Two group members that share a neighbour both reach it in one pass; it joins once.
+                    if (currentGroup.Contains(neighbour) || canidates.Contains(neighbour)) continue;
                     if (neighbour.IsAcquiring) continue;
                     bool valid = neighbour.identity == identity;
                     foreach (var puzzleWall in ppc.PuzzleWalls)
@@ -589,8 +587,6 @@ public class PreventerMatchController : MonoBehaviour
             masterBlock.BlockSprite.DOFade(0f, 0.2f);
             masterBlock.BlockSprite.transform.DOScale(Vector3.one * 2f, 0.2f);
             yield return new WaitForSeconds(0.15f);
-            // The second argument is passed as true to RemoveTile here, while DoMatch and DoRescue
-            // call RemoveTile with only the block.
             ppc.RemoveTile(masterBlock, true);
             
             for (int i = 1; i < group.Count; i++)
@@ -706,7 +702,7 @@ public class PreventerMatchController : MonoBehaviour
 
             // Blocks leave the grid straight away so the next fall sees the gaps. The objects go
             // back to the pool only after the 0.8s of effects that follow.
-            ppc.RemoveTile(block);
+            ppc.RemoveTile(block, false);
         }
 
         yield return new WaitForSeconds(0.1f);
@@ -728,7 +724,7 @@ public class PreventerMatchController : MonoBehaviour
     /// </summary>
     IEnumerator DoRescue(PreventerBlock rescued, bool AutoTransitionOut = true)
     {
-        ppc.RemoveTile(rescued);
+        ppc.RemoveTile(rescued, false);
         SetTime(0f);
 
         Jukebox.Get().PlayWithPitch("GameAward3Fast", MatchPitch, 1f);
@@ -742,7 +738,7 @@ public class PreventerMatchController : MonoBehaviour
         flashSeq.Append(myFlash.DOColor(new Color(1f, 1f, 1f, 0.4f), 0.05f));
         flashSeq.AppendInterval(0.05f);
         flashSeq.Append(myFlash.DOColor(Color.clear, 0.15f));
-        flashSeq.OnComplete(() => { Destroy(myFlash); });
+        flashSeq.OnComplete(() => { Destroy(myFlash.gameObject); });
 
         TextMeshPro textPrefab = NewPreventerBossMan.Get().PreventerCombineTextMesh;
         TextMeshPro text = Instantiate(textPrefab);

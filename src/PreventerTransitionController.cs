@@ -806,7 +806,7 @@ public class PreventerTransitionController : TransitionController
         // Raised 0.2 above the ball and moved 10 units toward the camera, so the particles draw in
         // front.
         particles.transform.position = cbSprite.transform.position + new Vector3(0, 0.2f, -10f);
-        GameObject.Destroy(particles, 5f);
+        GameObject.Destroy(particles.gameObject, 5f);
 
     }
 

@@ -110,8 +110,12 @@ public class PreventerTutorial1 : MonoBehaviour
 		Destroy(gameObject, 1f);
 	}
 
+	/// <summary>
+	/// The first valid drop completes the tutorial, so it is not shown again.
+	/// </summary>
 	public void DroppedOnValid()
 	{
+		ThePlayer.Get().SetTutorialDone("Prev1");
 		if (FlashSeq != null)
 		{
 			FlashSeq.Kill();
