@@ -1,0 +1,90 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class PreventerTests
+    {
+        static readonly string DebugPreventer = "wait 3\nclick OptionsButton\nwait 1\n" +
+            string.Concat(Enumerable.Repeat("click SoundButton\n", 10)) + "click OKButton\nwait 1\nclick DebugPreventerButton\nwait 15\n";
+        const string FindPhoto = "hold 960 540 4\nwait 6\n";
+        const string Undo = "drag 960 970 1000 970 0.3\nwait 2\n";
+
+        // Spells per caster on each board (key = puzzle index - 1), as the levels define them.
+        static readonly int[][] Layout =
+        {
+            new[] { 1 }, new[] { 2 }, new[] { 1 }, new[] { 1 }, new[] { 1 }, new[] { 1, 1 }, new[] { 1, 1 }, new[] { 1, 1 }, new[] { 1 },
+            new[] { 1 }, new[] { 2 }, new[] { 1 }, new[] { 1 }, new[] { 1, 1 }, new[] { 1, 1 }, new[] { 1, 1, 1 },
+            new[] { 1 }, new[] { 1 }, new[] { 1, 1 },
+        };
+
+        // Each board's solution: caster, spell, and the cells the ghost block is steered right and up from where it appears.
+        static readonly int[][][] Solutions =
+        {
+            new[] { new[] { 0, 0, 0, 1 } },
+            new[] { new[] { 0, 0, -1, 0 } },
+            new[] { new[] { 0, 0, 0, 0 } },
+            new[] { new[] { 0, 0, -1, 0 }, new[] { 0, 0, -1, 0 } },
+            new[] { new[] { 0, 0, -1, 1 } },
+            new[] { new[] { 0, 0, 0, 0 } },
+            new[] { new[] { 0, 0, 1, 0 }, new[] { 1, 0, -1, 1 } },
+            new[] { new[] { 0, 0, 1, 0 } },
+            Enumerable.Repeat(new[] { 0, 0, 0, 4 }, 4).Concat(Enumerable.Repeat(new[] { 0, 0, -1, 4 }, 5)).Append(new[] { 0, 0, 1, 4 }).ToArray(),
+            new[] { new[] { 0, 0, -1, 2 } },
+            new[] { new[] { 0, 0, 1, 1 }, new[] { 0, 1, 1, 0 } },
+            new[] { new[] { 0, 0, 0, 0 }, new[] { 0, 0, 2, 0 } },
+            new[] { new[] { 0, 0, -1, 2 }, new[] { 0, 0, 1, 2 }, new[] { 0, 0, 0, 3 } },
+            new[] { new[] { 0, 0, 1, 1 }, new[] { 0, 0, 3, 0 }, new[] { 1, 0, -3, 1 } },
+            new[] { new[] { 0, 0, 1, 0 }, new[] { 1, 0, 1, 2 } },
+            new[] { new[] { 0, 0, -1, 0 }, new[] { 1, 0, 1, 0 }, new[] { 2, 0, 1, 0 } },
+            new[] { new[] { 0, 0, 1, 0 } },
+            new[] { new[] { 0, 0, 2, 3 } },
+            new[] { new[] { 0, 0, -1, 0 }, new[] { 1, 0, -1, 0 } },
+        };
+
+        /// <summary>A drag from the spell's button on the scroll below the board, steering the ghost block one cell per 100 px
+        /// (across, then up) before the release; with no steering it wiggles to aim at the cell where it appeared.</summary>
+        static string Cast(int key, int caster, int spell, int right, int up)
+        {
+            int[] casters = Layout[key];
+            double x = 0.01 + (casters.Length == 1 ? -1 : -2.3) + (key == 15 ? -1.01 : 0) + 2.7 * caster;
+            x += casters[caster] == 1 ? 0.40 : 0.25 + 0.33 * spell;
+            int sx = (int)System.Math.Round(960 + 108 * x), sy = 107;
+            var drag = new StringBuilder("drag " + sx + " " + sy);
+            if (right == 0 && up == 0) drag.Append(" " + sx + " " + (sy + 20) + " 0.2");
+            if (right != 0) drag.Append(" " + (sx + 100 * right) + " " + sy + " 0.3");
+            if (up != 0) drag.Append(" " + (sx + 100 * right) + " " + (sy + 100 * up) + " 0.3");
+            return drag + "\nwait 5\n";
+        }
+
+        static string Solve(int key) => string.Concat(Solutions[key].Select(m => Cast(key, m[0], m[1], m[2], m[3])));
+
+        [Fact]
+        public void TheStoryPlaysFromTheDebugTemplateThroughEveryPuzzleAndTransitionToTheEnder()
+        {
+            using var run = new GameRun();
+            var commands = new StringBuilder(DebugPreventer);
+            for (int key = 0; key < 16; key++)
+            {
+                commands.Append(FindPhoto + Solve(key) + "wait 11\n");
+                for (int line = 0; line < (key == 7 ? 6 : 2); line++) commands.Append("tap 960 540\nwait " + (key == 7 ? 6 : 3) + "\n");
+                commands.Append("drag 960 540 960 1000 0.5\nwait 12\nstate\n");
+            }
+            string output = run.Play(commands + "wait 40\ndump LiveDiorama/Jewel@12d\ndump StandardFinishMirrorToken\n");
+            Assert.DoesNotContain("EXCEPTION", output);
+            Assert.Equal(16, output.Split('\n').Count(l => l == "winner"));
+            Assert.Contains("allfire", output);
+            for (int key = 1; key <= 15; key++) Assert.Contains("[state] diorama Preventer, puzzle key " + key + "\n", output.Replace("\r", ""));
+            Assert.Contains("[audio] PreventerHappyTrack", output);
+            Assert.Contains("[audio] PreventerBadTrack", output);
+            Assert.Contains("SpriteRenderer(Jewel@12d a=1) |", output);
+            Assert.Contains("StandardFinishMirrorToken (", output);
+            Assert.Contains("Scene 'MirrorRoom' couldn't be loaded", output);
+            var save = JObject.Parse(File.ReadAllText(Directory.GetFiles(run.SaveDir, "save_*.json").Single()));
+            Assert.Equal(99, (int)save["PreventerLatestUnlocked"]);
+        }
+    }
+}
