@@ -47,7 +47,9 @@ namespace Game.Tests
 
         /// <summary>A drag from the spell's button on the scroll below the board, steering the ghost block one cell per 100 px
         /// (across, then up) before the release; with no steering it wiggles to aim at the cell where it appeared.</summary>
-        static string Cast(int key, int caster, int spell, int right, int up)
+        static string Cast(int key, int caster, int spell, int right, int up) => Drag(key, caster, spell, right, up) + "wait 5\n";
+
+        static string Drag(int key, int caster, int spell, int right, int up)
         {
             int[] casters = Layout[key];
             double x = 0.01 + (casters.Length == 1 ? -1 : -2.3) + (key == 15 ? -1.01 : 0) + 2.7 * caster;
@@ -57,10 +59,61 @@ namespace Game.Tests
             if (right == 0 && up == 0) drag.Append(" " + sx + " " + (sy + 20) + " 0.2");
             if (right != 0) drag.Append(" " + (sx + 100 * right) + " " + sy + " 0.3");
             if (up != 0) drag.Append(" " + (sx + 100 * right) + " " + (sy + 100 * up) + " 0.3");
-            return drag + "\nwait 5\n";
+            return drag + "\n";
         }
 
         static string Solve(int key) => string.Concat(Solutions[key].Select(m => Cast(key, m[0], m[1], m[2], m[3])));
+
+        /// <summary>Starts the Preventer from a profile saved at a diorama state, at its puzzle.</summary>
+        static string StartAt(GameRun run, int state)
+        {
+            run.Play(DebugPreventer);
+            string file = Directory.GetFiles(run.SaveDir, "save_*.json").Single();
+            File.WriteAllText(file, File.ReadAllText(file).Replace("\"PreventerLatestUnlocked\": 0", "\"PreventerLatestUnlocked\": " + state));
+            return run.Play("wait 3\nclick ContinueButton\nwait 15\n" + FindPhoto);
+        }
+
+        static string[] Lines(string output, string part) => output.Split('\n').Where(l => l.Contains(part)).ToArray();
+        static int Mana(string output) => Lines(output, "PreventerMagicScrollCaster(Clone)/BasicSprite(Clone) ").Length;
+        static int Ices(string output) => Lines(output, "SpriteRenderer(PreventerIceBlock").Count(l => l.Contains("New Game Object/PreventerBlock-"));
+        static JObject Save(GameRun run) => JObject.Parse(File.ReadAllText(Directory.GetFiles(run.SaveDir, "save_*.json").Single()));
+
+        [Fact]
+        public void TheFirstPuzzleShowsTheDragTutorialUntilAValidDropAndPoolsEachBlockOnce()
+        {
+            using var run = new GameRun();
+            string output = run.Play(DebugPreventer + FindPhoto + Drag(0, 0, 0, 1, 0) + "dump PreventerTutorial1(Clone)\n" + Solve(0) + "wait 3\n");
+            Assert.Contains("PreventerTutorial1(Clone)/Finger", output);
+            Assert.Contains("winner", output);
+            Assert.Contains("Prev1", Save(run)["TutorialsDone"].ToString());
+            // 30 blocks at the start: the three on the board, the ghost, the two matched fires and the rescued civilian are back.
+            Assert.Equal(30, PreventerBlockPool.Get().ThePool.Count);
+        }
+
+        [Fact]
+        public void ACastWithTooLittleManaIsRefusedAndPagingBackTheUndoStripRestoresTheBoardAndMana()
+        {
+            using var run = new GameRun();
+            StartAt(run, 1);
+            const string look = "dump PreventerPuzzleController\n";
+            string ice = run.More(Cast(1, 0, 1, -1, 0) + look);
+            Assert.Equal(1, Mana(ice));
+            Assert.Equal(2, Ices(ice));
+            string refused = run.More(Cast(1, 0, 0, 1, 0) + look);
+            Assert.DoesNotContain("targetter validity", refused);
+            Assert.Equal(1, Mana(refused));
+            string undone = run.More(Undo + look);
+            Assert.Contains("[audio] Rewinder", undone);
+            Assert.Equal(2, Mana(undone));
+            Assert.Equal(1, Ices(undone));
+
+            // Spending the last mana without a win shows the undo hint; paging back completes it.
+            string spent = run.More(Cast(1, 0, 0, -2, 0) + "dump PreventerTutorial2(Clone)\n");
+            Assert.Contains("PreventerTutorial2(Clone)/Finger", spent);
+            run.More(Undo);
+            Assert.Contains("Prev2", Save(run)["TutorialsDone"].ToString());
+            Assert.Contains("winner", run.More(Solve(1)));
+        }
 
         [Fact]
         public void TheStoryPlaysFromTheDebugTemplateThroughEveryPuzzleAndTransitionToTheEnder()
