@@ -116,6 +116,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EachFinaleBoardIsWonByItsSolution()
+        {
+            // The mirror room's pre-credit run plays keys 16 to 18; here each is handed to the diorama's search instead.
+            for (int key = 16; key <= 18; key++)
+            {
+                using var run = new GameRun();
+                run.Play(DebugPreventer);
+                PreventerPuzzleController puzzle = PreventerPuzzleController.Get();
+                puzzle.CurrentPuzzleDefinition = puzzle.GetComponent<DefinitionProviderBase>().GetPuzzleDefinition(key);
+                string output = run.More(FindPhoto + Solve(key) + "wait 1\n");
+                Assert.Equal(key + 1, puzzle.GetDefinition().PuzzleIndex);
+                Assert.Contains("winner", output);
+                Assert.DoesNotContain("EXCEPTION", output);
+            }
+        }
+
+        [Fact]
         public void TheStoryPlaysFromTheDebugTemplateThroughEveryPuzzleAndTransitionToTheEnder()
         {
             using var run = new GameRun();
