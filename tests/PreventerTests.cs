@@ -79,14 +79,31 @@ namespace Game.Tests
         static JObject Save(GameRun run) => JObject.Parse(File.ReadAllText(Directory.GetFiles(run.SaveDir, "save_*.json").Single()));
 
         [Fact]
-        public void TheFirstPuzzleShowsTheDragTutorialUntilAValidDropAndPoolsEachBlockOnce()
+        public void TheFirstPuzzleShowsTheDragTutorialUntilAValidDrop()
         {
             using var run = new GameRun();
             string output = run.Play(DebugPreventer + FindPhoto + Drag(0, 0, 0, 1, 0) + "dump PreventerTutorial1(Clone)\n" + Solve(0) + "wait 3\n");
             Assert.Contains("PreventerTutorial1(Clone)/Finger", output);
             Assert.Contains("winner", output);
             Assert.Contains("Prev1", Save(run)["TutorialsDone"].ToString());
-            // 30 blocks at the start: the three on the board, the ghost, the two matched fires and the rescued civilian are back.
+        }
+
+        [Fact]
+        public void ASquareMatchAndARescueReturnEachBlockToThePoolOnce()
+        {
+            using var run = new GameRun();
+            run.Play(DebugPreventer);
+            // A rock dropped on (1,1) closes a square of four rocks under a civilian: two of its blocks reach (0,0) in one pass.
+            var square = new PreventerPuzzleDefinition { PuzzleIndex = 3, RealPhotoSpriteName = "Photo" };
+            square.NarrationTexts.Add("Line");
+            square.NarrationClips.Add("Clip");
+            square.GridTiles[0, 0] = square.GridTiles[1, 0] = square.GridTiles[0, 1] = PreventerTileType.Rock;
+            square.GridTiles[0, 2] = PreventerTileType.Civilan1;
+            square.Casters.Add(new CasterDefinition { id = "Jewel", Mana = 1, Spells = { new CasterSpellDefinition { SpellType = PreventerTileType.Rock, ManaCost = 1 } } });
+            PreventerPuzzleController.Get().CurrentPuzzleDefinition = square;
+            string output = run.More(FindPhoto + Cast(0, 0, 0, -1, 1) + "wait 1\n");
+            Assert.Contains("winner", output);
+            // The pool starts with 30: the board's four blocks, the ghost, and the rescued civilian are all back, once each.
             Assert.Equal(30, PreventerBlockPool.Get().ThePool.Count);
         }
 
