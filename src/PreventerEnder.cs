@@ -6,9 +6,10 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// The Preventer story's ending, begun after the final puzzle. Like the other enders it saves the
 /// story as completed, leaves a completed MirrorRoomToken and loads the mirror room in the
-/// background; meanwhile the camera closes in and the diorama plays its last three stages
-/// (12 to 12b, 12b to 12c, 12c to 12d), each when the one before it has called back. The mirror
-/// room takes over after the fade to black.
+/// background; meanwhile the camera closes in and the diorama plays its last stages (11 to 12,
+/// the last state setter, which the story's puzzles never reach, then 12 to 12b, 12b to 12c and
+/// 12c to 12d), each when the one before it has called back. The mirror room takes over after the
+/// fade to black.
 /// </summary>
 public class PreventerEnder : DioramaEnder
 {
@@ -41,6 +42,11 @@ public class PreventerEnder : DioramaEnder
         yield return new WaitForSeconds(2f);
         PreventerTransitionController tc = PreventerTransitionController.Get();
         bool stageDone = false;
+        tc.DoElevenToTwelveSpecial(() => stageDone = true);
+        yield return new WaitUntil(() => stageDone);
+        yield return new WaitForSeconds(4f);
+
+        stageDone = false;
         tc.DoTwelveToTwelveBSpecial(() => stageDone = true);
         yield return new WaitUntil(() => stageDone);
         yield return new WaitForSeconds(4f);

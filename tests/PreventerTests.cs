@@ -160,13 +160,14 @@ namespace Game.Tests
                 for (int line = 0; line < (key == 7 ? 6 : 2); line++) commands.Append("tap 960 540\nwait " + (key == 7 ? 6 : 3) + "\n");
                 commands.Append("drag 960 540 960 1000 0.5\nwait 12\nstate\n");
             }
-            string output = run.Play(commands + "wait 40\ndump LiveDiorama/Jewel@12d\ndump StandardFinishMirrorToken\n");
+            string output = run.Play(commands + "wait 55\ndump LiveDiorama/Podium@12\ndump LiveDiorama/Jewel@12d\ndump StandardFinishMirrorToken\n");
             Assert.DoesNotContain("EXCEPTION", output);
             Assert.Equal(16, output.Split('\n').Count(l => l == "winner"));
             Assert.Contains("allfire", output);
             for (int key = 1; key <= 15; key++) Assert.Contains("[state] diorama Preventer, puzzle key " + key + "\n", output.Replace("\r", ""));
             Assert.Contains("[audio] PreventerHappyTrack", output);
             Assert.Contains("[audio] PreventerBadTrack", output);
+            Assert.Contains("SpriteRenderer(Podium@12 a=1) |", output);
             Assert.Contains("SpriteRenderer(Jewel@12d a=1) |", output);
             Assert.Contains("StandardFinishMirrorToken (", output);
             Assert.Contains("Scene 'MirrorRoom' couldn't be loaded", output);
