@@ -8,8 +8,8 @@ namespace Game.Tests
 {
     public class PreventerTests
     {
-        static readonly string DebugPreventer = "wait 3\nclick OptionsButton\nwait 1\n" +
-            string.Concat(Enumerable.Repeat("click SoundButton\n", 10)) + "click OKButton\nwait 1\nclick DebugPreventerButton\nwait 15\n";
+        static readonly string DebugPanel = "wait 3\nclick OptionsButton\nwait 1\n" + string.Concat(Enumerable.Repeat("click SoundButton\n", 10)) + "click OKButton\nwait 1\n";
+        static readonly string DebugPreventer = DebugPanel + "click DebugPreventerButton\nwait 15\n";
         const string FindPhoto = "hold 960 540 4\nwait 6\n";
         const string Undo = "drag 960 970 1000 970 0.3\nwait 2\n";
 
@@ -133,24 +133,26 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EachFinaleBoardIsWonByItsSolution()
+        public void AsTheChoicesWinnerThePreventerWinsItsThreeFinaleBoardsInTheMirrorRoomThenItsCreditsAndPopupReturnToTheRoom()
         {
-            // The mirror room's pre-credit run plays keys 16 to 18; here each is handed to the diorama's search instead.
-            for (int key = 16; key <= 18; key++)
-            {
-                using var run = new GameRun();
-                run.Play(DebugPreventer);
-                PreventerPuzzleController puzzle = PreventerPuzzleController.Get();
-                puzzle.CurrentPuzzleDefinition = puzzle.GetComponent<DefinitionProviderBase>().GetPuzzleDefinition(key);
-                string output = run.More(FindPhoto + Solve(key) + "wait 1\n");
-                Assert.Equal(key + 1, puzzle.GetDefinition().PuzzleIndex);
-                Assert.Contains("winner", output);
-                Assert.DoesNotContain("EXCEPTION", output);
-            }
+            using var run = new GameRun();
+            // Three rounds won by the Preventer (the stepper's right column), then keys 16 to 18 solved as the diorama's boards are.
+            string output = run.Play(DebugPanel + "click DebugChoice\nwait 4\ntapw 6 -2.5\nwait 8\ntapw 6 -1.5\nwait 8\ntapw 6 -0.5\nwait 20\n" +
+                string.Concat(Enumerable.Range(16, 3).Select(key => Solve(key) + "wait 6\n")) +
+                "wait 54\ndump LiveDiorama/CellBG@53\nwait 175\ndump EndgameAlert(Clone)/SavedID\nclick DismissButton\nwait 5\ndump PreventerSlot\n");
+            Assert.Equal(3, output.Split('\n').Count(l => l.Trim() == "winner"));
+            Assert.Equal(3, output.Split('\n').Count(l => l.Trim() == "[audio] FlashNoProcess"));
+            Assert.Contains("[audio] Preventer61IShouldHaveConfessed", output);
+            Assert.Contains("Loaded the Preventer diorama", output);
+            Assert.Contains("SpriteRenderer(CellBG@53 a=1)", output);
+            Assert.Contains("TextMeshProUGUI(\"The Preventer\"", output);
+            Assert.EndsWith("BoxCollider2D", output.Split('\n').First(l => l.StartsWith("PreventerSlot (")).TrimEnd());
+            Assert.DoesNotContain("EXCEPTION", output);
+            Assert.True((bool)JObject.Parse(File.ReadAllText(Path.Combine(run.SaveDir, "save_Debug_Preventer_Complete.json")))["FullCompletion"]);
         }
 
         [Fact]
-        public void TheStoryPlaysFromTheDebugTemplateThroughEveryPuzzleAndTransitionToTheEnder()
+        public void TheStoryPlaysFromTheDebugTemplateThroughEveryPuzzleAndTransitionToTheEnderAndItsReturnGoesOnToTheFinalChoice()
         {
             using var run = new GameRun();
             var commands = new StringBuilder(DebugPreventer);
@@ -160,7 +162,8 @@ namespace Game.Tests
                 for (int line = 0; line < (key == 7 ? 6 : 2); line++) commands.Append("tap 960 540\nwait " + (key == 7 ? 6 : 3) + "\n");
                 commands.Append("drag 960 540 960 1000 0.5\nwait 12\nstate\n");
             }
-            string output = run.Play(commands + "wait 55\ndump LiveDiorama/Podium@12\ndump LiveDiorama/Jewel@12d\ndump StandardFinishMirrorToken\n");
+            string output = run.Play(commands + "wait 26\ndump LiveDiorama/Podium@12\ndump LiveDiorama/Jewel@12d\ndump StandardFinishMirrorToken\n" +
+                "wait 40\ndump PreventerStatue\ndump QuestionText\n");
             Assert.DoesNotContain("EXCEPTION", output);
             Assert.Equal(16, output.Split('\n').Count(l => l == "winner"));
             Assert.Contains("allfire", output);
@@ -170,7 +173,11 @@ namespace Game.Tests
             Assert.Contains("SpriteRenderer(Podium@12 a=1) |", output);
             Assert.Contains("SpriteRenderer(Jewel@12d a=1) |", output);
             Assert.Contains("StandardFinishMirrorToken (", output);
-            Assert.Contains("Scene 'MirrorRoom' couldn't be loaded", output);
+            // The mirror room takes the token of the last story: its statue beams in, then the stepper's first round.
+            Assert.Contains("[scene] MirrorRoom", output);
+            Assert.Contains("[audio] BeamAppear", output);
+            Assert.Contains("PreventerStatue (6, -2.5, 0)", output);
+            Assert.Contains("TextMeshPro(\"x_choice_0\"", output);
             var save = JObject.Parse(File.ReadAllText(Directory.GetFiles(run.SaveDir, "save_*.json").Single()));
             Assert.Equal(99, (int)save["PreventerLatestUnlocked"]);
         }
