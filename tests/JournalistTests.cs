@@ -102,20 +102,27 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDebugTemplatePlaysEveryPuzzleAndDioramaStateToTheEndWhichAsksForTheMirrorRoom()
+        public void TheDebugTemplatePlaysEveryPuzzleAndDioramaStateToTheEndAndTheMirrorRoomRevealsItsPoemLineStatueAndThePreventer()
         {
             using var run = new GameRun();
             string output = run.Play("wait 3\nclick OptionsButton\nwait 1\n" + TenSoundTaps + "click OKButton\nwait 1\nclick DebugJournalistButton\nwait 15\n" +
-                "holdw 0 0 4\nwait 8\ndump JournHSS\n" + string.Concat(Story.Select(Puzzle)) + "wait 30\ndump StandardFinishMirrorToken\nwait 30\n");
+                "holdw 0 0 4\nwait 8\ndump JournHSS\n" + string.Concat(Story.Select(Puzzle)) + "wait 30\ndump StandardFinishMirrorToken\n" +
+                "wait 24\ndump PoemText\nwait 4\ndump JournalistSlot\nwait 8\ndump JournalistSlot\ndump PreventerSlot\n");   // the return to the mirror room
             Assert.Contains("TextMeshProUGUI(\"25 Sep 1955\"", Dates(output));
             Assert.Equal(18, output.Split("\nwinner").Length - 1);
             for (int key = 1; key <= 17; key++)
                 Assert.Contains("[state] diorama Journalist, puzzle key " + key + "\n", output);
             foreach (string heard in new[] { "JournalistHappyTrack", "PenScratchLoop", "LineFootsteps", "CarArrive", "JournalistBadTrack", "JournalistEpilogue", "TheExplosion" })
                 Assert.Contains("[audio] " + heard + "\n", output);
-            Assert.True(output.Contains("ERROR: Scene 'MirrorRoom' couldn't be loaded") || output.Contains("[scene] MirrorRoom"));
-            Assert.DoesNotContain(output.Split('\n'), l => l.StartsWith("EXCEPTION") || l.StartsWith("ERROR") && !l.Contains("'MirrorRoom'"));
             Assert.Contains("StandardFinishMirrorToken (0, 0, 0)", output);
+            Assert.Contains("[scene] MirrorRoom", output);
+            Assert.Contains("x_poem 3\n<#FFFFFFFF>x_poem 4\" a=1)", output.Replace("\r", ""));
+            string[] journalist = output.Split('\n').Where(l => l.StartsWith("JournalistSlot (")).ToArray();
+            Assert.DoesNotContain("Animator( off)", journalist[0]);
+            Assert.Contains("Animator( off)", journalist[1]);
+            Assert.Contains("JournalistSlot/JournalistStatue (1.6, -1, 0) px(1133, 432) | SpriteRenderer(JournalistStatue a=1)\n", output.Replace("\r", ""));
+            Assert.EndsWith("BoxCollider2D", output.Split('\n').First(l => l.StartsWith("PreventerSlot (")).TrimEnd());
+            Assert.DoesNotContain(output.Split('\n'), l => l.StartsWith("EXCEPTION") || l.StartsWith("ERROR"));
             Assert.Equal(99, (int)Save(run, Directory.GetFiles(run.SaveDir, "save_DL_*.json").Select(Path.GetFileName).Single())["JournalistLatestUnlocked"]);
         }
 
