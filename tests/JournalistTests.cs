@@ -127,6 +127,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AsTheChoicesWinnerTheJournalistPlaysItsThreeFinalePuzzlesThenItsCreditsAndThePopupReturnsToTheRoom()
+        {
+            using var run = new GameRun();
+            // Three rounds won by the Journalist (the stepper's column at x 3). Puzzle 19 is red: Blake's first line wakes two
+            // shredders on its way to the neutral blotch, which stalls them again; 20 runs one line over all four activators
+            // of its two proximity blotches; in 21 each of three actors takes its own sink.
+            string output = run.Play("wait 3\nclick OptionsButton\nwait 1\n" + TenSoundTaps + "click OKButton\nwait 1\nclick DebugChoice\nwait 4\n" +
+                "tapw 3 -2.5\nwait 8\ntapw 3 -1.5\nwait 8\ntapw 3 -0.5\nwait 20\n" +
+                Line(0, 1, "U2 R2 D1 R1 D2") + "wait 2\n" + Line(3, 0, "U1 R2 U3") + "wait 20\n" +
+                Line(2, 2, "R1 D2 R2 U4 L1 D1 L2 U1 L2 D4") + "wait 20\n" +
+                Line(0, 4, "D1 R2 U1 R2 D1 R1 U1") + Line(0, 0, "R4 U2 R1") + Line(0, 2, "R2 D1 R1") +
+                "wait 141\ndump LiveDiorama/Man@61\nwait 80\ndump EndgameAlert(Clone)/SavedID\nclick DismissButton\nwait 5\ndump JournalistSlot\n");
+            Assert.Equal(3, output.Split('\n').Count(l => l.Trim() == "winner"));
+            Assert.Contains("removing source from LionelAdult", output);
+            Assert.Contains("[audio] Journalist54IShouldHaveLet", output);
+            Assert.Contains("SpriteRenderer(Man@61 a=1)", output);
+            Assert.Contains("LiveDiorama/Man@61/DingParticle", output);
+            Assert.Contains("TextMeshProUGUI(\"The Journalist\"", output);
+            Assert.EndsWith("BoxCollider2D", output.Split('\n').First(l => l.StartsWith("JournalistSlot (")).TrimEnd());
+            Assert.DoesNotContain("EXCEPTION", output);
+            Assert.True((bool)Save(run, "save_Debug_Preventer_Complete.json")["FullCompletion"]);
+        }
+
+        [Fact]
         public void ALineIntoAClosedSquareBumpsAndAReleaseWithoutALockInRetractsItAndDropsItsPip()
         {
             using var run = new GameRun();
