@@ -102,21 +102,52 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDebugTemplatePlaysEveryPuzzleAndDioramaStateToTheEndWhichAsksForTheMirrorRoom()
+        public void TheDebugTemplatePlaysEveryPuzzleAndDioramaStateToTheEndAndTheMirrorRoomRevealsItsPoemLineStatueAndThePreventer()
         {
             using var run = new GameRun();
             string output = run.Play("wait 3\nclick OptionsButton\nwait 1\n" + TenSoundTaps + "click OKButton\nwait 1\nclick DebugJournalistButton\nwait 15\n" +
-                "holdw 0 0 4\nwait 8\ndump JournHSS\n" + string.Concat(Story.Select(Puzzle)) + "wait 30\ndump StandardFinishMirrorToken\nwait 30\n");
+                "holdw 0 0 4\nwait 8\ndump JournHSS\n" + string.Concat(Story.Select(Puzzle)) + "wait 30\ndump StandardFinishMirrorToken\n" +
+                "wait 24\ndump PoemText\nwait 4\ndump JournalistSlot\nwait 8\ndump JournalistSlot\ndump PreventerSlot\n");   // the return to the mirror room
             Assert.Contains("TextMeshProUGUI(\"25 Sep 1955\"", Dates(output));
             Assert.Equal(18, output.Split("\nwinner").Length - 1);
             for (int key = 1; key <= 17; key++)
                 Assert.Contains("[state] diorama Journalist, puzzle key " + key + "\n", output);
             foreach (string heard in new[] { "JournalistHappyTrack", "PenScratchLoop", "LineFootsteps", "CarArrive", "JournalistBadTrack", "JournalistEpilogue", "TheExplosion" })
                 Assert.Contains("[audio] " + heard + "\n", output);
-            Assert.True(output.Contains("ERROR: Scene 'MirrorRoom' couldn't be loaded") || output.Contains("[scene] MirrorRoom"));
-            Assert.DoesNotContain(output.Split('\n'), l => l.StartsWith("EXCEPTION") || l.StartsWith("ERROR") && !l.Contains("'MirrorRoom'"));
             Assert.Contains("StandardFinishMirrorToken (0, 0, 0)", output);
+            Assert.Contains("[scene] MirrorRoom", output);
+            Assert.Contains("x_poem 3\n<#FFFFFFFF>x_poem 4\" a=1)", output.Replace("\r", ""));
+            string[] journalist = output.Split('\n').Where(l => l.StartsWith("JournalistSlot (")).ToArray();
+            Assert.DoesNotContain("Animator( off)", journalist[0]);
+            Assert.Contains("Animator( off)", journalist[1]);
+            Assert.Contains("JournalistSlot/JournalistStatue (1.6, -1, 0) px(1133, 432) | SpriteRenderer(JournalistStatue a=1)\n", output.Replace("\r", ""));
+            Assert.EndsWith("BoxCollider2D", output.Split('\n').First(l => l.StartsWith("PreventerSlot (")).TrimEnd());
+            Assert.DoesNotContain(output.Split('\n'), l => l.StartsWith("EXCEPTION") || l.StartsWith("ERROR"));
             Assert.Equal(99, (int)Save(run, Directory.GetFiles(run.SaveDir, "save_DL_*.json").Select(Path.GetFileName).Single())["JournalistLatestUnlocked"]);
+        }
+
+        [Fact]
+        public void AsTheChoicesWinnerTheJournalistPlaysItsThreeFinalePuzzlesThenItsCreditsAndThePopupReturnsToTheRoom()
+        {
+            using var run = new GameRun();
+            // Three rounds won by the Journalist (the stepper's column at x 3). Puzzle 19 is red: Blake's first line wakes two
+            // shredders on its way to the neutral blotch, which stalls them again; 20 runs one line over all four activators
+            // of its two proximity blotches; in 21 each of three actors takes its own sink.
+            string output = run.Play("wait 3\nclick OptionsButton\nwait 1\n" + TenSoundTaps + "click OKButton\nwait 1\nclick DebugChoice\nwait 4\n" +
+                "tapw 3 -2.5\nwait 8\ntapw 3 -1.5\nwait 8\ntapw 3 -0.5\nwait 20\n" +
+                Line(0, 1, "U2 R2 D1 R1 D2") + "wait 2\n" + Line(3, 0, "U1 R2 U3") + "wait 20\n" +
+                Line(2, 2, "R1 D2 R2 U4 L1 D1 L2 U1 L2 D4") + "wait 20\n" +
+                Line(0, 4, "D1 R2 U1 R2 D1 R1 U1") + Line(0, 0, "R4 U2 R1") + Line(0, 2, "R2 D1 R1") +
+                "wait 141\ndump LiveDiorama/Man@61\nwait 80\ndump EndgameAlert(Clone)/SavedID\nclick DismissButton\nwait 5\ndump JournalistSlot\n");
+            Assert.Equal(3, output.Split('\n').Count(l => l.Trim() == "winner"));
+            Assert.Contains("removing source from LionelAdult", output);
+            Assert.Contains("[audio] Journalist54IShouldHaveLet", output);
+            Assert.Contains("SpriteRenderer(Man@61 a=1)", output);
+            Assert.Contains("LiveDiorama/Man@61/DingParticle", output);
+            Assert.Contains("TextMeshProUGUI(\"The Journalist\"", output);
+            Assert.EndsWith("BoxCollider2D", output.Split('\n').First(l => l.StartsWith("JournalistSlot (")).TrimEnd());
+            Assert.DoesNotContain("EXCEPTION", output);
+            Assert.True((bool)Save(run, "save_Debug_Preventer_Complete.json")["FullCompletion"]);
         }
 
         [Fact]
