@@ -32,11 +32,14 @@ namespace Host
         static partial void RegisterPreventer();
 
         /// <summary>The diorama: one blank sprite per name in Data/AlchemistDiorama.txt, all shown until the stage setters hide them.</summary>
-        static GameObject AlchemistDiorama()
+        static GameObject AlchemistDiorama() => Diorama(DioramaType.Alchemist);
+
+        /// <summary>A story's diorama: one blank sprite per name in Data/&lt;Story&gt;Diorama.txt.</summary>
+        static GameObject Diorama(DioramaType type)
         {
-            GameObject root = Root("AlchemistDiorama");
-            root.AddComponent<PuzzleDiorama>().DioramaType = DioramaType.Alchemist;
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "AlchemistDiorama.txt")))
+            GameObject root = Root(type + "Diorama");
+            root.AddComponent<PuzzleDiorama>().DioramaType = type;
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", type + "Diorama.txt")))
             {
                 string name = line.Trim();
                 if (name.Length > 0 && !name.StartsWith("#")) Sprite(name, root.transform);

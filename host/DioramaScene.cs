@@ -71,19 +71,7 @@ namespace Host
             handler.OverlayCameraTR = Image("OverlayCameraTR", overlay, 880, 480, 60, 60);
             handler.OverlayCameraBL = Image("OverlayCameraBL", overlay, -880, -480, 60, 60);
             handler.OverlayCameraBR = Image("OverlayCameraBR", overlay, 880, -480, 60, 60);
-            loader.PortraitTL = Rect("PortraitTL", overlay).gameObject;
-            loader.PortraitTR = Rect("PortraitTR", overlay).gameObject;
-            loader.PortraitBR = Rect("PortraitBR", overlay).gameObject;
-            loader.PortraitBL = Rect("PortraitBL", overlay).gameObject;
-            Transform chrome = Rect("ViewfinderChrome", camCanvas.transform, 0, 0, 1920, 1080);
-            loader.ViewFinderTopLeftChrome = Rect("ChromeTL", chrome, -700, 400).gameObject;
-            loader.ViewFinderTopRightChrome = Rect("ChromeTR", chrome, 700, 400).gameObject;
-            loader.ViewFinderBottomLeftChrome = Rect("ChromeBL", chrome, -700, -400).gameObject;
-            loader.ViewFinderBottomRightChrome = Rect("ChromeBR", chrome, 700, -400).gameObject;
-            loader.ViewFinderTopLeftHomePosition = new Vector3(-700, 400);
-            loader.ViewFinderTopRightHomePosition = new Vector3(700, 400);
-            loader.ViewFinderBottomLeftHomePosition = new Vector3(-700, -400);
-            loader.ViewFinderBottomRightHomePosition = new Vector3(700, -400);
+            ViewfinderChrome(loader, overlay, camCanvas);
             Riddler riddler = Obj("LandscapeRiddler").AddComponent<Riddler>();
             riddler.RiddleText = Text("RiddleText", handler.LandscapeSubs.transform, "", 0, 400, 0f);
             handler.LandscapeRiddler = handler.TheRiddler = riddler;
@@ -96,23 +84,10 @@ namespace Host
             handler.BasePhotograph = Sprite("BasePhotograph", null, 0, 0, -2, order: 110);
             handler.BasePhotograph.gameObject.AddComponent<BoxCollider2D>();
             handler.BasePhotograph.gameObject.SetActive(false);
-            var deps = Obj("PuzzleControllerDependencyProvider").AddComponent<PuzzleControllerDependencyProvider>();
-            deps.RealPhoto = handler.RealPhoto = Sprite("RealPhoto", handler.BasePhotograph.transform, 0, 0, -0.01f, order: 111);
-            deps.PhotoFrame = handler.PhotoFrame = Sprite("PhotoFrame", handler.BasePhotograph.transform, 0, 0, -0.02f, order: 112);
-            deps.CameraFlash = Sprite("CameraFlash", handler.BasePhotograph.transform, 0, 0, -0.03f, order: 113);
-            deps.CameraFlash.enabled = false;
-            deps.PhotoBackgroundDarkener = FullScreenSprite("PhotoBackgroundDarkener", -1, 100, Color.black);
-            deps.ScreenFlash = FullScreenSprite("ScreenFlash", -5, 300, Color.white);
-            deps.PuzzleParent = Obj("PuzzleParent").transform;
-            Canvas world = Canvas("WorldSpaceCanvas", cam);
-            world.renderMode = RenderMode.WorldSpace;
-            world.transform.localScale = Vector3.one * 0.01f;
-            deps.WorldSpaceCanvas = world;
-
-            NarrationController narration = Obj("NarrationController", null, 0, -3.2f, -5).AddComponent<NarrationController>();
-            narration.SpeechBubbleImage = Sprite("SpeechBubble", narration.transform, order: 400).transform;
-            narration.NarrationTextMesh = WorldText("NarrationText", narration.transform, "", 0, 0, -0.1f);
-            deps.NarrationController = narration;
+            var deps = PuzzleParts(cam, handler.BasePhotograph);
+            handler.RealPhoto = deps.RealPhoto;
+            handler.PhotoFrame = deps.PhotoFrame;
+            NarrationController narration = deps.NarrationController;
 
             // The undo strip, just under the board: a scroll snap whose first child is the current-page marker and whose
             // content holds one pip a move.
@@ -183,6 +158,48 @@ namespace Host
         static partial void JailerParts(GameObject controller, PuzzleControllerDependencyProvider deps, Transform camCanvas, Transform overlay, ProCamera2D proCamera);
         static partial void JournalistParts(GameObject controller, PuzzleControllerDependencyProvider deps, Transform camCanvas, Transform overlay, ProCamera2D proCamera);
         static partial void PreventerParts(GameObject controller, PuzzleControllerDependencyProvider deps, Transform camCanvas, Transform overlay, ProCamera2D proCamera);
+
+        /// <summary>What a puzzle shares with the scene: the real photo, its frame and the camera flash under the given blank
+        /// photograph, the darkener and screen flash, the puzzle parent, the puzzle's world canvas and the narration bubble.</summary>
+        static PuzzleControllerDependencyProvider PuzzleParts(Camera cam, SpriteRenderer basePhotograph)
+        {
+            var deps = Obj("PuzzleControllerDependencyProvider").AddComponent<PuzzleControllerDependencyProvider>();
+            deps.RealPhoto = Sprite("RealPhoto", basePhotograph.transform, 0, 0, -0.01f, order: 111);
+            deps.PhotoFrame = Sprite("PhotoFrame", basePhotograph.transform, 0, 0, -0.02f, order: 112);
+            deps.CameraFlash = Sprite("CameraFlash", basePhotograph.transform, 0, 0, -0.03f, order: 113);
+            deps.CameraFlash.enabled = false;
+            deps.PhotoBackgroundDarkener = FullScreenSprite("PhotoBackgroundDarkener", -1, 100, Color.black);
+            deps.ScreenFlash = FullScreenSprite("ScreenFlash", -5, 300, Color.white);
+            deps.PuzzleParent = Obj("PuzzleParent").transform;
+            Canvas world = Canvas("WorldSpaceCanvas", cam);
+            world.renderMode = RenderMode.WorldSpace;
+            world.transform.localScale = Vector3.one * 0.01f;
+            deps.WorldSpaceCanvas = world;
+            NarrationController narration = Obj("NarrationController", null, 0, -3.2f, -5).AddComponent<NarrationController>();
+            narration.SpeechBubbleImage = Sprite("SpeechBubble", narration.transform, order: 400).transform;
+            narration.NarrationTextMesh = WorldText("NarrationText", narration.transform, "", 0, 0, -0.1f);
+            deps.NarrationController = narration;
+            return deps;
+        }
+
+        /// <summary>The camera loader's portrait corners over the overlay and its viewfinder chrome at their home positions.</summary>
+        static Transform ViewfinderChrome(CameraLoader loader, Transform overlay, Canvas camCanvas)
+        {
+            loader.PortraitTL = Rect("PortraitTL", overlay).gameObject;
+            loader.PortraitTR = Rect("PortraitTR", overlay).gameObject;
+            loader.PortraitBR = Rect("PortraitBR", overlay).gameObject;
+            loader.PortraitBL = Rect("PortraitBL", overlay).gameObject;
+            Transform chrome = Rect("ViewfinderChrome", camCanvas.transform, 0, 0, 1920, 1080);
+            loader.ViewFinderTopLeftChrome = Rect("ChromeTL", chrome, -700, 400).gameObject;
+            loader.ViewFinderTopRightChrome = Rect("ChromeTR", chrome, 700, 400).gameObject;
+            loader.ViewFinderBottomLeftChrome = Rect("ChromeBL", chrome, -700, -400).gameObject;
+            loader.ViewFinderBottomRightChrome = Rect("ChromeBR", chrome, 700, -400).gameObject;
+            loader.ViewFinderTopLeftHomePosition = new Vector3(-700, 400);
+            loader.ViewFinderTopRightHomePosition = new Vector3(700, 400);
+            loader.ViewFinderBottomLeftHomePosition = new Vector3(-700, -400);
+            loader.ViewFinderBottomRightHomePosition = new Vector3(700, -400);
+            return chrome;
+        }
 
         /// <summary>A story's controller, switched off until the game state picks its story.</summary>
         static GameObject StoryController<T>() where T : PuzzleControllerBase

@@ -24,13 +24,7 @@ namespace Host
         /// explosion that the prison and bedroom backs burst in with.</summary>
         static GameObject JailerDiorama()
         {
-            GameObject root = Root("JailerDiorama");
-            root.AddComponent<PuzzleDiorama>().DioramaType = DioramaType.Jailer;
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "JailerDiorama.txt")))
-            {
-                string name = line.Trim();
-                if (name.Length > 0 && !name.StartsWith("#")) Sprite(name, root.transform);
-            }
+            GameObject root = Diorama(DioramaType.Jailer);
             root.AddComponent<JailerTransitionController>().LowerBedroomExplodePrefab = Once("JailerExplosion", () =>
             {
                 GameObject p = Root("JailerExplosion");

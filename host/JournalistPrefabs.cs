@@ -22,17 +22,7 @@ namespace Host
         }
 
         /// <summary>The diorama: one blank sprite per name in Data/JournalistDiorama.txt; the stage setters show and hide them.</summary>
-        static GameObject JournalistDiorama()
-        {
-            GameObject root = Root("JournalistDiorama");
-            root.AddComponent<PuzzleDiorama>().DioramaType = DioramaType.Journalist;
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "JournalistDiorama.txt")))
-            {
-                string name = line.Trim();
-                if (name.Length > 0 && !name.StartsWith("#")) Sprite(name, root.transform);
-            }
-            return root;
-        }
+        static GameObject JournalistDiorama() => Diorama(DioramaType.Journalist);
 
         /// <summary>The story's music, and two sources: the looping pen scratch that BoostPen swells while a line is drawn,
         /// and the looping footsteps of an actor walking its line.</summary>

@@ -83,7 +83,11 @@ namespace Host
             webcam.QuadObject.SetActive(false);
 
             MirrorRoomInputHandler handler = Viewfinder(cam, loader, overlay, camCanvas, proCamera);
-            PuzzleControllerDependencyProvider deps = PuzzleParts(cam, mrc);
+            mrc.BasePhotograph = Sprite("BasePhotograph", null, 0, 0, -2, order: 110);
+            mrc.BasePhotograph.SetA(0f);
+            mrc.BasePhotograph.gameObject.SetActive(false);
+            PuzzleControllerDependencyProvider deps = PuzzleParts(cam, mrc.BasePhotograph);
+            deps.RealPhoto.enabled = false;
 
             // The finale puzzles: each story's controller with its level data, switched on by the pre-credit runner.
             mrc.AlchemistControllerPack = AlchemistPack(deps, camCanvas).GetComponent<AlchemistPuzzleController>();
@@ -196,20 +200,7 @@ namespace Host
             handler.OverlayCameraTR = Image("OverlayCameraTR", overlay, 880, 480, 60, 60);
             handler.OverlayCameraBL = Image("OverlayCameraBL", overlay, -880, -480, 60, 60);
             handler.OverlayCameraBR = Image("OverlayCameraBR", overlay, 880, -480, 60, 60);
-            loader.PortraitTL = Rect("PortraitTL", overlay).gameObject;
-            loader.PortraitTR = Rect("PortraitTR", overlay).gameObject;
-            loader.PortraitBR = Rect("PortraitBR", overlay).gameObject;
-            loader.PortraitBL = Rect("PortraitBL", overlay).gameObject;
-            Transform chrome = Rect("ViewfinderChrome", camCanvas.transform, 0, 0, 1920, 1080);
-            handler.ViewfinderChromeParent = chrome.gameObject;
-            loader.ViewFinderTopLeftChrome = Rect("ChromeTL", chrome, -700, 400).gameObject;
-            loader.ViewFinderTopRightChrome = Rect("ChromeTR", chrome, 700, 400).gameObject;
-            loader.ViewFinderBottomLeftChrome = Rect("ChromeBL", chrome, -700, -400).gameObject;
-            loader.ViewFinderBottomRightChrome = Rect("ChromeBR", chrome, 700, -400).gameObject;
-            loader.ViewFinderTopLeftHomePosition = new Vector3(-700, 400);
-            loader.ViewFinderTopRightHomePosition = new Vector3(700, 400);
-            loader.ViewFinderBottomLeftHomePosition = new Vector3(-700, -400);
-            loader.ViewFinderBottomRightHomePosition = new Vector3(700, -400);
+            handler.ViewfinderChromeParent = ViewfinderChrome(loader, overlay, camCanvas).gameObject;
             handler.UnblurredCanvasParent = Canvas("UnblurredCameraCanvas", cam).gameObject;
             handler.UnblurredCamera = cam;
             Rect("ExposureWatcher", overlay, 0, 150, 300, 40).gameObject.AddComponent<ExposureWatcher>();
@@ -223,33 +214,6 @@ namespace Host
             handler.TaleText = WorldText("TaleText", cam.transform, "", 0, 0, 3, 0f);
             handler.TaleText.gameObject.SetActive(false);
             return handler;
-        }
-
-        /// <summary>What a finale puzzle shares with the Diorama scene's: the photograph it opens from, the flashes, the
-        /// darkener, the puzzle's world canvas and the narration bubble.</summary>
-        static PuzzleControllerDependencyProvider PuzzleParts(Camera cam, MirrorRoomController mrc)
-        {
-            mrc.BasePhotograph = Sprite("BasePhotograph", null, 0, 0, -2, order: 110);
-            mrc.BasePhotograph.SetA(0f);
-            mrc.BasePhotograph.gameObject.SetActive(false);
-            var deps = Obj("PuzzleControllerDependencyProvider").AddComponent<PuzzleControllerDependencyProvider>();
-            deps.RealPhoto = Sprite("RealPhoto", mrc.BasePhotograph.transform, 0, 0, -0.01f, order: 111);
-            deps.RealPhoto.enabled = false;
-            deps.PhotoFrame = Sprite("PhotoFrame", mrc.BasePhotograph.transform, 0, 0, -0.02f, order: 112);
-            deps.CameraFlash = Sprite("CameraFlash", mrc.BasePhotograph.transform, 0, 0, -0.03f, order: 113);
-            deps.CameraFlash.enabled = false;
-            deps.PhotoBackgroundDarkener = FullScreenSprite("PhotoBackgroundDarkener", -1, 100, Color.black);
-            deps.ScreenFlash = FullScreenSprite("ScreenFlash", -5, 300, Color.white);
-            deps.PuzzleParent = Obj("PuzzleParent").transform;
-            Canvas world = Canvas("WorldSpaceCanvas", cam);
-            world.renderMode = RenderMode.WorldSpace;
-            world.transform.localScale = Vector3.one * 0.01f;
-            deps.WorldSpaceCanvas = world;
-            NarrationController narration = Obj("NarrationController", null, 0, -3.2f, -5).AddComponent<NarrationController>();
-            narration.SpeechBubbleImage = Sprite("SpeechBubble", narration.transform, order: 400).transform;
-            narration.NarrationTextMesh = WorldText("NarrationText", narration.transform, "", 0, 0, -0.1f);
-            deps.NarrationController = narration;
-            return deps;
         }
 
         /// <summary>The Alchemist's pack, as in the Diorama scene: the board controller, its level data, its undo history and

@@ -22,17 +22,7 @@ namespace Host
         }
 
         /// <summary>The diorama: one blank sprite per name in Data/PreventerDiorama.txt, all shown until the stage setters hide them.</summary>
-        static GameObject PreventerDiorama()
-        {
-            GameObject root = Root("PreventerDiorama");
-            root.AddComponent<PuzzleDiorama>().DioramaType = DioramaType.Preventer;
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "PreventerDiorama.txt")))
-            {
-                string name = line.Trim();
-                if (name.Length > 0 && !name.StartsWith("#")) Sprite(name, root.transform);
-            }
-            return root;
-        }
+        static GameObject PreventerDiorama() => Diorama(DioramaType.Preventer);
 
         static GameObject PreventerJukebox()
         {
