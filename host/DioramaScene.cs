@@ -40,7 +40,7 @@ namespace Host
             zoomed.enabled = false;
             handler.tempCamera = zoomed.gameObject.AddComponent<ZoomedCameraController>();
             handler.DioramaSearchTarget = Obj("DioramaSearchTarget");
-            handler.DioramaSearchTarget.AddComponent<BoxCollider2D>();
+            handler.DioramaSearchTarget.AddComponent<BoxCollider2D>().isTrigger = true;
             handler.LandscapeHelperL = loader.HelperL = Obj("LandscapeHelperL", null, -5f, 0);
             handler.LandscapeHelperR = loader.HelperR = Obj("LandscapeHelperR", null, 5f, 0);
             handler.LandscapeHelperT = loader.HelperT = Obj("LandscapeHelperT", null, 0, 5.6f);

@@ -92,7 +92,7 @@ public class AthleteJukebox : SpecificJukebox
     {
         // Every state ordered before the level-won sequence plays the happy track, and every later
         // state plays the bad one.
-        if (currentState < 10)
+        if (currentState < 9)
         {
             return HappyTrack;
         }
