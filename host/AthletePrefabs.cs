@@ -17,9 +17,13 @@ namespace Host
     {
         const float Pip = 0.18f;
         /// <summary>The ball's radius and the bounciness of everything it meets (the ball's material).</summary>
-        const float BallRadius = 0.09f;
-        const float BallBounciness = 0.5f;
-        const float BubbleRadius = 0.22f;
+        static float BallRadius = 0.11f;
+        static float BallBounciness = 0.55f;
+        static float BubbleRadius = 0.3f;
+        static float BouncerRadius = 0.28f;
+        static float RounderR = 12, RounderA0 = 180, RounderA1 = 320;
+        static float WallHeight = 7.2f;
+        static float PoolWidth = 7 * Pip, PoolHeight = 3 * Pip;
 
         static partial void RegisterAthlete()
         {
@@ -70,7 +74,7 @@ namespace Host
             boss.StaticGeomFourRounder = Geom("AthleteFourRounder", Arc(0f, 0f, 4 * Pip, 180f, 270f, 0.12f));
             boss.StaticGeomShortSingle = Geom("AthleteShortSingle", Box(0f, 0f, 0.12f, 5 * Pip));
             boss.StaticGeomCup = Geom("AthleteCup", Cup(6 * Pip, 3 * Pip, 0.1f));
-            boss.StaticGeomBottomRounder = Geom("AthleteBottomRounder", Arc(0f, 8 * Pip, 8 * Pip, 180f, 280f, 0.12f));
+            boss.StaticGeomBottomRounder = Geom("AthleteBottomRounder", Arc(0f, RounderR * Pip, RounderR * Pip, RounderA0, RounderA1, 0.12f));
             boss.CharacterIndicatorPrefab = Indicator();
             boss.AthleteIndirectSlider = Dial();
             boss.AthleteSliderPip = DialPip();
@@ -80,17 +84,26 @@ namespace Host
             return root;
         }
 
-        /// <summary>The board's back, with the edge triggers around the play area (left, right and below) that reset a lost ball.</summary>
+        /// <summary>The board's back: solid side walls just outside the pips, and the edge triggers that reset a lost ball (below the
+        /// board, and beyond the walls for a ball that flies over them).</summary>
         static SpriteRenderer PuzzleBase()
         {
             GameObject root = Root("AthletePuzzleBase");
             SpriteRenderer sr = root.AddComponent<SpriteRenderer>();
             sr.sprite = Placeholder.Sprite("AthletePuzzleBase");
             sr.sortingOrder = -1;
-            Edge("LeftEdge", root.transform, -4.2f, 0f, 2.4f, 14f);
-            Edge("RightEdge", root.transform, 4.2f, 0f, 2.4f, 14f);
-            Edge("BottomEdge", root.transform, 0f, -4.4f, 11f, 2.6f);
+            Wall("LeftWall", root.transform, -3.05f);
+            Wall("RightWall", root.transform, 3.05f);
+            Edge("LeftEdge", root.transform, -4.4f, 0f, 2.4f, 14f);
+            Edge("RightEdge", root.transform, 4.4f, 0f, 2.4f, 14f);
+            Edge("BottomEdge", root.transform, 0f, -4.4f, 400f, 2.6f);
             return sr;
+        }
+
+        static void Wall(string name, Transform parent, float x)
+        {
+            GameObject wall = Obj(name, parent, x, WallHeight / 2f - 2.6f, 1f);
+            wall.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, WallHeight);
         }
 
         static void Edge(string name, Transform parent, float x, float y, float w, float h)
@@ -184,8 +197,8 @@ namespace Host
             AthletePoolTrigger pool = root.AddComponent<AthletePoolTrigger>();
             BoxCollider2D water = root.AddComponent<BoxCollider2D>();
             water.isTrigger = true;
-            water.size = new Vector2(5 * Pip, 2 * Pip);
-            Sprite("PoolSprite", root.transform, sprite: "AthletePool", order: 1).transform.localScale = new Vector3(5 * Pip, 2 * Pip, 1f);
+            water.size = new Vector2(PoolWidth, PoolHeight);
+            Sprite("PoolSprite", root.transform, sprite: "AthletePool", order: 1).transform.localScale = new Vector3(PoolWidth, PoolHeight, 1f);
             pool.SplashParticles = Once("AthleteSplash", () => Root("AthleteSplash").AddComponent<ParticleSystem>());
             pool.WhiteParticles = Once("AthleteWhiteSplash", () => Root("AthleteWhiteSplash").AddComponent<ParticleSystem>());
             return pool;
@@ -198,7 +211,7 @@ namespace Host
         {
             GameObject root = Root(name);
             AthletePinger pinger = root.AddComponent<AthletePinger>();
-            if (outline == null) root.AddComponent<CircleCollider2D>().radius = 0.2f;
+            if (outline == null) root.AddComponent<CircleCollider2D>().radius = BouncerRadius;
             else root.AddComponent<PolygonCollider2D>().points = outline;
             pinger.Visual = Sprite("Visual", root.transform, sprite: name, order: 2);
             pinger.Visual.transform.localScale = Vector3.one * 0.4f;
@@ -250,7 +263,7 @@ namespace Host
             slider.Controlee = mover.AddComponent<AthleteControlledObject>();
             slider.dragParent = mover.transform;
             AthletePinger pinger = mover.AddComponent<AthletePinger>();
-            mover.AddComponent<CircleCollider2D>().radius = 0.2f;
+            mover.AddComponent<CircleCollider2D>().radius = BouncerRadius;
             pinger.Visual = Sprite("Visual", mover.transform, sprite: "AthleteBouncer", order: 2);
             pinger.Visual.transform.localScale = Vector3.one * 0.4f;
             pinger.PingerParticles = PingerParticles();
