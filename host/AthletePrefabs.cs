@@ -16,14 +16,15 @@ namespace Host
     public static partial class DioramaPrefabs
     {
         const float Pip = 0.18f;
-        /// <summary>The ball's radius and the bounciness of everything it meets (the ball's material).</summary>
+        /// <summary>The ball's radius, and the bounciness of the walls and pieces it bounces off (the pool's floor has none).</summary>
         static float BallRadius = 0.11f;
-        static float BallBounciness = 0.55f;
+        static float Bounciness = 0.55f;
         static float BubbleRadius = 0.3f;
         static float BouncerRadius = 0.28f;
         static float RounderR = 12, RounderA0 = 180, RounderA1 = 320;
         static float WallHeight = 7.2f;
-        static float PoolWidth = 7 * Pip, PoolHeight = 3 * Pip;
+        static float ShortW = 0.7f, ShortH = 5;
+        static float PoolWidth = 8 * Pip, PoolHeight = 3 * Pip;
 
         static partial void RegisterAthlete()
         {
@@ -71,8 +72,8 @@ namespace Host
             boss.RotationControlledPaddlePrefab = Paddle();
             boss.AthleteGravzonePrefab = Gravzone();
             boss.AthleteBouncerOnLinearPathPrefab = PathBouncer();
-            boss.StaticGeomFourRounder = Geom("AthleteFourRounder", Arc(0f, 0f, 4 * Pip, 180f, 270f, 0.12f));
-            boss.StaticGeomShortSingle = Geom("AthleteShortSingle", Box(0f, 0f, 0.12f, 5 * Pip));
+            boss.StaticGeomFourRounder = Geom("AthleteFourRounder", Arc(4 * Pip, 4 * Pip, 4 * Pip, 180f, 270f, 0.12f));
+            boss.StaticGeomShortSingle = Geom("AthleteShortSingle", Box(0f, 0f, ShortW * Pip, ShortH * Pip));
             boss.StaticGeomCup = Geom("AthleteCup", Cup(6 * Pip, 3 * Pip, 0.1f));
             boss.StaticGeomBottomRounder = Geom("AthleteBottomRounder", Arc(0f, RounderR * Pip, RounderR * Pip, RounderA0, RounderA1, 0.12f));
             boss.CharacterIndicatorPrefab = Indicator();
@@ -103,7 +104,15 @@ namespace Host
         static void Wall(string name, Transform parent, float x)
         {
             GameObject wall = Obj(name, parent, x, WallHeight / 2f - 2.6f, 1f);
-            wall.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, WallHeight);
+            Solid<BoxCollider2D>(wall).size = new Vector2(0.2f, WallHeight);
+        }
+
+        /// <summary>A solid collider with the pieces' shared bouncy material.</summary>
+        static T Solid<T>(GameObject go) where T : Collider2D
+        {
+            T c = go.AddComponent<T>();
+            c.sharedMaterial = Once("AthleteBouncy", () => new PhysicsMaterial2D("AthleteBouncy") { bounciness = Bounciness });
+            return c;
         }
 
         static void Edge(string name, Transform parent, float x, float y, float w, float h)
@@ -133,7 +142,6 @@ namespace Host
         {
             GameObject root = Root("AthleteBall");
             Rigidbody2D body = root.AddComponent<Rigidbody2D>();
-            body.sharedMaterial = new PhysicsMaterial2D("AthleteBall") { bounciness = BallBounciness };
             CircleCollider2D circle = root.AddComponent<CircleCollider2D>();
             circle.radius = BallRadius;
             AthleteBall ball = root.AddComponent<AthleteBall>();
@@ -190,7 +198,7 @@ namespace Host
             return slider;
         }
 
-        /// <summary>The pool: a trigger over the water. A ball falls through it once and out of the board.</summary>
+        /// <summary>The pool: a trigger over the water, with a floor (not bouncy) that holds the ball, so it enters once.</summary>
         static AthletePoolTrigger Pool()
         {
             GameObject root = Root("AthletePool");
@@ -198,6 +206,7 @@ namespace Host
             BoxCollider2D water = root.AddComponent<BoxCollider2D>();
             water.isTrigger = true;
             water.size = new Vector2(PoolWidth, PoolHeight);
+            Obj("PoolFloor", root.transform, 0, -PoolHeight / 2f).AddComponent<BoxCollider2D>().size = new Vector2(PoolWidth, 0.06f);
             Sprite("PoolSprite", root.transform, sprite: "AthletePool", order: 1).transform.localScale = new Vector3(PoolWidth, PoolHeight, 1f);
             pool.SplashParticles = Once("AthleteSplash", () => Root("AthleteSplash").AddComponent<ParticleSystem>());
             pool.WhiteParticles = Once("AthleteWhiteSplash", () => Root("AthleteWhiteSplash").AddComponent<ParticleSystem>());
@@ -211,8 +220,8 @@ namespace Host
         {
             GameObject root = Root(name);
             AthletePinger pinger = root.AddComponent<AthletePinger>();
-            if (outline == null) root.AddComponent<CircleCollider2D>().radius = BouncerRadius;
-            else root.AddComponent<PolygonCollider2D>().points = outline;
+            if (outline == null) Solid<CircleCollider2D>(root).radius = BouncerRadius;
+            else Solid<PolygonCollider2D>(root).points = outline;
             pinger.Visual = Sprite("Visual", root.transform, sprite: name, order: 2);
             pinger.Visual.transform.localScale = Vector3.one * 0.4f;
             pinger.PingerParticles = PingerParticles();
@@ -227,7 +236,7 @@ namespace Host
             AthleteRotationControlled turned = paddle.AddComponent<AthleteRotationControlled>();
             GameObject bar = Obj("PaddleBar", paddle.transform);
             AthletePinger pinger = bar.AddComponent<AthletePinger>();
-            bar.AddComponent<BoxCollider2D>().size = new Vector2(4 * Pip, 0.08f);
+            Solid<BoxCollider2D>(bar).size = new Vector2(4 * Pip, 0.08f);
             pinger.Visual = Sprite("Visual", bar.transform, sprite: "AthletePaddle", order: 2);
             pinger.Visual.transform.localScale = new Vector3(4 * Pip, 0.08f, 1f);
             pinger.PingerParticles = PingerParticles();
@@ -263,7 +272,7 @@ namespace Host
             slider.Controlee = mover.AddComponent<AthleteControlledObject>();
             slider.dragParent = mover.transform;
             AthletePinger pinger = mover.AddComponent<AthletePinger>();
-            mover.AddComponent<CircleCollider2D>().radius = BouncerRadius;
+            Solid<CircleCollider2D>(mover).radius = BouncerRadius;
             pinger.Visual = Sprite("Visual", mover.transform, sprite: "AthleteBouncer", order: 2);
             pinger.Visual.transform.localScale = Vector3.one * 0.4f;
             pinger.PingerParticles = PingerParticles();
@@ -276,7 +285,7 @@ namespace Host
             GameObject root = Root(name);
             SpriteRenderer sr = root.AddComponent<SpriteRenderer>();
             sr.sprite = Placeholder.Sprite(name);
-            root.AddComponent<PolygonCollider2D>().points = outline;
+            Solid<PolygonCollider2D>(root).points = outline;
             root.AddComponent<AthleteStaticGeom>();
             return sr;
         }

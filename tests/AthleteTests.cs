@@ -1,0 +1,89 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class AthleteTests
+    {
+        static readonly string DebugAthlete = "wait 3\nclick OptionsButton\nwait 1\n" +
+            string.Concat(Enumerable.Repeat("click SoundButton\n", 10)) + "click OKButton\nwait 1\nclick DebugAthleteButton\nwait 15\n";
+        // Board 1's dial (below the board's left side) and the fire button (on the sim box, right).
+        const string Fire = "tapw 2.4 -3.57\n";
+
+        /// <summary>Holds on the photograph where the riddle points until the viewfinder locks, and waits for the board.</summary>
+        static string FindPhoto(GameRun run)
+        {
+            UnityEngine.Vector3 t = PuzzlePhotographsInputHandler.Get().DioramaSearchTarget.transform.position;
+            return run.More(string.Format(CultureInfo.InvariantCulture, "holdw {0} {1} 4\nwait 14\n", t.x, t.y));
+        }
+
+        static string Saved(GameRun run, string file) => File.ReadAllText(Path.Combine(run.SaveDir, file));
+
+        [Fact]
+        public void BoardOneIsWonByTurningTheDialAndFiringThenBoardTwo()
+        {
+            using var run = new GameRun();
+            run.Play(DebugAthlete);
+            FindPhoto(run);
+            // Six pages down turns the launcher from 22.5 to 67.5 degrees: through Jane's bubble, into the pool.
+            string board1 = run.More("dragw -2.6 -3.26 -2.6 -5.66 0.5\nwait 1\n" + Fire + "wait 4\nstate\n");
+            Assert.Contains("[audio] BubbleGet", board1);
+            Assert.True(board1.IndexOf("[audio] Splash") > board1.IndexOf("[audio] BubbleGet"));
+            Assert.Contains("GameState PuzzleSolving -> ReadingNarration", board1);
+            run.More("wait 8\ntap 960 540\nwait 3\ntap 960 540\nwait 2\ndrag 960 540 960 1000 0.5\nwait 12\n");
+            Assert.Equal(1, (int)JObject.Parse(Saved(run, Directory.GetFiles(run.SaveDir, "save_DL_*.json").Select(Path.GetFileName).Single()))["AthleteLatestUnlocked"]);
+            FindPhoto(run);
+            // Board 2: one page up (75 degrees), over the bouncer, which kicks the ball back through the bubble into the pool.
+            string board2 = run.More("dragw -2.6 -3.26 -2.6 -2.86 0.3\nwait 1\n" + Fire + "wait 5\nstate\n");
+            Assert.Contains("[audio] BumperHit1", board2);
+            Assert.Contains("LAST COMPETITOR WIN", board2);
+            Assert.Contains("[state] diorama Athlete, puzzle key 1", board2);
+            Assert.DoesNotContain("EXCEPTION", run.Output + board1 + board2);
+        }
+
+        [Fact]
+        public void AShotThatMissesOnBoardOneResetsTheBallAndLeavesTheBoardAsItWas()
+        {
+            using var run = new GameRun();
+            run.Play(DebugAthlete);
+            FindPhoto(run);
+            string before = run.More("dump AthleteCharacterIndicator(Clone)\n");
+            // The start setting (22.5 degrees) flies low and leaves the board.
+            string shot = run.More(Fire + "wait 5\nstate\ndump RealBall\ndump AthleteCharacterIndicator(Clone)\n");
+            Assert.Contains("[audio] BallFire", shot);
+            Assert.DoesNotContain("BubbleGet", shot);
+            Assert.DoesNotContain("Splash", shot);
+            Assert.Contains("GameState", run.Output);
+            Assert.Contains("[state] game state PuzzleSolving", shot);
+            Assert.Contains("RealBall (-1.23, -1.06, 8) px(827, 425) | CircleCollider2D(off)", shot);
+            Assert.Contains(before.Split('\n')[1], shot);
+        }
+
+        [Fact]
+        public void FromBoardSixteenTheLastTwoBoardsPlayThemselvesAndTheStoryEndsInTheMirrorRoomRequest()
+        {
+            using var run = new GameRun();
+            File.WriteAllText(Path.Combine(run.SaveDir, "save_Athlete16.json"),
+                "{\"id\":\"Athlete16\",\"FriendlyName\":\"Athlete 16\",\"AlchemistLatestUnlocked\":99,\"AthleteLatestUnlocked\":16," +
+                "\"JailerLatestUnlocked\":-1,\"JournalistLatestUnlocked\":-1,\"PreventerLatestUnlocked\":-1,\"FullCompletion\":false," +
+                "\"FinalChoices\":[],\"TutorialsDone\":[],\"LastSaved\":5}");
+            run.Play("wait 3\nclick ContinueButton\nwait 15\n");
+            FindPhoto(run);
+            string board17 = run.More("wait 30\nstate\n");
+            Assert.Contains("LAST COMPETITOR WIN", board17);
+            run.More("wait 8\ntap 960 540\nwait 3\ntap 960 540\nwait 3\ntap 960 540\nwait 2\ndrag 960 540 960 1000 0.5\nwait 12\n");
+            Assert.Equal(17, (int)JObject.Parse(Saved(run, "save_Athlete16.json"))["AthleteLatestUnlocked"]);
+            FindPhoto(run);
+            string board18 = run.More("wait 30\n");
+            Assert.Contains("LAST COMPETITOR WIN", board18);
+            Assert.Equal(99, (int)JObject.Parse(Saved(run, "save_Athlete16.json"))["AthleteLatestUnlocked"]);
+            string end = run.More("wait 50\ndump StandardFinishMirrorToken\n");
+            Assert.Contains("AthleteNarration40", end);
+            Assert.Contains("Scene 'MirrorRoom'", end);
+            Assert.Contains("StandardFinishMirrorToken", end);
+        }
+    }
+}
