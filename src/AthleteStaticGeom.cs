@@ -18,7 +18,7 @@ public class AthleteStaticGeom : MonoBehaviour {
 			float pitch = Mathf.Lerp(0.1f, 0.5f, (closingSpeed - 3f) / 12f);
 			float volume = Mathf.Lerp(0.9f, 1.1f, (closingSpeed - 3f) / 12f);
 
-			Jukebox.Get().PlayWithPitch("hollowhit12mod", volume, pitch);
+			Jukebox.Get().PlayWithPitch("hollowhit12mod", pitch, volume);
 		}
 	}
 	

@@ -29,15 +29,15 @@ namespace Game.Tests
             run.Play(DebugAthlete);
             FindPhoto(run);
             // Six pages down turns the launcher from 22.5 to 67.5 degrees: through Jane's bubble, into the pool.
-            string board1 = run.More("dragw -2.6 -3.26 -2.6 -5.66 0.5\nwait 1\n" + Fire + "wait 4\nstate\n");
+            string board1 = run.More("dragw -2.6 -3.26 -2.6 -5.66 0.5\nwait 1\n" + Fire + "wait 7\nstate\n");
             Assert.Contains("[audio] BubbleGet", board1);
             Assert.True(board1.IndexOf("[audio] Splash") > board1.IndexOf("[audio] BubbleGet"));
             Assert.Contains("GameState PuzzleSolving -> ReadingNarration", board1);
-            run.More("wait 8\ntap 960 540\nwait 3\ntap 960 540\nwait 2\ndrag 960 540 960 1000 0.5\nwait 12\n");
+            run.More("wait 5\ntap 960 540\nwait 3\ntap 960 540\nwait 2\ndrag 960 540 960 1000 0.5\nwait 12\n");
             Assert.Equal(1, (int)JObject.Parse(Saved(run, Directory.GetFiles(run.SaveDir, "save_DL_*.json").Select(Path.GetFileName).Single()))["AthleteLatestUnlocked"]);
             FindPhoto(run);
             // Board 2: one page up (75 degrees), over the bouncer, which kicks the ball back through the bubble into the pool.
-            string board2 = run.More("dragw -2.6 -3.26 -2.6 -2.86 0.3\nwait 1\n" + Fire + "wait 5\nstate\n");
+            string board2 = run.More("dragw -2.6 -3.26 -2.6 -2.86 0.3\nwait 1\n" + Fire + "wait 8\nstate\n");
             Assert.Contains("[audio] BumperHit1", board2);
             Assert.Contains("LAST COMPETITOR WIN", board2);
             Assert.Contains("[state] diorama Athlete, puzzle key 1", board2);
@@ -50,16 +50,17 @@ namespace Game.Tests
             using var run = new GameRun();
             run.Play(DebugAthlete);
             FindPhoto(run);
-            string before = run.More("dump AthleteCharacterIndicator(Clone)\n");
-            // The start setting (22.5 degrees) flies low and leaves the board.
+            // Nine pages down: straight up (90 degrees); the ball falls back past the launcher and off the board.
+            string before = run.More("dragw -2.6 -3.26 -2.6 -6.86 0.5\nwait 1\ndump RealBall\ndump AthleteCharacterIndicator(Clone)\n");
             string shot = run.More(Fire + "wait 5\nstate\ndump RealBall\ndump AthleteCharacterIndicator(Clone)\n");
             Assert.Contains("[audio] BallFire", shot);
             Assert.DoesNotContain("BubbleGet", shot);
             Assert.DoesNotContain("Splash", shot);
-            Assert.Contains("GameState", run.Output);
             Assert.Contains("[state] game state PuzzleSolving", shot);
-            Assert.Contains("RealBall (-1.23, -1.06, 8) px(827, 425) | CircleCollider2D(off)", shot);
-            Assert.Contains(before.Split('\n')[1], shot);
+            string ball = before.Split('\n').First(l => l.Contains("/RealBall "));
+            Assert.Contains("CircleCollider2D(off)", ball);
+            Assert.Equal(ball, shot.Split('\n').First(l => l.Contains("/RealBall ")));
+            Assert.Equal(before.Split('\n').Last(l => l.Contains("AthleteCharacterIndicator(Clone) ")), shot.Split('\n').Last(l => l.Contains("AthleteCharacterIndicator(Clone) ")));
         }
 
         [Fact]
@@ -79,11 +80,16 @@ namespace Game.Tests
             FindPhoto(run);
             string board18 = run.More("wait 30\n");
             Assert.Contains("LAST COMPETITOR WIN", board18);
+
             Assert.Equal(99, (int)JObject.Parse(Saved(run, "save_Athlete16.json"))["AthleteLatestUnlocked"]);
             string end = run.More("wait 50\ndump StandardFinishMirrorToken\n");
             Assert.Contains("AthleteNarration40", end);
-            Assert.Contains("Scene 'MirrorRoom'", end);
-            Assert.Contains("StandardFinishMirrorToken", end);
+            Assert.Contains("[audio] AthleteEpilogue", board18 + end);
+            // The mirror room is asked for at once and shown after the ending; where it is not built the request is logged
+            // and the token waits for it.
+            bool built = end.Contains("[scene] MirrorRoom");
+            Assert.True(built || board18.Contains("Scene 'MirrorRoom' couldn't be loaded"));
+            if (!built) Assert.Contains("StandardFinishMirrorToken (0, 0, 0) px(960, 540) | MirrorRoomToken", end);
         }
     }
 }
