@@ -198,7 +198,7 @@ namespace Host
             return slider;
         }
 
-        /// <summary>The pool: a trigger over the water, with a floor (not bouncy) that holds the ball, so it enters once.</summary>
+        /// <summary>The pool: a trigger over the water, with a floor (not bouncy) that holds the ball.</summary>
         static AthletePoolTrigger Pool()
         {
             GameObject root = Root("AthletePool");

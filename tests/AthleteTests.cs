@@ -63,14 +63,30 @@ namespace Game.Tests
             Assert.Equal(before.Split('\n').Last(l => l.Contains("AthleteCharacterIndicator(Clone) ")), shot.Split('\n').Last(l => l.Contains("AthleteCharacterIndicator(Clone) ")));
         }
 
+        static void WriteProfile(GameRun run, int athlete) => File.WriteAllText(Path.Combine(run.SaveDir, "save_Athlete" + athlete + ".json"),
+            "{\"id\":\"Athlete" + athlete + "\",\"FriendlyName\":\"Athlete\",\"AlchemistLatestUnlocked\":99,\"AthleteLatestUnlocked\":" + athlete + "," +
+            "\"JailerLatestUnlocked\":-1,\"JournalistLatestUnlocked\":-1,\"PreventerLatestUnlocked\":-1,\"FullCompletion\":false," +
+            "\"FinalChoices\":[],\"TutorialsDone\":[],\"LastSaved\":5}");
+
+        [Fact]
+        public void AHardHitOnBoardFoursBarsPlaysTheHollowHitLowAtAboutFullVolume()
+        {
+            using var run = new GameRun();
+            WriteProfile(run, 3);
+            run.Play("wait 3\nclick ContinueButton\nwait 15\n");
+            FindPhoto(run);
+            string shot = run.More("tapw 2.4 -3.57\nwait 3\n");
+            Assert.Contains("[audio] hollowhit12mod", shot);
+            var hit = UnityEngine.Object.FindObjectsOfType<UnityEngine.AudioSource>().First(s => s.clip != null && s.clip.name == "hollowhit12mod");
+            Assert.InRange(hit.pitch, 0.1f, 0.5f);
+            Assert.InRange(hit.volume, 0.9f, 1.1f);
+        }
+
         [Fact]
         public void FromBoardSixteenTheLastTwoBoardsPlayThemselvesAndTheStoryEndsInTheMirrorRoomRequest()
         {
             using var run = new GameRun();
-            File.WriteAllText(Path.Combine(run.SaveDir, "save_Athlete16.json"),
-                "{\"id\":\"Athlete16\",\"FriendlyName\":\"Athlete 16\",\"AlchemistLatestUnlocked\":99,\"AthleteLatestUnlocked\":16," +
-                "\"JailerLatestUnlocked\":-1,\"JournalistLatestUnlocked\":-1,\"PreventerLatestUnlocked\":-1,\"FullCompletion\":false," +
-                "\"FinalChoices\":[],\"TutorialsDone\":[],\"LastSaved\":5}");
+            WriteProfile(run, 16);
             run.Play("wait 3\nclick ContinueButton\nwait 15\n");
             FindPhoto(run);
             string board17 = run.More("wait 30\nstate\n");
