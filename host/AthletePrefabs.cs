@@ -16,15 +16,18 @@ namespace Host
     public static partial class DioramaPrefabs
     {
         const float Pip = 0.18f;
-        /// <summary>The ball's radius, and the bounciness of the walls and pieces it bounces off (the pool's floor has none).</summary>
-        static float BallRadius = 0.11f;
-        static float Bounciness = 0.55f;
-        static float BubbleRadius = 0.3f;
-        static float BouncerRadius = 0.28f;
-        static float RounderR = 12, RounderA0 = 180, RounderA1 = 320;
-        static float WallHeight = 7.2f;
-        static float ShortW = 0.7f, ShortH = 5;
-        static float PoolWidth = 8 * Pip, PoolHeight = 3 * Pip;
+        // What the prefabs' colliders hold, tuned by trying the boards' dial settings through the game's own code:
+        // the ball's radius, the bounciness of the walls and pieces it bounces off (the pool's floor has none), the divers'
+        // bubbles, the round bouncers, the bottom rounder's curve (radius in pips, from and to angles), the board's side walls,
+        // the short bars (in pips) and the pool (the water's trigger).
+        const float BallRadius = 0.11f;
+        const float Bounciness = 0.55f;
+        const float BubbleRadius = 0.3f;
+        const float BouncerRadius = 0.32f;
+        const float RounderR = 12, RounderA0 = 180, RounderA1 = 320;
+        const float WallHeight = 7.2f;
+        const float ShortW = 0.7f, ShortH = 5;
+        const float PoolWidth = 8 * Pip, PoolHeight = 3 * Pip;
 
         static partial void RegisterAthlete()
         {

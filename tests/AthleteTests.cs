@@ -30,14 +30,17 @@ namespace Game.Tests
             FindPhoto(run);
             // Six pages down turns the launcher from 22.5 to 67.5 degrees: through Jane's bubble, into the pool.
             string board1 = run.More("dragw -2.6 -3.26 -2.6 -5.66 0.5\nwait 1\n" + Fire + "wait 7\nstate\n");
+            Assert.Contains("[audio] AthleteHappyTrack", run.Output);
             Assert.Contains("[audio] BubbleGet", board1);
             Assert.True(board1.IndexOf("[audio] Splash") > board1.IndexOf("[audio] BubbleGet"));
             Assert.Contains("GameState PuzzleSolving -> ReadingNarration", board1);
             run.More("wait 5\ntap 960 540\nwait 3\ntap 960 540\nwait 2\ndrag 960 540 960 1000 0.5\nwait 12\n");
-            Assert.Equal(1, (int)JObject.Parse(Saved(run, Directory.GetFiles(run.SaveDir, "save_DL_*.json").Select(Path.GetFileName).Single()))["AthleteLatestUnlocked"]);
+            JObject save = JObject.Parse(Saved(run, Directory.GetFiles(run.SaveDir, "save_DL_*.json").Select(Path.GetFileName).Single()));
+            Assert.Equal(1, (int)save["AthleteLatestUnlocked"]);
+            Assert.Contains("Athlete1", save["TutorialsDone"].Select(t => (string)t));
             FindPhoto(run);
-            // Board 2: one page up (75 degrees), over the bouncer, which kicks the ball back through the bubble into the pool.
-            string board2 = run.More("dragw -2.6 -3.26 -2.6 -2.86 0.3\nwait 1\n" + Fire + "wait 8\nstate\n");
+            // Board 2: four pages up (52.5 degrees) onto the bouncer, which kicks the ball back through the bubble into the pool.
+            string board2 = run.More("dragw -2.6 -3.26 -2.6 -1.66 0.5\nwait 1\n" + Fire + "wait 8\nstate\n");
             Assert.Contains("[audio] BumperHit1", board2);
             Assert.Contains("LAST COMPETITOR WIN", board2);
             Assert.Contains("[state] diorama Athlete, puzzle key 1", board2);
@@ -67,6 +70,16 @@ namespace Game.Tests
             "{\"id\":\"Athlete" + athlete + "\",\"FriendlyName\":\"Athlete\",\"AlchemistLatestUnlocked\":99,\"AthleteLatestUnlocked\":" + athlete + "," +
             "\"JailerLatestUnlocked\":-1,\"JournalistLatestUnlocked\":-1,\"PreventerLatestUnlocked\":-1,\"FullCompletion\":false," +
             "\"FinalChoices\":[],\"TutorialsDone\":[],\"LastSaved\":5}");
+
+        [Fact]
+        public void AfterBoardNineTheStoryPlaysItsBadTrack()
+        {
+            using var run = new GameRun();
+            WriteProfile(run, 9);
+            string output = run.Play("wait 3\nclick ContinueButton\nwait 12\nstate\n");
+            Assert.Contains("[state] diorama Athlete, puzzle key 9", output);
+            Assert.Contains("[audio] AthleteBadTrack", output);
+        }
 
         [Fact]
         public void AHardHitOnBoardFoursBarsPlaysTheHollowHitLowAtAboutFullVolume()
@@ -106,6 +119,7 @@ namespace Game.Tests
             bool built = end.Contains("[scene] MirrorRoom");
             Assert.True(built || board18.Contains("Scene 'MirrorRoom' couldn't be loaded"));
             if (!built) Assert.Contains("StandardFinishMirrorToken (0, 0, 0) px(960, 540) | MirrorRoomToken", end);
+            Assert.DoesNotContain("EXCEPTION", run.Output + board17 + board18 + end);
         }
     }
 }
