@@ -1,0 +1,125 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class AthleteTests
+    {
+        static readonly string DebugAthlete = "wait 3\nclick OptionsButton\nwait 1\n" +
+            string.Concat(Enumerable.Repeat("click SoundButton\n", 10)) + "click OKButton\nwait 1\nclick DebugAthleteButton\nwait 15\n";
+        // Board 1's dial (below the board's left side) and the fire button (on the sim box, right).
+        const string Fire = "tapw 2.4 -3.57\n";
+
+        /// <summary>Holds on the photograph where the riddle points until the viewfinder locks, and waits for the board.</summary>
+        static string FindPhoto(GameRun run)
+        {
+            UnityEngine.Vector3 t = PuzzlePhotographsInputHandler.Get().DioramaSearchTarget.transform.position;
+            return run.More(string.Format(CultureInfo.InvariantCulture, "holdw {0} {1} 4\nwait 14\n", t.x, t.y));
+        }
+
+        static string Saved(GameRun run, string file) => File.ReadAllText(Path.Combine(run.SaveDir, file));
+
+        [Fact]
+        public void BoardOneIsWonByTurningTheDialAndFiringThenBoardTwo()
+        {
+            using var run = new GameRun();
+            run.Play(DebugAthlete);
+            FindPhoto(run);
+            // Six pages down turns the launcher from 22.5 to 67.5 degrees: through Jane's bubble, into the pool.
+            string board1 = run.More("dragw -2.6 -3.26 -2.6 -5.66 0.5\nwait 1\n" + Fire + "wait 7\nstate\n");
+            Assert.Contains("[audio] AthleteHappyTrack", run.Output);
+            Assert.Contains("[audio] BubbleGet", board1);
+            Assert.True(board1.IndexOf("[audio] Splash") > board1.IndexOf("[audio] BubbleGet"));
+            Assert.Contains("GameState PuzzleSolving -> ReadingNarration", board1);
+            run.More("wait 5\ntap 960 540\nwait 3\ntap 960 540\nwait 2\ndrag 960 540 960 1000 0.5\nwait 12\n");
+            JObject save = JObject.Parse(Saved(run, Directory.GetFiles(run.SaveDir, "save_DL_*.json").Select(Path.GetFileName).Single()));
+            Assert.Equal(1, (int)save["AthleteLatestUnlocked"]);
+            Assert.Contains("Athlete1", save["TutorialsDone"].Select(t => (string)t));
+            FindPhoto(run);
+            // Board 2: four pages up (52.5 degrees) onto the bouncer, which kicks the ball back through the bubble into the pool.
+            string board2 = run.More("dragw -2.6 -3.26 -2.6 -1.66 0.5\nwait 1\n" + Fire + "wait 8\nstate\n");
+            Assert.Contains("[audio] BumperHit1", board2);
+            Assert.Contains("LAST COMPETITOR WIN", board2);
+            Assert.Contains("[state] diorama Athlete, puzzle key 1", board2);
+            Assert.DoesNotContain("EXCEPTION", run.Output + board1 + board2);
+        }
+
+        [Fact]
+        public void AShotThatMissesOnBoardOneResetsTheBallAndLeavesTheBoardAsItWas()
+        {
+            using var run = new GameRun();
+            run.Play(DebugAthlete);
+            FindPhoto(run);
+            // Nine pages down: straight up (90 degrees); the ball falls back past the launcher and off the board.
+            string before = run.More("dragw -2.6 -3.26 -2.6 -6.86 0.5\nwait 1\ndump RealBall\ndump AthleteCharacterIndicator(Clone)\n");
+            string shot = run.More(Fire + "wait 5\nstate\ndump RealBall\ndump AthleteCharacterIndicator(Clone)\n");
+            Assert.Contains("[audio] BallFire", shot);
+            Assert.DoesNotContain("BubbleGet", shot);
+            Assert.DoesNotContain("Splash", shot);
+            Assert.Contains("[state] game state PuzzleSolving", shot);
+            string ball = before.Split('\n').First(l => l.Contains("/RealBall "));
+            Assert.Contains("CircleCollider2D(off)", ball);
+            Assert.Equal(ball, shot.Split('\n').First(l => l.Contains("/RealBall ")));
+            Assert.Equal(before.Split('\n').Last(l => l.Contains("AthleteCharacterIndicator(Clone) ")), shot.Split('\n').Last(l => l.Contains("AthleteCharacterIndicator(Clone) ")));
+        }
+
+        static void WriteProfile(GameRun run, int athlete) => File.WriteAllText(Path.Combine(run.SaveDir, "save_Athlete" + athlete + ".json"),
+            "{\"id\":\"Athlete" + athlete + "\",\"FriendlyName\":\"Athlete\",\"AlchemistLatestUnlocked\":99,\"AthleteLatestUnlocked\":" + athlete + "," +
+            "\"JailerLatestUnlocked\":-1,\"JournalistLatestUnlocked\":-1,\"PreventerLatestUnlocked\":-1,\"FullCompletion\":false," +
+            "\"FinalChoices\":[],\"TutorialsDone\":[],\"LastSaved\":5}");
+
+        [Fact]
+        public void AfterBoardNineTheStoryPlaysItsBadTrack()
+        {
+            using var run = new GameRun();
+            WriteProfile(run, 9);
+            string output = run.Play("wait 3\nclick ContinueButton\nwait 12\nstate\n");
+            Assert.Contains("[state] diorama Athlete, puzzle key 9", output);
+            Assert.Contains("[audio] AthleteBadTrack", output);
+        }
+
+        [Fact]
+        public void AHardHitOnBoardFoursBarsPlaysTheHollowHitLowAtAboutFullVolume()
+        {
+            using var run = new GameRun();
+            WriteProfile(run, 3);
+            run.Play("wait 3\nclick ContinueButton\nwait 15\n");
+            FindPhoto(run);
+            string shot = run.More("tapw 2.4 -3.57\nwait 3\n");
+            Assert.Contains("[audio] hollowhit12mod", shot);
+            var hit = UnityEngine.Object.FindObjectsOfType<UnityEngine.AudioSource>().First(s => s.clip != null && s.clip.name == "hollowhit12mod");
+            Assert.InRange(hit.pitch, 0.1f, 0.5f);
+            Assert.InRange(hit.volume, 0.9f, 1.1f);
+        }
+
+        [Fact]
+        public void FromBoardSixteenTheLastTwoBoardsPlayThemselvesAndTheStoryEndsInTheMirrorRoomRequest()
+        {
+            using var run = new GameRun();
+            WriteProfile(run, 16);
+            run.Play("wait 3\nclick ContinueButton\nwait 15\n");
+            FindPhoto(run);
+            string board17 = run.More("wait 30\nstate\n");
+            Assert.Contains("LAST COMPETITOR WIN", board17);
+            run.More("wait 8\ntap 960 540\nwait 3\ntap 960 540\nwait 3\ntap 960 540\nwait 2\ndrag 960 540 960 1000 0.5\nwait 12\n");
+            Assert.Equal(17, (int)JObject.Parse(Saved(run, "save_Athlete16.json"))["AthleteLatestUnlocked"]);
+            FindPhoto(run);
+            string board18 = run.More("wait 30\n");
+            Assert.Contains("LAST COMPETITOR WIN", board18);
+
+            Assert.Equal(99, (int)JObject.Parse(Saved(run, "save_Athlete16.json"))["AthleteLatestUnlocked"]);
+            string end = run.More("wait 50\ndump StandardFinishMirrorToken\n");
+            Assert.Contains("AthleteNarration40", end);
+            Assert.Contains("[audio] AthleteEpilogue", board18 + end);
+            // The mirror room is asked for at once and shown after the ending; where it is not built the request is logged
+            // and the token waits for it.
+            bool built = end.Contains("[scene] MirrorRoom");
+            Assert.True(built || board18.Contains("Scene 'MirrorRoom' couldn't be loaded"));
+            if (!built) Assert.Contains("StandardFinishMirrorToken (0, 0, 0) px(960, 540) | MirrorRoomToken", end);
+            Assert.DoesNotContain("EXCEPTION", run.Output + board17 + board18 + end);
+        }
+    }
+}
