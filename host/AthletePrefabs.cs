@@ -37,17 +37,7 @@ namespace Host
         }
 
         /// <summary>The stadium diorama: one blank sprite per name in Data/AthleteDiorama.txt.</summary>
-        static GameObject AthleteDiorama()
-        {
-            GameObject root = Root("AthleteDiorama");
-            root.AddComponent<PuzzleDiorama>().DioramaType = DioramaType.Athlete;
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "AthleteDiorama.txt")))
-            {
-                string name = line.Trim();
-                if (name.Length > 0 && !name.StartsWith("#")) Sprite(name, root.transform);
-            }
-            return root;
-        }
+        static GameObject AthleteDiorama() => Diorama(DioramaType.Athlete);
 
         static GameObject AthleteJukebox()
         {
