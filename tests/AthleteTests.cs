@@ -96,7 +96,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FromBoardSixteenTheLastTwoBoardsPlayThemselvesAndTheStoryEndsInTheMirrorRoomRequest()
+        public void FromBoardSixteenTheLastTwoBoardsPlayThemselvesAndTheMirrorRoomRevealsItsPoemLineBeamsInItsStatueAndUnlocksTheJailer()
         {
             using var run = new GameRun();
             WriteProfile(run, 16);
@@ -111,14 +111,17 @@ namespace Game.Tests
             Assert.Contains("LAST COMPETITOR WIN", board18);
 
             Assert.Equal(99, (int)JObject.Parse(Saved(run, "save_Athlete16.json"))["AthleteLatestUnlocked"]);
-            string end = run.More("wait 50\ndump StandardFinishMirrorToken\n");
+            // The ending, then the mirror room's return: the Athlete's poem line, its statue beamed in and the Jailer unlocked.
+            string end = run.More("wait 34\ndump PoemText\nwait 8\ndump AthleteSlot\nwait 8\ndump AthleteSlot\ndump JailerSlot\n");
             Assert.Contains("AthleteNarration40", end);
             Assert.Contains("[audio] AthleteEpilogue", board18 + end);
-            // The mirror room is asked for at once and shown after the ending; where it is not built the request is logged
-            // and the token waits for it.
-            bool built = end.Contains("[scene] MirrorRoom");
-            Assert.True(built || board18.Contains("Scene 'MirrorRoom' couldn't be loaded"));
-            if (!built) Assert.Contains("StandardFinishMirrorToken (0, 0, 0) px(960, 540) | MirrorRoomToken", end);
+            Assert.Contains("[scene] MirrorRoom", end);
+            Assert.Contains("<#FFFFFFFF>x_poem 2<#00000000>", end);
+            string[] slot = end.Split('\n').Where(l => l.StartsWith("AthleteSlot (")).ToArray();
+            Assert.DoesNotContain("Animator( off)", slot[0]);
+            Assert.Contains("Animator( off)", slot[1]);
+            Assert.Contains("AthleteSlot/AthleteStatue (-1.6, -1, 0) px(787, 432) | SpriteRenderer(AthleteStatue a=1)\n", end.Replace("\r", ""));
+            Assert.EndsWith("BoxCollider2D", end.Split('\n').First(l => l.StartsWith("JailerSlot (")).TrimEnd());
             Assert.DoesNotContain("EXCEPTION", run.Output + board17 + board18 + end);
         }
     }
