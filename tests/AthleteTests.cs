@@ -96,7 +96,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FromBoardSixteenTheLastTwoBoardsPlayThemselvesAndTheStoryEndsInTheMirrorRoomRequest()
+        public void FromBoardSixteenTheLastTwoBoardsPlayThemselvesAndTheMirrorRoomRevealsItsPoemLineBeamsInItsStatueAndUnlocksTheJailer()
         {
             using var run = new GameRun();
             WriteProfile(run, 16);
@@ -111,15 +111,49 @@ namespace Game.Tests
             Assert.Contains("LAST COMPETITOR WIN", board18);
 
             Assert.Equal(99, (int)JObject.Parse(Saved(run, "save_Athlete16.json"))["AthleteLatestUnlocked"]);
-            string end = run.More("wait 50\ndump StandardFinishMirrorToken\n");
+            // The ending, then the mirror room's return: the Athlete's poem line, its statue beamed in and the Jailer unlocked.
+            string end = run.More("wait 34\ndump PoemText\nwait 8\ndump AthleteSlot\nwait 8\ndump AthleteSlot\ndump JailerSlot\n");
             Assert.Contains("AthleteNarration40", end);
             Assert.Contains("[audio] AthleteEpilogue", board18 + end);
-            // The mirror room is asked for at once and shown after the ending; where it is not built the request is logged
-            // and the token waits for it.
-            bool built = end.Contains("[scene] MirrorRoom");
-            Assert.True(built || board18.Contains("Scene 'MirrorRoom' couldn't be loaded"));
-            if (!built) Assert.Contains("StandardFinishMirrorToken (0, 0, 0) px(960, 540) | MirrorRoomToken", end);
+            Assert.Contains("[scene] MirrorRoom", end);
+            Assert.Contains("<#FFFFFFFF>x_poem 2<#00000000>", end);
+            string[] slot = end.Split('\n').Where(l => l.StartsWith("AthleteSlot (")).ToArray();
+            Assert.DoesNotContain("Animator( off)", slot[0]);
+            Assert.Contains("Animator( off)", slot[1]);
+            Assert.Contains("AthleteSlot/AthleteStatue (-1.6, -1, 0) px(787, 432) | SpriteRenderer(AthleteStatue a=1)\n", end.Replace("\r", ""));
+            Assert.EndsWith("BoxCollider2D", end.Split('\n').First(l => l.StartsWith("JailerSlot (")).TrimEnd());
             Assert.DoesNotContain("EXCEPTION", run.Output + board17 + board18 + end);
+        }
+
+        static readonly string DebugPanel = "wait 3\nclick OptionsButton\nwait 1\n" + string.Concat(Enumerable.Repeat("click SoundButton\n", 10)) + "click OKButton\nwait 1\n";
+
+        [Fact]
+        public void AsTheChoicesWinnerTheAthleteWinsItsFirstTwoFinaleBoardsByItsDialsAndTheThirdLoads()
+        {
+            using var run = new GameRun();
+            // Three rounds won by the Athlete (the stepper's column at x -3). Finale board key 18: the launcher three pages up;
+            // key 19: the paddle one page down, the launcher two down, the gravity zone four up; key 20 (Jane in the cup) loads.
+            string output = run.Play(DebugPanel + "click DebugChoice\nwait 4\ntapw -3 -2.5\nwait 8\ntapw -3 -1.5\nwait 8\ntapw -3 -0.5\nwait 20\n" +
+                "dragw -2.8 -3.26 -2.8 -2.06 0.5\nwait 1\ntapw 2.6 -3.57\nwait 30\n" +
+                "dragw -2.8 -3.26 -2.8 -3.66 0.5\nwait 1\ndragw 0.93 -3.26 0.93 -4.06 0.5\nwait 1\ndragw -0.93 -3.26 -0.93 -1.66 0.5\nwait 1\n" +
+                "tapw 2.6 -3.57\nwait 30\ndump PieceAnchor\n");
+            Assert.Equal(2, output.Split("LAST COMPETITOR WIN").Length - 1);
+            Assert.Contains("PieceAnchor/AthleteCup(Clone) (-0.08, 1.95, 8)", output);
+            Assert.Contains("TextMeshPro(\"7.1\"", output);
+            Assert.DoesNotContain("EXCEPTION", output);
+        }
+
+        [Fact]
+        public void TheAthleteCreditsButtonRunsItsCreditsAndThePopupReturnsToTheRoomWithReplay()
+        {
+            using var run = new GameRun();
+            string output = run.Play(DebugPanel + "click DebugAthCredits\nwait 12\ndump CreditBackground\nwait 200\ndump EndgameAlert(Clone)/SavedID\n" +
+                "click DismissButton\nwait 5\ndump AthleteSlot\n");
+            Assert.Contains("Loaded the Athlete diorama", output);
+            Assert.Contains("SpriteRenderer(CreditBackground a=1)", output);
+            Assert.Contains("TextMeshProUGUI(\"The Athlete\"", output);
+            Assert.EndsWith("BoxCollider2D", output.Split('\n').First(l => l.StartsWith("AthleteSlot (")).TrimEnd());
+            Assert.DoesNotContain("EXCEPTION", output);
         }
     }
 }
