@@ -89,26 +89,8 @@ namespace Host
             handler.PhotoFrame = deps.PhotoFrame;
             NarrationController narration = deps.NarrationController;
 
-            // The undo strip, just under the board: a scroll snap whose first child is the current-page marker and whose
-            // content holds one pip a move.
-            Transform stripParent = Rect("AlchHSSParent", camCanvas.transform, 0, -300, 400, 200);
-            RectTransform strip = Rect("AlchHSS", stripParent, 0, 0, 400, 100);
-            Image("CurrentIndicator", strip, 0, 0, 44, 44);
-            ScrollRect scroll = strip.gameObject.AddComponent<ScrollRect>();
-            scroll.content = Rect("Content", strip, 0, 0, 40, 40);
-            HorizontalScrollSnap snap = strip.gameObject.AddComponent<HorizontalScrollSnap>();
-            deps.AlchHSS = snap;
-            stripParent.gameObject.SetActive(false);
-
             // The five stories' puzzle controllers, each with its level data; the game state switches on the story's own.
-            GameObject alchemist = Obj("AlchemistPuzzleController", null, 0, 0, 10);
-            alchemist.SetActive(false);
-            var alchemistController = alchemist.AddComponent<AlchemistPuzzleController>();
-            alchemistController.PuzzleSquareAppearCurve = Linear01();
-            alchemist.AddComponent<AlchemistDefinitionProvider>();
-            var snapshots = alchemist.AddComponent<AlchemistSnapshotController>();
-            snap.OnSelectionPageChangedEvent.AddListener(snapshots.RevertToHistoricalState);
-            snap.OnSelectionChangeEndEvent.AddListener(page => snapshots.SafetyRevert());
+            AlchemistPack(deps, camCanvas);
             GameObject athlete = StoryController<AthletePuzzleController>();
             athlete.AddComponent<AthleteDefinitionProvider>();
             GameObject jailer = StoryController<JailerPuzzleController>();
@@ -199,6 +181,29 @@ namespace Host
             loader.ViewFinderBottomLeftHomePosition = new Vector3(-700, -400);
             loader.ViewFinderBottomRightHomePosition = new Vector3(700, -400);
             return chrome;
+        }
+
+        /// <summary>The Alchemist's pack, in the Diorama scene and the mirror room: the board controller, its level data, its
+        /// undo history and the undo strip it pages.</summary>
+        static GameObject AlchemistPack(PuzzleControllerDependencyProvider deps, Canvas camCanvas)
+        {
+            // The undo strip, just under the board: a scroll snap whose first child is the current-page marker and whose
+            // content holds one pip a move.
+            Transform stripParent = Rect("AlchHSSParent", camCanvas.transform, 0, -300, 400, 200);
+            RectTransform strip = Rect("AlchHSS", stripParent, 0, 0, 400, 100);
+            Image("CurrentIndicator", strip, 0, 0, 44, 44);
+            ScrollRect scroll = strip.gameObject.AddComponent<ScrollRect>();
+            scroll.content = Rect("Content", strip, 0, 0, 40, 40);
+            HorizontalScrollSnap snap = strip.gameObject.AddComponent<HorizontalScrollSnap>();
+            deps.AlchHSS = snap;
+            stripParent.gameObject.SetActive(false);
+            GameObject alchemist = StoryController<AlchemistPuzzleController>();
+            alchemist.GetComponent<AlchemistPuzzleController>().PuzzleSquareAppearCurve = Linear01();
+            alchemist.AddComponent<AlchemistDefinitionProvider>();
+            var snapshots = alchemist.AddComponent<AlchemistSnapshotController>();
+            snap.OnSelectionPageChangedEvent.AddListener(snapshots.RevertToHistoricalState);
+            snap.OnSelectionChangeEndEvent.AddListener(page => snapshots.SafetyRevert());
+            return alchemist;
         }
 
         /// <summary>A story's controller, switched off until the game state picks its story.</summary>

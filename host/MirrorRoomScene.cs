@@ -216,27 +216,6 @@ namespace Host
             return handler;
         }
 
-        /// <summary>The Alchemist's pack, as in the Diorama scene: the board controller, its level data, its undo history and
-        /// the undo strip it pages.</summary>
-        static GameObject AlchemistPack(PuzzleControllerDependencyProvider deps, Canvas camCanvas)
-        {
-            Transform stripParent = Rect("AlchHSSParent", camCanvas.transform, 0, -420, 400, 200);
-            RectTransform strip = Rect("AlchHSS", stripParent, 0, 0, 400, 100);
-            Image("CurrentIndicator", strip, 0, 0, 44, 44);
-            ScrollRect scroll = strip.gameObject.AddComponent<ScrollRect>();
-            scroll.content = Rect("Content", strip, 0, 0, 40, 40);
-            HorizontalScrollSnap snap = strip.gameObject.AddComponent<HorizontalScrollSnap>();
-            deps.AlchHSS = snap;
-            stripParent.gameObject.SetActive(false);
-            GameObject alchemist = StoryController<AlchemistPuzzleController>();
-            alchemist.GetComponent<AlchemistPuzzleController>().PuzzleSquareAppearCurve = Linear01();
-            alchemist.AddComponent<AlchemistDefinitionProvider>();
-            var snapshots = alchemist.AddComponent<AlchemistSnapshotController>();
-            snap.OnSelectionPageChangedEvent.AddListener(snapshots.RevertToHistoricalState);
-            snap.OnSelectionChangeEndEvent.AddListener(page => snapshots.SafetyRevert());
-            return alchemist;
-        }
-
         /// <summary>The pre-credit runner (switched off until the choice has a winner): its backdrop, the narration bubble
         /// and the ender indicator with one particle a solved finale puzzle.</summary>
         static PreCreditRunner PreCredits(NarrationController narration)
