@@ -26,7 +26,7 @@ namespace Host
         const float BouncerRadius = 0.32f;
         const float RounderR = 12, RounderA0 = 180, RounderA1 = 320;
         const float WallHeight = 7.2f;
-        const float ShortW = 0.7f, ShortH = 5;
+        const float ShortW = 0.7f, ShortH = 6;
         const float PoolWidth = 8 * Pip, PoolHeight = 3 * Pip;
 
         static partial void RegisterAthlete()
@@ -310,11 +310,12 @@ namespace Host
             return pts;
         }
 
-        /// <summary>A cup open upwards: floor and two walls, as one outline.</summary>
+        /// <summary>A cup open upwards, as one outline of floor and two walls, hanging below its cell: its rim is the pivot, so what
+        /// stands on the cell above it (a diver, a launcher, a bouncer) stands clear of the rim.</summary>
         static Vector2[] Cup(float w, float h, float t) => new[]
         {
-            new Vector2(-w / 2, 0), new Vector2(w / 2, 0), new Vector2(w / 2, h), new Vector2(w / 2 - t, h),
-            new Vector2(w / 2 - t, t), new Vector2(-w / 2 + t, t), new Vector2(-w / 2 + t, h), new Vector2(-w / 2, h),
+            new Vector2(-w / 2, -h), new Vector2(w / 2, -h), new Vector2(w / 2, 0), new Vector2(w / 2 - t, 0),
+            new Vector2(w / 2 - t, t - h), new Vector2(-w / 2 + t, t - h), new Vector2(-w / 2 + t, 0), new Vector2(-w / 2, 0),
         };
 
         /// <summary>A diver's bubble: the character and bubble sprites, the score texts and the trigger circle the ball must pass.</summary>

@@ -128,19 +128,24 @@ namespace Game.Tests
         static readonly string DebugPanel = "wait 3\nclick OptionsButton\nwait 1\n" + string.Concat(Enumerable.Repeat("click SoundButton\n", 10)) + "click OKButton\nwait 1\n";
 
         [Fact]
-        public void AsTheChoicesWinnerTheAthleteWinsItsFirstTwoFinaleBoardsByItsDialsAndTheThirdLoads()
+        public void AsTheChoicesWinnerTheAthleteWinsItsThreeFinaleBoardsByItsDialsThenItsCreditsAndThePopupReturnsToTheRoom()
         {
             using var run = new GameRun();
-            // Three rounds won by the Athlete (the stepper's column at x -3). Finale board key 18: the launcher three pages up;
-            // key 19: the paddle one page down, the launcher two down, the gravity zone four up; key 20 (Jane in the cup) loads.
+            // Three rounds won by the Athlete (the stepper's column at x -3). Finale board key 18: the launcher ten pages down;
+            // key 19: the paddle one page down, the launcher two down, the gravity zone four up; key 20: the launcher nine pages
+            // down, over Jane above the cup and down the steps into the pool.
             string output = run.Play(DebugPanel + "click DebugChoice\nwait 4\ntapw -3 -2.5\nwait 8\ntapw -3 -1.5\nwait 8\ntapw -3 -0.5\nwait 20\n" +
-                "dragw -2.8 -3.26 -2.8 -2.06 0.5\nwait 1\ntapw 2.6 -3.57\nwait 30\n" +
+                "dragw -2.8 -3.26 -2.8 -7.26 0.8\nwait 1\ntapw 2.6 -3.57\nwait 30\n" +
                 "dragw -2.8 -3.26 -2.8 -3.66 0.5\nwait 1\ndragw 0.93 -3.26 0.93 -4.06 0.5\nwait 1\ndragw -0.93 -3.26 -0.93 -1.66 0.5\nwait 1\n" +
-                "tapw 2.6 -3.57\nwait 30\ndump PieceAnchor\n");
-            Assert.Equal(2, output.Split("LAST COMPETITOR WIN").Length - 1);
+                "tapw 2.6 -3.57\nwait 30\ndump PieceAnchor\ndragw -2.6 -3.26 -2.6 -6.86 0.8\nwait 1\ntapw 2.6 -3.57\nwait 40\n" +
+                "wait 200\ndump EndgameAlert(Clone)/SavedID\nclick DismissButton\nwait 5\ndump AthleteSlot\n");
+            Assert.Equal(3, output.Split("LAST COMPETITOR WIN").Length - 1);
             Assert.Contains("PieceAnchor/AthleteCup(Clone) (-0.08, 1.95, 8)", output);
-            Assert.Contains("TextMeshPro(\"7.1\"", output);
+            Assert.Contains("[audio] AthleteNarration40", output);
+            Assert.Contains("TextMeshProUGUI(\"The Athlete\"", output);
+            Assert.EndsWith("BoxCollider2D", output.Split('\n').First(l => l.StartsWith("AthleteSlot (")).TrimEnd());
             Assert.DoesNotContain("EXCEPTION", output);
+            Assert.True((bool)JObject.Parse(Saved(run, "save_Debug_Preventer_Complete.json"))["FullCompletion"]);
         }
 
         [Fact]
