@@ -125,6 +125,29 @@ namespace Game.Tests
             Assert.DoesNotContain("EXCEPTION", run.Output + board17 + board18 + end);
         }
 
+        [Fact]
+        public void BoardFourteenHandsTheLauncherToEachOfItsThreeDiversInTurnAndIsWonAfterTheLast()
+        {
+            using var run = new GameRun();
+            WriteProfile(run, 13);
+            run.Play("wait 3\nclick ContinueButton\nwait 15\n");
+            FindPhoto(run);
+            // The three dials (x -2.8, -0.93, 0.93) start on pages 8, 2 and 12; a page is 0.4 units of drag.
+            static string Dials(double d0, double d1, double d2) => string.Format(CultureInfo.InvariantCulture,
+                "dragw -2.8 -3.26 -2.8 {0} 0.7\nwait 1\ndragw -0.93 -3.26 -0.93 {1} 0.7\nwait 1\ndragw 0.93 -3.26 0.93 {2} 0.7\nwait 1\n" +
+                "tapw 2.6 -3.57\nwait 12\nstate\n", -3.26 + 0.4 * d0, -3.26 + 0.4 * d1, -3.26 + 0.4 * d2);
+            string cynthia = run.More(Dials(-5, -2, -2));
+            string claire = run.More(Dials(6, 10, -7));
+            string jane = run.More(Dials(-7, -5, -3));
+            foreach (string shot in new[] { cynthia, claire, jane })
+                Assert.True(shot.IndexOf("[audio] Splash") > shot.IndexOf("[audio] BubbleGet") && shot.Contains("BubbleGet"));
+            Assert.Contains("[state] game state PuzzleSolving", claire);
+            Assert.DoesNotContain("LAST COMPETITOR WIN", cynthia + claire);
+            Assert.Contains("LAST COMPETITOR WIN", jane);
+            Assert.Contains("[state] game state ReadingNarration", jane);
+            Assert.DoesNotContain("EXCEPTION", run.Output + cynthia + claire + jane);
+        }
+
         static readonly string DebugPanel = "wait 3\nclick OptionsButton\nwait 1\n" + string.Concat(Enumerable.Repeat("click SoundButton\n", 10)) + "click OKButton\nwait 1\n";
 
         [Fact]
