@@ -90,18 +90,7 @@ namespace Host
             NarrationController narration = deps.NarrationController;
 
             // The five stories' puzzle controllers, each with its level data; the game state switches on the story's own.
-            AlchemistPack(deps, camCanvas);
-            GameObject athlete = StoryController<AthletePuzzleController>();
-            athlete.AddComponent<AthleteDefinitionProvider>();
-            GameObject jailer = StoryController<JailerPuzzleController>();
-            jailer.AddComponent<JailerDefinitionProvider>();
-            GameObject journalist = StoryController<JournalistPuzzleController>();
-            journalist.AddComponent<JournalistDefinitionProvider>();
-            GameObject preventer = StoryController<PreventerPuzzleController>();
-            AthleteParts(athlete, deps, camCanvas.transform, overlay, proCamera);
-            JailerParts(jailer, deps, camCanvas.transform, overlay, proCamera);
-            JournalistParts(journalist, deps, camCanvas.transform, overlay, proCamera);
-            PreventerParts(preventer, deps, camCanvas.transform, overlay, proCamera);
+            StoryPacks(deps, camCanvas, overlay, proCamera);
 
             // The enders and the cinematic helpers they use.
             AnimationCurve zoom = AnimationCurve.EaseInOut(0, 0, 1, 1);
@@ -204,6 +193,28 @@ namespace Host
             snap.OnSelectionPageChangedEvent.AddListener(snapshots.RevertToHistoricalState);
             snap.OnSelectionChangeEndEvent.AddListener(page => snapshots.SafetyRevert());
             return alchemist;
+        }
+
+        /// <summary>The five stories' controller packs, in the Diorama scene and the mirror room: each controller with its level
+        /// data and its story's scene parts.</summary>
+        static (AlchemistPuzzleController, AthletePuzzleController, JailerPuzzleController, JournalistPuzzleController, PreventerPuzzleController) StoryPacks(
+            PuzzleControllerDependencyProvider deps, Canvas camCanvas, Transform overlay, ProCamera2D proCamera)
+        {
+            GameObject alchemist = AlchemistPack(deps, camCanvas);
+            GameObject athlete = StoryController<AthletePuzzleController>();
+            athlete.AddComponent<AthleteDefinitionProvider>();
+            GameObject jailer = StoryController<JailerPuzzleController>();
+            jailer.AddComponent<JailerDefinitionProvider>();
+            GameObject journalist = StoryController<JournalistPuzzleController>();
+            journalist.AddComponent<JournalistDefinitionProvider>();
+            GameObject preventer = StoryController<PreventerPuzzleController>();
+            AthleteParts(athlete, deps, camCanvas.transform, overlay, proCamera);
+            JailerParts(jailer, deps, camCanvas.transform, overlay, proCamera);
+            JournalistParts(journalist, deps, camCanvas.transform, overlay, proCamera);
+            PreventerParts(preventer, deps, camCanvas.transform, overlay, proCamera);
+            return (alchemist.GetComponent<AlchemistPuzzleController>(), athlete.GetComponent<AthletePuzzleController>(),
+                jailer.GetComponent<JailerPuzzleController>(), journalist.GetComponent<JournalistPuzzleController>(),
+                preventer.GetComponent<PreventerPuzzleController>());
         }
 
         /// <summary>A story's controller, switched off until the game state picks its story.</summary>

@@ -90,22 +90,8 @@ namespace Host
             deps.RealPhoto.enabled = false;
 
             // The finale puzzles: each story's controller with its level data, switched on by the pre-credit runner.
-            mrc.AlchemistControllerPack = AlchemistPack(deps, camCanvas).GetComponent<AlchemistPuzzleController>();
-            GameObject athlete = StoryController<AthletePuzzleController>();
-            athlete.AddComponent<AthleteDefinitionProvider>();
-            GameObject jailer = StoryController<JailerPuzzleController>();
-            jailer.AddComponent<JailerDefinitionProvider>();
-            GameObject journalist = StoryController<JournalistPuzzleController>();
-            journalist.AddComponent<JournalistDefinitionProvider>();
-            GameObject preventer = StoryController<PreventerPuzzleController>();
-            AthleteParts(athlete, deps, camCanvas.transform, overlay, proCamera);
-            JailerParts(jailer, deps, camCanvas.transform, overlay, proCamera);
-            JournalistParts(journalist, deps, camCanvas.transform, overlay, proCamera);
-            PreventerParts(preventer, deps, camCanvas.transform, overlay, proCamera);
-            mrc.AthleteControllerPack = athlete.GetComponent<AthletePuzzleController>();
-            mrc.JailerControllerPack = jailer.GetComponent<JailerPuzzleController>();
-            mrc.JournalistControllerPack = journalist.GetComponent<JournalistPuzzleController>();
-            mrc.PreventerControllerPack = preventer.GetComponent<PreventerPuzzleController>();
+            (mrc.AlchemistControllerPack, mrc.AthleteControllerPack, mrc.JailerControllerPack, mrc.JournalistControllerPack,
+                mrc.PreventerControllerPack) = StoryPacks(deps, camCanvas, overlay, proCamera);
 
             mrc.PreCreditRunner = PreCredits(deps.NarrationController);
             mrc.CreditRunner = Credits(cam, dioramas);
