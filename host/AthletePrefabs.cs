@@ -16,17 +16,19 @@ namespace Host
     public static partial class DioramaPrefabs
     {
         const float Pip = 0.18f;
-        // What the prefabs' colliders hold, tuned by trying the boards' dial settings through the game's own code:
-        // the ball's radius, the bounciness of the walls and pieces it bounces off (the pool's floor has none), the divers'
-        // bubbles, the round bouncers, the bottom rounder's curve (radius in pips, from and to angles), the board's side walls,
-        // the short bars (in pips) and the pool (the water's trigger).
+        // What the prefabs hold, tuned by trying the boards' dial settings through the game's own code: the ball's mass and
+        // radius, the bounciness of the walls and pieces it bounces off, the divers' bubbles, the round and hexagonal bouncers,
+        // the bottom rounder's curve (radius in pips, from and to angles), the board's side walls, the short bars (in pips),
+        // the paddle's bar (length and offset from its pivot, in pips) and the pool (the water's trigger).
+        const float BallMass = 0.91f;
         const float BallRadius = 0.11f;
         const float Bounciness = 0.55f;
-        const float BubbleRadius = 0.3f;
-        const float BouncerRadius = 0.32f;
+        const float BubbleRadius = 0.4f;
+        const float BouncerRadius = 0.41f, HexRadius = 0.28f;
         const float RounderR = 12, RounderA0 = 180, RounderA1 = 320;
         const float WallHeight = 7.2f;
-        const float ShortW = 0.7f, ShortH = 6;
+        const float ShortW = 0.85f, ShortH = 6;
+        const float PaddleLength = 4, PaddleOffset = 2;
         const float PoolWidth = 8 * Pip, PoolHeight = 3 * Pip;
 
         static partial void RegisterAthlete()
@@ -61,7 +63,7 @@ namespace Host
             boss.BallLauncherPrefab = Launcher();
             boss.AthletePoolPrefab = Pool();
             boss.AthleteBouncerPrefab = Bouncer("AthleteBouncer", null);
-            boss.AthleteHexPinger = Bouncer("AthleteHexPinger", Hexagon(0.24f));
+            boss.AthleteHexPinger = Bouncer("AthleteHexPinger", Hexagon(HexRadius));
             boss.RotationControlledPaddlePrefab = Paddle();
             boss.AthleteGravzonePrefab = Gravzone();
             boss.AthleteBouncerOnLinearPathPrefab = PathBouncer();
@@ -137,6 +139,7 @@ namespace Host
             Rigidbody2D body = root.AddComponent<Rigidbody2D>();
             CircleCollider2D circle = root.AddComponent<CircleCollider2D>();
             circle.radius = BallRadius;
+            body.mass = BallMass;
             AthleteBall ball = root.AddComponent<AthleteBall>();
             ball.MyRigidBody = body;
             ball.MyCollider = circle;
@@ -191,7 +194,8 @@ namespace Host
             return slider;
         }
 
-        /// <summary>The pool: a trigger over the water, with a floor (not bouncy) that holds the ball.</summary>
+        /// <summary>The pool: a trigger over the water, with no floor, so a ball may also come up into it from below (board 16's
+        /// diver waits under the pool).</summary>
         static AthletePoolTrigger Pool()
         {
             GameObject root = Root("AthletePool");
@@ -199,7 +203,6 @@ namespace Host
             BoxCollider2D water = root.AddComponent<BoxCollider2D>();
             water.isTrigger = true;
             water.size = new Vector2(PoolWidth, PoolHeight);
-            Obj("PoolFloor", root.transform, 0, -PoolHeight / 2f).AddComponent<BoxCollider2D>().size = new Vector2(PoolWidth, 0.06f);
             Sprite("PoolSprite", root.transform, sprite: "AthletePool", order: 1).transform.localScale = new Vector3(PoolWidth, PoolHeight, 1f);
             pool.SplashParticles = Once("AthleteSplash", () => Root("AthleteSplash").AddComponent<ParticleSystem>());
             pool.WhiteParticles = Once("AthleteWhiteSplash", () => Root("AthleteWhiteSplash").AddComponent<ParticleSystem>());
@@ -221,17 +224,17 @@ namespace Host
             return pinger;
         }
 
-        /// <summary>A paddle turned by its dial: a solid bar (a pinger) centred on the pivot.</summary>
+        /// <summary>A paddle turned by its dial: a solid bar (a pinger) reaching out from the pivot at one end.</summary>
         static AthleteCurvedSlider Paddle()
         {
             GameObject root = Root("AthleteRotationPaddle");
             GameObject paddle = Obj("Paddle", root.transform);
             AthleteRotationControlled turned = paddle.AddComponent<AthleteRotationControlled>();
-            GameObject bar = Obj("PaddleBar", paddle.transform);
+            GameObject bar = Obj("PaddleBar", paddle.transform, PaddleOffset * Pip);
             AthletePinger pinger = bar.AddComponent<AthletePinger>();
-            Solid<BoxCollider2D>(bar).size = new Vector2(4 * Pip, 0.08f);
+            Solid<BoxCollider2D>(bar).size = new Vector2(PaddleLength * Pip, 0.08f);
             pinger.Visual = Sprite("Visual", bar.transform, sprite: "AthletePaddle", order: 2);
-            pinger.Visual.transform.localScale = new Vector3(4 * Pip, 0.08f, 1f);
+            pinger.Visual.transform.localScale = new Vector3(PaddleLength * Pip, 0.08f, 1f);
             pinger.PingerParticles = PingerParticles();
             // The slider is the prefab's root: the board finds the paddle by its AthleteCurvedSlider.
             return CurvedSlider(root, turned, 0.5f);

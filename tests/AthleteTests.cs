@@ -39,8 +39,8 @@ namespace Game.Tests
             Assert.Equal(1, (int)save["AthleteLatestUnlocked"]);
             Assert.Contains("Athlete1", save["TutorialsDone"].Select(t => (string)t));
             FindPhoto(run);
-            // Board 2: four pages up (52.5 degrees) onto the bouncer, which kicks the ball back through the bubble into the pool.
-            string board2 = run.More("dragw -2.6 -3.26 -2.6 -1.66 0.5\nwait 1\n" + Fire + "wait 8\nstate\n");
+            // Board 2: one page up (75 degrees), through the bubble onto the bouncer, which kicks the ball back up into the pool.
+            string board2 = run.More("dragw -2.6 -3.26 -2.6 -2.86 0.5\nwait 1\n" + Fire + "wait 8\nstate\n");
             Assert.Contains("[audio] BumperHit1", board2);
             Assert.Contains("LAST COMPETITOR WIN", board2);
             Assert.Contains("[state] diorama Athlete, puzzle key 1", board2);
@@ -132,13 +132,13 @@ namespace Game.Tests
             WriteProfile(run, 13);
             run.Play("wait 3\nclick ContinueButton\nwait 15\n");
             FindPhoto(run);
-            // The three dials (x -2.8, -0.93, 0.93) start on pages 8, 2 and 12; a page is 0.4 units of drag.
-            static string Dials(double d0, double d1, double d2) => string.Format(CultureInfo.InvariantCulture,
-                "dragw -2.8 -3.26 -2.8 {0} 0.7\nwait 1\ndragw -0.93 -3.26 -0.93 {1} 0.7\nwait 1\ndragw 0.93 -3.26 0.93 {2} 0.7\nwait 1\n" +
-                "tapw 2.6 -3.57\nwait 12\nstate\n", -3.26 + 0.4 * d0, -3.26 + 0.4 * d1, -3.26 + 0.4 * d2);
-            string cynthia = run.More(Dials(-5, -2, -2));
-            string claire = run.More(Dials(6, 10, -7));
-            string jane = run.More(Dials(-7, -5, -3));
+            // The three dials (x -2.8, -0.93, 0.93) start on pages 8, 2 and 12; a page is 0.4 units of drag, and a dial that
+            // keeps its page is left alone.
+            static string Dials(params int[] pages) => string.Concat(pages.Select((d, i) => d == 0 ? "" : string.Format(CultureInfo.InvariantCulture,
+                "dragw {0} -3.26 {0} {1} 0.7\nwait 1\n", new[] { -2.8, -0.93, 0.93 }[i], -3.26 + 0.4 * d))) + "tapw 2.6 -3.57\nwait 12\nstate\n";
+            string cynthia = run.More(Dials(1, -2, -10));
+            string claire = run.More(Dials(0, 3, -1));
+            string jane = run.More(Dials(-6, -3, -1));
             foreach (string shot in new[] { cynthia, claire, jane })
                 Assert.True(shot.IndexOf("[audio] Splash") > shot.IndexOf("[audio] BubbleGet") && shot.Contains("BubbleGet"));
             Assert.Contains("[state] game state PuzzleSolving", claire);
@@ -148,18 +148,35 @@ namespace Game.Tests
             Assert.DoesNotContain("EXCEPTION", run.Output + cynthia + claire + jane);
         }
 
+        [Fact]
+        public void OnBoardSixteenAFallThroughThePoolOnlyShakesJanesHeadAndTheBallComingBackUpIntoItAfterHerBubbleWins()
+        {
+            using var run = new GameRun();
+            WriteProfile(run, 15);
+            run.Play("wait 3\nclick ContinueButton\nwait 15\n");
+            FindPhoto(run);
+            // Ten pages down: the ball drops through the pool, round the bottom rounder through Jane's bubble under it, and up in.
+            string shot = run.More("dragw -2.6 -3.26 -2.6 -7.26 0.8\nwait 1\n" + Fire + "wait 8\nstate\n");
+            string[] order = { "[audio] Splash", "[audio] Bummer", "[audio] BubbleGet", "[audio] Splash", "LAST COMPETITOR WIN" };
+            int at = 0;
+            foreach (string step in order)
+                Assert.True((at = shot.IndexOf(step, at) + 1) > 0, step);
+            Assert.Contains("[state] game state ReadingNarration", shot);
+            Assert.DoesNotContain("EXCEPTION", run.Output + shot);
+        }
+
         static readonly string DebugPanel = "wait 3\nclick OptionsButton\nwait 1\n" + string.Concat(Enumerable.Repeat("click SoundButton\n", 10)) + "click OKButton\nwait 1\n";
 
         [Fact]
         public void AsTheChoicesWinnerTheAthleteWinsItsThreeFinaleBoardsByItsDialsThenItsCreditsAndThePopupReturnsToTheRoom()
         {
             using var run = new GameRun();
-            // Three rounds won by the Athlete (the stepper's column at x -3). Finale board key 18: the launcher ten pages down;
-            // key 19: the paddle one page down, the launcher two down, the gravity zone four up; key 20: the launcher nine pages
-            // down, over Jane above the cup and down the steps into the pool.
+            // Three rounds won by the Athlete (the stepper's column at x -3). Finale board key 18: the launcher two pages down
+            // and the gravity zone eight down; key 19: the paddle one page down, the gravity zone four down, the launcher two down;
+            // key 20: the launcher nine pages down, over Jane above the cup and down the steps into the pool.
             string output = run.Play(DebugPanel + "click DebugChoice\nwait 4\ntapw -3 -2.5\nwait 8\ntapw -3 -1.5\nwait 8\ntapw -3 -0.5\nwait 20\n" +
-                "dragw -2.8 -3.26 -2.8 -7.26 0.8\nwait 1\ntapw 2.6 -3.57\nwait 30\n" +
-                "dragw -2.8 -3.26 -2.8 -3.66 0.5\nwait 1\ndragw 0.93 -3.26 0.93 -4.06 0.5\nwait 1\ndragw -0.93 -3.26 -0.93 -1.66 0.5\nwait 1\n" +
+                "dragw -2.8 -3.26 -2.8 -4.06 0.5\nwait 1\ndragw 0 -3.26 0 -6.46 0.8\nwait 1\ntapw 2.6 -3.57\nwait 30\n" +
+                "dragw -2.8 -3.26 -2.8 -3.66 0.5\nwait 1\ndragw 0.93 -3.26 0.93 -4.06 0.5\nwait 1\ndragw -0.93 -3.26 -0.93 -4.86 0.5\nwait 1\n" +
                 "tapw 2.6 -3.57\nwait 30\ndump PieceAnchor\ndragw -2.6 -3.26 -2.6 -6.86 0.8\nwait 1\ntapw 2.6 -3.57\nwait 40\n" +
                 "wait 200\ndump EndgameAlert(Clone)/SavedID\nclick DismissButton\nwait 5\ndump AthleteSlot\n");
             Assert.Equal(3, output.Split("LAST COMPETITOR WIN").Length - 1);
