@@ -134,7 +134,7 @@ namespace Game.Tests
             FindPhoto(run);
             // The three dials (x -2.8, -0.93, 0.93) start on pages 8, 2 and 12; a page is 0.4 units of drag, and a dial that
             // keeps its page is left alone.
-            static string Dials(params int[] pages) => string.Concat(pages.Select((d, i) => d == 0 ? "" : string.Format(CultureInfo.InvariantCulture,
+            static string Dials(params int[] moves) => string.Concat(moves.Select((d, i) => d == 0 ? "" : string.Format(CultureInfo.InvariantCulture,
                 "dragw {0} -3.26 {0} {1} 0.7\nwait 1\n", new[] { -2.8, -0.93, 0.93 }[i], -3.26 + 0.4 * d))) + "tapw 2.6 -3.57\nwait 12\nstate\n";
             string cynthia = run.More(Dials(1, -2, -10));
             string claire = run.More(Dials(0, 3, -1));
