@@ -4,6 +4,7 @@
 using Com.LuisPedroFonseca.ProCamera2D;
 using StandIn;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using static Host.Build;
@@ -176,23 +177,32 @@ namespace Host
         /// undo history and the undo strip it pages.</summary>
         static GameObject AlchemistPack(PuzzleControllerDependencyProvider deps, Canvas camCanvas)
         {
-            // The undo strip, just under the board: a scroll snap whose first child is the current-page marker and whose
-            // content holds one pip a move.
-            Transform stripParent = Rect("AlchHSSParent", camCanvas.transform, 0, -300, 400, 200);
-            RectTransform strip = Rect("AlchHSS", stripParent, 0, 0, 400, 100);
-            Image("CurrentIndicator", strip, 0, 0, 44, 44);
-            ScrollRect scroll = strip.gameObject.AddComponent<ScrollRect>();
-            scroll.content = Rect("Content", strip, 0, 0, 40, 40);
-            HorizontalScrollSnap snap = strip.gameObject.AddComponent<HorizontalScrollSnap>();
-            deps.AlchHSS = snap;
-            stripParent.gameObject.SetActive(false);
             GameObject alchemist = StoryController<AlchemistPuzzleController>();
             alchemist.GetComponent<AlchemistPuzzleController>().PuzzleSquareAppearCurve = Linear01();
             alchemist.AddComponent<AlchemistDefinitionProvider>();
             var snapshots = alchemist.AddComponent<AlchemistSnapshotController>();
-            snap.OnSelectionPageChangedEvent.AddListener(snapshots.RevertToHistoricalState);
-            snap.OnSelectionChangeEndEvent.AddListener(page => snapshots.SafetyRevert());
+            // The undo strip, just under the board.
+            deps.AlchHSS = UndoStrip("AlchHSS", camCanvas.transform, -300, 400, 100, new Vector2(44, 44), new Vector2(40, 40),
+                snapshots.RevertToHistoricalState, snapshots.SafetyRevert);
             return alchemist;
+        }
+
+        /// <summary>A story's undo strip, hidden until the board uses it: a scroll snap under a parent twice its height, whose
+        /// first child is the current-page marker and whose content holds one pip a move; paging to a pip reverts the board to
+        /// it, and the end of a page change makes sure it did.</summary>
+        static HorizontalScrollSnap UndoStrip(string name, Transform canvas, float y, float width, float height, Vector2 marker, Vector2 pip,
+            UnityAction<int, ScrollSnapBase> revert, UnityAction safetyRevert)
+        {
+            Transform stripParent = Rect(name + "Parent", canvas, 0, y, width, 2 * height);
+            RectTransform strip = Rect(name, stripParent, 0, 0, width, height);
+            Image("CurrentIndicator", strip, 0, 0, marker.x, marker.y);
+            ScrollRect scroll = strip.gameObject.AddComponent<ScrollRect>();
+            scroll.content = Rect("Content", strip, 0, 0, pip.x, pip.y);
+            HorizontalScrollSnap snap = strip.gameObject.AddComponent<HorizontalScrollSnap>();
+            snap.OnSelectionPageChangedEvent.AddListener(revert);
+            snap.OnSelectionChangeEndEvent.AddListener(page => safetyRevert());
+            stripParent.gameObject.SetActive(false);
+            return snap;
         }
 
         /// <summary>The five stories' controller packs, in the Diorama scene and the mirror room: each controller with its level

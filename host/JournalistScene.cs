@@ -17,20 +17,10 @@ namespace Host
             journalist.PuzzleSquareAppearCurve = Linear01();
             journalist.LandTimeCurve = Linear01();
 
-            // The undo strip, found by name by the tutorial: its first child is the current-page marker, its content
-            // holds one pip a move. It sits above the paper, clear of the pen below it.
-            Transform stripParent = Rect("JournHSSParent", camCanvas, 0, 450, 600, 160);
-            RectTransform strip = Rect("JournHSS", stripParent, 0, 0, 600, 80);
-            Image("CurrentIndicator", strip, 0, 0, 130, 50);
-            ScrollRect scroll = strip.gameObject.AddComponent<ScrollRect>();
-            scroll.content = Rect("Content", strip, 0, 0, 120, 40);
-            HorizontalScrollSnap snap = strip.gameObject.AddComponent<HorizontalScrollSnap>();
-            deps.JournHSS = snap;
-            stripParent.gameObject.SetActive(false);
-
+            // The undo strip, found by name by the tutorial. It sits above the paper, clear of the pen below it.
             var snapshots = controller.AddComponent<JournalistSnapshotController>();
-            snap.OnSelectionPageChangedEvent.AddListener(snapshots.RevertToHistoricalState);
-            snap.OnSelectionChangeEndEvent.AddListener(page => snapshots.SafetyRevert());
+            deps.JournHSS = UndoStrip("JournHSS", camCanvas, 450, 600, 80, new Vector2(130, 50), new Vector2(120, 40),
+                snapshots.RevertToHistoricalState, snapshots.SafetyRevert);
         }
     }
 }

@@ -24,18 +24,9 @@ namespace Host
             Obj("PreventerLutacController", controller.transform).AddComponent<PreventerLutacController>().LutacMaterial =
                 new Material(Shader.Find("Sprites/Default")) { name = "PreventerLutac" };
 
-            // The undo strip, at the top so that it leaves the scroll of spells below the board free: a scroll snap whose first child is the current-page marker and whose content holds one pip a
-            // board state; paging to a pip rewinds the board to it.
-            Transform stripParent = Rect("PrevHSSParent", camCanvas, 0, 430, 400, 200);
-            RectTransform strip = Rect("PrevHSS", stripParent, 0, 0, 400, 100);
-            Image("CurrentIndicator", strip, 0, 0, 44, 44);
-            ScrollRect scroll = strip.gameObject.AddComponent<ScrollRect>();
-            scroll.content = Rect("Content", strip, 0, 0, 40, 40);
-            HorizontalScrollSnap snap = strip.gameObject.AddComponent<HorizontalScrollSnap>();
-            deps.PrevHSS = snap;
-            snap.OnSelectionPageChangedEvent.AddListener(snapshots.RevertToHistoricalState);
-            snap.OnSelectionChangeEndEvent.AddListener(page => snapshots.SafetyRevert());
-            stripParent.gameObject.SetActive(false);
+            // The undo strip, at the top so that it leaves the scroll of spells below the board free; a pip is a board state.
+            deps.PrevHSS = UndoStrip("PrevHSS", camCanvas, 430, 400, 100, new Vector2(44, 44), new Vector2(40, 40),
+                snapshots.RevertToHistoricalState, snapshots.SafetyRevert);
 
             // Jewel's speech bubble over the board (puzzle 9), hidden until she speaks.
             puzzle.JewelSpeechBubbleImage = Image("JewelSpeechBubble", camCanvas, -500, 250, 420, 120);
