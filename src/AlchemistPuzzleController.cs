@@ -306,7 +306,7 @@ public class AlchemistPuzzleController : PuzzleControllerBase
 
         //HOST: moving cleo
         bool CleoDynamicMove = CheckDynamics(CleoPiece, CleoDir, BlockingPieces);
-        CleoDynamicMove |= GetExitFor(GridPieceIdentity.Alchemist).HasLockedThemIn();
+        CleoDynamicMove |= GetExitFor(GridPieceIdentity.Cleo).HasLockedThemIn();
 
         var cleoResult = GetNewPosition(CleoPiece, CleoDir);
         if (CleoStaticMove && CleoDynamicMove)
