@@ -65,7 +65,8 @@ public class AlphaRampClipIn : EntryEffectBase
 		FlashSprite.transform.localPosition = Vector3.zero; 
 		FlashSprite.transform.localScale = Vector3.one;
 
-		// One above the original, so the flash draws over it.
+		// Same sorting layer and one above the original, so the flash draws over it.
+		FlashSprite.sortingLayerID = OriginalSprite.sortingLayerID;
 		FlashSprite.sortingOrder = OriginalSprite.sortingOrder + 1;
 
 		FlashSprite.enabled = true; 
