@@ -290,17 +290,17 @@ public class AthleteCharacterIndicator : MonoBehaviour
         float maxValue = .1f;
         float minValue = -.3f;
 
-        // Moves toward the centre by at most 0.1 and down by 0.3. It moves this indicator's own
-        // transform, not the copy.
+        // Moves toward the centre by at most 0.1 and down by 0.3. It moves the copy, not this
+        // indicator's own transform.
         if (creation.transform.position.x < 0)
         {
             float desX = Mathf.Min(maxValue, -(creation.transform.position.x));
-            transform.Translate(desX, minValue, 0);
+            creation.transform.Translate(desX, minValue, 0);
         }
         else
         {
             float desX = Mathf.Min(maxValue, (creation.transform.position.x));
-            transform.Translate(-desX, minValue, 0);
+            creation.transform.Translate(-desX, minValue, 0);
         }
         // Detached so the pop-up doesn't follow this indicator's later moves.
         creation.transform.parent = null;
