@@ -38,7 +38,7 @@ public class AthleteCurvedSlider : AthleteManiplable
         // The midpoint decides whether dragging clockwise feels like up or down in mobile mode.
         // The exact values 90, 270, 0/360 and 180 are set by hand after the range checks.
         var realStart = startAngle % 360;
-        var midPoint =  realStart + maxAngleRange/2;
+        var midPoint =  Mathf.Repeat(realStart + maxAngleRange/2, 360);
         Debug.Log(name + "midpoint @ " + midPoint);
         // Rounded so the exact comparisons below can match.
         midPoint = Mathf.Round(midPoint);
