@@ -67,6 +67,6 @@ public class AthleteGravControl : AthleteControlledObject
     public void SetVisRot(float b)
     {
         Debug.Log("set to minus");
-        gravzone.backRenderer.transform.rotation = Quaternion.Euler(0, 0, -transform.rotation.z);
+        gravzone.backRenderer.transform.rotation = Quaternion.Euler(0, 0, -transform.eulerAngles.z);
     }
 }
