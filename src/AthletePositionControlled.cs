@@ -15,9 +15,8 @@ public class AthletePositionControlled : AthleteControlledObject
     // Use this for initialization
     void Start()
     {
-        // The target starts at the world position but is compared with localPosition, so these
-        // match only when the parent has no offset.
-        TargetPosition = transform.position;
+        // The target starts at the local position, matching the localPosition it is compared with.
+        TargetPosition = transform.localPosition;
     }
 
     // Update is called once per frame
