@@ -213,6 +213,7 @@ public class AthletePuzzleController : PuzzleControllerBase
 		LiveMatchers.Clear();
 		LiveIndirectSliders.Clear();
 		IndirecterTargets.Clear();
+		PingerList.Clear();
 		provider = AthleteDefinitionProvider.Get();
 		LivePuzzleBase = Object.Instantiate(AthleteBossMan.Get().AthletePuzzleBasePrefab);
 		LivePuzzleBase.transform.parent = PuzzleParent;
