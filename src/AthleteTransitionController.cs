@@ -536,8 +536,8 @@ public class AthleteTransitionController : TransitionController
         UpBounceFadeIn("Spec4@6", luxTime + 0.6f, null);
         luxTime += 1.5f;
         UpBounceFadeIn("Podium@10", luxTime + 0.5f, "smooth_rollover02");
-        // Podium@10 is faded in and then, 0.1 s later, hidden by JustShow with false.
-        JustShow("Podium@10", luxTime + 0.6f, false);
+        // Podium@10 is faded in and then, 0.1 s later, Podium@6 is hidden by JustShow with false.
+        JustShow("Podium@6", luxTime + 0.6f, false);
 
         UpBounceFadeIn("Scoreboard@10", luxTime + 1f, "smooth_rollover02");
         // Scoreboard@4 is hidden only once the level 10 board has started bouncing in over it.
