@@ -630,7 +630,7 @@ public class JailerTransitionController : TransitionController
     {
         UpBounceFadeIn("FinalScene9@13", 0, "GunBlast");
         Flasher.Get().RequestFlash(new Color(1, 1, 1, 0.4f));
-        JustShow("FinalScene7@13", 0.05f);
+        JustShow("FinalScene8@13", 0.05f);
     }
 
    /// <summary>
@@ -842,7 +842,7 @@ public class JailerTransitionController : TransitionController
         UpBounceFadeIn("Explosives@68", 0);
         RapidFlashOut("Explosives@67", 0);
         UpBounceFadeIn("EscapeDoor@68", 0);
-        RapidFlashOut("EscapeDoor@60", 0);
+        RapidFlashOut("EscapeDoor@61", 0);
         UpBounceFadeIn("BombRoom@68", 0);
         RapidFlashOut("BombRoom@60", 0);
         UpBounceFadeIn("CoveringCloth@68", 0);
