@@ -194,6 +194,7 @@ public class JournalistPuzzleController : PuzzleControllerBase {
 
         //reinit 1
         MovesThatHaveBeenErasedByNeutrals = 0;
+        TriggeredTutor1 = false;
         AllSystemsGo = false;
         LiveActors.Clear();
         LivePieces.Clear();
