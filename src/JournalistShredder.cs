@@ -191,9 +191,7 @@ public class JournalistShredder : JournalistLivePieceBase, IJournalistActivation
             TotalWaypointIndex--;
         }
 
-        // C# % keeps the sign, so stepping back below zero gives a negative index (e.g. -1 % 4 is
-        // -1) and the list lookup throws.
-        CurrentWaypointIndex = TotalWaypointIndex % GetDef().Waypoints.Count;
+        CurrentWaypointIndex = WrapWaypointIndex(TotalWaypointIndex);
         PlaceShredder();
 
         if (forward)
@@ -246,7 +244,7 @@ public class JournalistShredder : JournalistLivePieceBase, IJournalistActivation
             jpc = JournalistPuzzleController.Get();
         }
         var def = GetDef().Waypoints[CurrentWaypointIndex];
-        var nextIdx = (TotalWaypointIndex + 1) % GetDef().Waypoints.Count;
+        var nextIdx = WrapWaypointIndex(TotalWaypointIndex + 1);
         var nextDef = GetDef().Waypoints[nextIdx];
 
         var currentHintProgress = 0f;
@@ -474,12 +472,22 @@ public class JournalistShredder : JournalistLivePieceBase, IJournalistActivation
     }
 
     /// <summary>
+    /// C# % keeps the sign (e.g. -1 % 4 is -1), so the count is added back to keep a step count
+    /// below zero on the waypoint list.
+    /// </summary>
+    private int WrapWaypointIndex(int totalIndex)
+    {
+        int count = GetDef().Waypoints.Count;
+        return (totalIndex % count + count) % count;
+    }
+
+    /// <summary>
     /// Sets the unwrapped step count directly; also used to snap back after a failure shake.
     /// </summary>
     public void ForceSetWaypointTo(int newWaypointIndex)
     {
         TotalWaypointIndex = newWaypointIndex;
-        CurrentWaypointIndex = TotalWaypointIndex % GetDef().Waypoints.Count;
+        CurrentWaypointIndex = WrapWaypointIndex(TotalWaypointIndex);
         PlaceShredder();
     }
 
@@ -498,7 +506,7 @@ public class JournalistShredder : JournalistLivePieceBase, IJournalistActivation
         {
             return GetCurrentShredderLocation();
         }
-        int nextIdx = (TotalWaypointIndex + 1) % GetDef().Waypoints.Count;
+        int nextIdx = WrapWaypointIndex(TotalWaypointIndex + 1);
         var roundtripped = GetDef().Waypoints[nextIdx];
         return new Tuple<int, int>(roundtripped.x, roundtripped.y);
     }
