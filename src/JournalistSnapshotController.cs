@@ -112,7 +112,7 @@ public class JournalistSnapshotController : MonoBehaviour
 
                 foreach (var indicator in CurrentSnapshotList)
                 {
-                    var image = indicator.IndicatorObject.transform.GetChild(0).GetComponent<Image>();
+                    var image = indicator.IndicatorObject.transform.GetChild(0).GetComponent<TextMeshProUGUI>();
                     image.DOFade(1, 0.1f);
                 }
             }
