@@ -519,6 +519,7 @@ public class MirrorRoomController : MonoBehaviour
 				ExposureHider.DOFade(0, 0.2f);
             }
 
+            InputDefender.Get().LowerTotalBlock();
             LoadSlotsToCompletionStatus();
 		}
 
