@@ -43,18 +43,21 @@ public class NarrationController : MonoBehaviour
 			float delay = 0f;
 			if (this.MyState == NarrationControllerState.Collapsed)
 			{
+				this.SpeechBubbleImage.DOKill(false);
 				this.SpeechBubbleImage.gameObject.SetActive(true);
 				this.NarrationTextMesh.SetText(string.Empty);
 				this.SpeechBubbleImage.transform.localScale = Vector3.one * 0.01f;
 				Image component = this.SpeechBubbleImage.GetComponent<Image>();
 				if (component != null)
 				{
+					component.DOKill(false);
 					component.SetA(0f);
 					component.DOFade(1f, 0.2f);
 				}
 				else
 				{
 					SpriteRenderer component2 = this.SpeechBubbleImage.GetComponent<SpriteRenderer>();
+					component2.DOKill(false);
 					component2.SetA(0f);
 					component2.DOFade(1f, 0.2f);
 				}
@@ -191,6 +194,7 @@ public class NarrationController : MonoBehaviour
 
 		public void Disappear()
 		{
+			base.StopAllCoroutines();
 			Image component = this.SpeechBubbleImage.GetComponent<Image>();
 			if (component != null)
 			{
