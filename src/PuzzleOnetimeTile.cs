@@ -43,7 +43,7 @@ public class PuzzleOnetimeTile : PuzzleTileBase {
         RootsAnimator.StopPlayback();
         HasActivated = onetimeState;
         if(HasActivated) {
-            RootsAnimator.Play("RootsExpand");
+            RootsAnimator.Play("RootsExpand", -1, 1f);
             RootsRenderer.sprite = SpriteLocator.Get().GetSpriteByName("Roots8");
         }else { 
             RootsAnimator.Play("RootsRetracted");

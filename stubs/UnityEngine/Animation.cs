@@ -75,10 +75,13 @@ namespace UnityEngine
         }
 
         /// <summary>Starts the named state from its beginning.</summary>
-        public void Play(string stateName)
+        public void Play(string stateName) => Play(stateName, -1, 0f);
+
+        /// <summary>Starts the named state at the given fraction of its clip (the stand-in has one layer).</summary>
+        public void Play(string stateName, int layer, float normalizedTime)
         {
             CurrentState = stateName;
-            stateTime = 0f;
+            stateTime = normalizedTime * (CurrentClip()?.length ?? 1f);
         }
 
         /// <summary>Leaves the recorder's playback mode; the stand-in never records, so there is nothing to leave.</summary>
