@@ -581,14 +581,14 @@ public class SettingsMenu : MonoBehaviour
             {
                 StartNewGameButton.gameObject.SetActive(false);
                 StartNewGameButton.transform.SetParent(transform);
-                foreach (var tempGoodbye in ScrollableContentParent.transform.GetComponentsInChildren<Transform>())
+            }
+            foreach (var tempGoodbye in ScrollableContentParent.transform.GetComponentsInChildren<Transform>(true))
+            {
+                if (tempGoodbye.gameObject.name == "TempDeleteMe")
                 {
-                    if (tempGoodbye.gameObject.name == "TempDeleteMe")
-                    {
-                        Destroy(tempGoodbye.gameObject);
-                    }
-
+                    Destroy(tempGoodbye.gameObject);
                 }
+
             }
         });
         RegularMode();
