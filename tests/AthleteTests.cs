@@ -130,7 +130,10 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             WriteProfile(run, 13);
-            run.Play("wait 3\nclick ContinueButton\nwait 15\n");
+            string resumed = run.Play("wait 3\nclick ContinueButton\nwait 15\ndump LiveDiorama/Podium@6\ndump LiveDiorama/Podium@10\n");
+            // The rebuilt diorama has the level-10 podium in place of level 6's.
+            Assert.Contains("SpriteRenderer(Podium@6 a=1 off)", resumed);
+            Assert.Contains("SpriteRenderer(Podium@10 a=1) |", resumed);
             FindPhoto(run);
             // The three dials (x -2.8, -0.93, 0.93) start on pages 8, 2 and 12; a page is 0.4 units of drag, and a dial that
             // keeps its page is left alone.

@@ -157,6 +157,10 @@ namespace Game.Tests
             Assert.Contains("\"Profile 1\"", rows[0] + rows[1]);
             Assert.Contains("\"Profile 2\"", rows[0] + rows[1]);
             Assert.DoesNotContain("SettingsMenu(Clone)", output.Substring(output.LastIndexOf("[dump]")));
+            // In a third profile's game, the list opened again after a cancel shows each profile once.
+            output = run.Play("wait 3\nclick NewButton\nwait 15\nkey Escape\nwait 1\nclick GameplayButton\nclick LoadGameButton\nwait 1\n" +
+                "click LoadCancelButton\nwait 1\nclick LoadGameButton\nwait 1\ndump ScrollableContentParent\n");
+            Assert.Equal(3, System.Array.FindAll(output.Split('\n'), l => l.Contains("TempDeleteMe/NameText")).Length);
         }
     }
 }
