@@ -135,7 +135,7 @@ public class AthleteCurvedSlider : AthleteManiplable
     /// </summary>
     public float GetThreeSixty(float aY, float bY, float aX, float bX)
     {
-        var atan2 = Mathf.Atan2((float) (aY - bY), (float) (aX - bX)) * Mathf.Rad2Deg;
+        var atan2 = Mathf.Atan2(aY - bY, aX - bX) * Mathf.Rad2Deg;
         atan2 = atan2 < 0 ? atan2 + 360 : atan2;
         return atan2;
     }

@@ -197,7 +197,7 @@ public class AthletePuzzleController : PuzzleControllerBase
 			page = Mathf.Abs(newPage - divisions);
 		}
 		// Maps a page to 0..1; with 8 divisions, page 2 gives 0.25.
-		float percentageThrough = (float)page / ((float)divisions * 1f);
+		float percentageThrough = (float)page / divisions;
 		EventPublisher.Get().FireAthletePipChange();
 		componentInChildren.SetPercentageThrough(percentageThrough);
 		Object.FindObjectOfType<AthleteBallLauncher>().SetDirty();
@@ -231,7 +231,7 @@ public class AthletePuzzleController : PuzzleControllerBase
 		LivePuzzleBase.DOFade(1f, 0.2f);
 		yield return StartCoroutine(LoadPieces(GetDefinition().PuzzlePieces));
 		LoadCharacters(GetDefinition());
-		yield return new WaitForSeconds((float)CompetitorCount * 0.3f);
+		yield return new WaitForSeconds(CompetitorCount * 0.3f);
 		yield return StartCoroutine(AnimatePuzzleElementsIn());
 		yield return new WaitForSeconds(0.3f);
 		float spawnY = -6f;
@@ -526,7 +526,7 @@ public class AthletePuzzleController : PuzzleControllerBase
 			{
 				component.SetTo(AthleteCharacterIdentity.Jane);
 			}
-			component.GoHome((float)CompetitorCount * 0.3f);
+			component.GoHome(CompetitorCount * 0.3f);
 			LiveIndicators[characterStats.Identity] = component;
 			component.transform.localPosition = new Vector3(list[i], 4f, 0f);
 			FinalPowers[characterStats.Identity] = characterStats.StartPower;
@@ -784,7 +784,7 @@ public class AthletePuzzleController : PuzzleControllerBase
 			float distance = -1f;
 			// The angle is divided back out, so progress is just i / divisions; maxAngleRange must
 			// be non-zero or this yields NaN and no page is chosen (-1).
-			float angle = (float)i / ((float)divisions * 1f) * maxAngleRange;
+			float angle = (float)i / divisions * maxAngleRange;
 			float progress = angle / maxAngleRange;
 			distance = Mathf.Abs(requestedStart - progress);
 			if (distance < bestDistance)

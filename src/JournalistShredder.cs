@@ -310,7 +310,7 @@ public class JournalistShredder : JournalistLivePieceBase, IJournalistActivation
         var fromPos = pc.GetPositionForGridLoc(def.x, def.y);
         var toPos = pc.GetPositionForGridLoc(nextDef.x, nextDef.y);
 
-        float perlinHint = Mathf.PerlinNoise((float)TotalWaypointIndex + (CurrentHintAmount * 15.5f), 0);
+        float perlinHint = Mathf.PerlinNoise(TotalWaypointIndex + (CurrentHintAmount * 15.5f), 0);
         perlinHint -= 0.5f;
         perlinHint = perlinHint * 0.6f;
         // Noise offset is computed then zeroed, so the offset added below is always zero.

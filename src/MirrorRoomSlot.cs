@@ -63,13 +63,13 @@ public class MirrorRoomSlot : MonoBehaviour
 		this.HologramCharacter.enabled = true;
 		this.HologramEffect.enabled = true;
 		float rampUpMulti = 0f;
-		this.HologramCharacter.material.SetFloat("_TimeSeed", (float)mySeed);
+		this.HologramCharacter.material.SetFloat("_TimeSeed", mySeed);
 		// Runs until StopAllCoroutines, which LoadTo always calls first. The alpha is Perlin noise
 		// in 0..0.8, faded in linearly over the first second, e.g. 0.25 s in it is scaled by 0.25.
 		for (;;)
 		{
 			rampUpMulti += Time.deltaTime;
-			this.HologramEffect._Alpha = Mathf.PerlinNoise((float)mySeed + Time.timeSinceLevelLoad, 0f) * 0.8f;
+			this.HologramEffect._Alpha = Mathf.PerlinNoise(mySeed + Time.timeSinceLevelLoad, 0f) * 0.8f;
 			if (rampUpMulti < 1f)
 			{
 				this.HologramEffect._Alpha *= rampUpMulti;

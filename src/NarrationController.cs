@@ -148,7 +148,7 @@ public class NarrationController : MonoBehaviour
 					float startFraction = charRunningTotal / (text.Length * 1f);
 					float startTime = startFraction * animationTime;
 					float endTime = startTime + 0.2f + word.Length * 0.01f;
-					float progress = (timeAnimating - startTime) / ((endTime - startTime) * 1f);
+					float progress = (timeAnimating - startTime) / (endTime - startTime);
 					progress = Mathf.Clamp01(progress);
 					int alpha = Mathf.RoundToInt(progress * 255f);
 					// Two hex digits of alpha (00..FF) are appended to the fixed colour to make an

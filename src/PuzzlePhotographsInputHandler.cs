@@ -833,13 +833,13 @@ public class PuzzlePhotographsInputHandler : MonoBehaviour
 
             // Hint pointer puzzles: indices up to 3 for the Alchemist diorama, up to 2 for others,
             // and also Alchemist puzzle 6.
-            int minpuz = ((int)GameStateController.Get().CurrentDiorama.DioramaType == (int)DioramaType.Alchemist) ? 3 : 2;
+            int minpuz = (GameStateController.Get().CurrentDiorama.DioramaType == DioramaType.Alchemist) ? 3 : 2;
 
             bool InMiddlePuzzles = PhotoPuzzleController.CurrentPuzzleDefinition.PuzzleIndex <= minpuz;
 
             if
             (
-              ((int)GameStateController.Get().CurrentDiorama.DioramaType == (int)DioramaType.Alchemist) &&
+              (GameStateController.Get().CurrentDiorama.DioramaType == DioramaType.Alchemist) &&
               PhotoPuzzleController.CurrentPuzzleDefinition.PuzzleIndex == 6)
             {
                 InMiddlePuzzles = true;
