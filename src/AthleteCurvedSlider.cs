@@ -44,10 +44,10 @@ public class AthleteCurvedSlider : AthleteManiplable
         midPoint = Mathf.Round(midPoint);
         if (MobileMode)
         {
-            var foo = midPoint > 0 && midPoint < 90;
-            var bar = midPoint > 270 && midPoint < 360;
+            var inUpperRight = midPoint > 0 && midPoint < 90;
+            var inLowerRight = midPoint > 270 && midPoint < 360;
 
-            var shouldBeDown = foo || bar;
+            var shouldBeDown = inUpperRight || inLowerRight;
             IsInverse = shouldBeDown;
 
             if (midPoint == 90 && maxAngleRange == 180)

@@ -174,7 +174,7 @@ public class AthletePuzzleController : PuzzleControllerBase
 		base.ResetToNew();
 	}
 
-	public void WiggleWiggle(int newPage, ScrollSnapBase caller)
+	public void OnDialPageChanged(int newPage, ScrollSnapBase caller)
 	{
 		if (caller.FullDragLifecycleHack)
 		{
@@ -733,7 +733,7 @@ public class AthletePuzzleController : PuzzleControllerBase
 		VerticalScrollSnap scrollSnap = slider.GetComponentInChildren<VerticalScrollSnap>();
 		scrollSnap.MyBuddy = builtCurvedSlider.gameObject;
 		scrollSnap.Slider = slider;
-		scrollSnap.OnSelectionPageChangedEvent.AddListener(WiggleWiggle);
+		scrollSnap.OnSelectionPageChangedEvent.AddListener(OnDialPageChanged);
 		// The start page is the pip nearest the requested start fraction; with 4 divisions and 0.3
 		// that is page 1 (0.25).
 		int startPage = GetPageForProgress(builtCurvedSlider.maxAngleRange, builtCurvedSlider.Divisions, builtCurvedSlider.StartProgress);

@@ -1036,12 +1036,12 @@ public class CreditRunner : MonoBehaviour
         photo.transform.localScale = new Vector3(2, 2, 2);
         photo.transform.DOScale(Vector3.one, 0.6f);
         // The photo gets a random tilt of up to ±8° and then rotates back to its original angle.
-        // For example, with a start angle of 0 and temp = 5, it begins at -5° and turns to 0° over
+        // For example, with a start angle of 0 and tilt = 5, it begins at -5° and turns to 0° over
         // 0.6 s.
-        float temp = UnityEngine.Random.Range(-8f, 8f);
-        float temp2 = photo.transform.rotation.eulerAngles.z;
-        photo.transform.Rotate(0, 0, -temp);
-        photo.transform.DORotate(new Vector3(0, 0, temp2), 0.6f, RotateMode.Fast);
+        float tilt = UnityEngine.Random.Range(-8f, 8f);
+        float originalAngle = photo.transform.rotation.eulerAngles.z;
+        photo.transform.Rotate(0, 0, -tilt);
+        photo.transform.DORotate(new Vector3(0, 0, originalAngle), 0.6f, RotateMode.Fast);
         photo.DOFade(1, 0.3f);
         // On super-tall screens, photos more than 50 units off centre are pulled 70 units inward.
         // Because this moves the photo each time, calling it again on the same photo shifts it
