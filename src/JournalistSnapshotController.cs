@@ -112,8 +112,8 @@ public class JournalistSnapshotController : MonoBehaviour
 
                 foreach (var indicator in CurrentSnapshotList)
                 {
-                    var image = indicator.IndicatorObject.transform.GetChild(0).GetComponent<TextMeshProUGUI>();
-                    image.DOFade(1, 0.1f);
+                    var label = indicator.IndicatorObject.transform.GetChild(0).GetComponent<TextMeshProUGUI>();
+                    label.DOFade(1, 0.1f);
                 }
             }
         }
