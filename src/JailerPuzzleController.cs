@@ -233,9 +233,8 @@ public class JailerPuzzleController : PuzzleControllerBase
                             if (occ.baseDef.character == pent.baseDef.StolenByCharacter)
                             {
                                 moveToActual = occ;
+                                endHalf = occ.baseDef.EndHalfHearts;
                             }
-
-                            endHalf = occ.baseDef.EndHalfHearts;
                         }
                     }
 
